@@ -1,0 +1,74 @@
+using CyriNiaReportClient.Info;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Mail;
+
+namespace CyriNiaReportClient.Common
+{
+    public class SendMail
+    {
+        /// <summary>
+        /// メール送信
+        /// </summary>
+        public void Send(
+            string host, int port, string userName, string userPass,
+            string mailAddress, string To, List<string> Bcc,
+            string subject, string text)
+        {
+            // This overload always enables SSL, whatever the server expects; the overload taking
+            // MailClientInfo reads it from info.SSL instead.
+            SmtpClient clent = new SmtpClient();
+            NetworkCredential cred = new NetworkCredential(userName, userPass);
+            clent.Host = host;
+            clent.Port = port;
+            clent.Credentials = cred;
+            clent.EnableSsl = true;
+            Console.WriteLine(clent.Timeout);
+
+            // MailMessage here takes To as a single address string; a null or malformed value
+            // throws before anything is sent.
+            using (MailMessage MailMsg = new MailMessage(mailAddress, To, subject, text))
+            {
+                if (Bcc != null)
+                {
+                    // Despite the parameter name, each extra address is added to the To line, so
+                    // every recipient sees all the others. A malformed entry throws
+                    // FormatException and nothing is sent.
+                    foreach (string bcc in Bcc.ToArray())
+                        MailMsg.To.Add(new MailAddress(bcc));
+                }
+
+                // Send blocks until the server answers or the client timeout expires; SMTP
+                // failures surface as SmtpException to the caller.
+                clent.Send(MailMsg);
+            }
+        }
+
+        /// <summary>
+        /// メール送信
+        /// </summary>
+        public void Send(MailClientInfo info, List<string> Bcc, string subject, string text)
+        {
+            SmtpClient clent = new SmtpClient();
+            NetworkCredential cred = new NetworkCredential(info.UserName, info.UserPass);
+            clent.Host = info.SmtpHost;
+            clent.Port = info.SmtpPort;
+            clent.Credentials = cred;
+            clent.EnableSsl = info.SSL;
+            Console.WriteLine(clent.Timeout);
+
+            using (MailMessage MailMsg = new MailMessage(info.MailAddress, info.SendTO, subject, text))
+            {
+                if (Bcc != null)
+                {
+                    foreach (string bcc in Bcc.ToArray())
+                        MailMsg.To.Add(new MailAddress(bcc));
+                }
+
+                clent.Send(MailMsg);
+            }
+        }
+    }
+}
