@@ -5,7 +5,7 @@ namespace DalreRo
 {
     #region CEntropy
 
-    public class WrapCEntropy:IDisposable
+    public partial class WrapCEntropy:IDisposable
     {
         private unsafe Entropy* m_entropy;
 
@@ -197,7 +197,7 @@ namespace DalreRo
 
     #region CUser
 
-    public class WrapCUserIdAndNumber: IDisposable
+    public partial class WrapCUserIdAndNumber: IDisposable
     {
         private unsafe UserIdAndNumber* m_userid_and_number;
 

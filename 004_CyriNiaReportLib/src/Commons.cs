@@ -26,12 +26,15 @@ namespace CyriNiaReportLib
             {
                 IdentityReference everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                 FileSystemAccessRule everyoneFileSystemAccessRule = new FileSystemAccessRule(everyone, FileSystemRights.FullControl, AccessControlType.Allow);
-                FileSecurity fs = System.IO.File.GetAccessControl(@fullpath);
-
                 try
                 {
+                    FileSecurity fs = System.IO.File.GetAccessControl(@fullpath);
                     fs.AddAccessRule(everyoneFileSystemAccessRule);
                     System.IO.File.SetAccessControl(@fullpath, fs);
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    // ACL の無いプラットフォーム (Mono) では付与するものが無いので成功とする
                 }
                 catch (Exception)
                 {

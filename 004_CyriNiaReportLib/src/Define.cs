@@ -38,6 +38,10 @@ namespace CyriNiaReportLib
 			}
 		}
 
+		// 出力データの種類 (OutputDataItem.Type)
+		public const int TYPE_DAILY = 0;
+		public const int TYPE_MONTHLY = 1;
+
 		// 戻り値
 		public enum Return
 		{

@@ -233,7 +233,7 @@ namespace CyriNiaReportLib
             {
                 // A SQLSTATE starting with "28" is an authorization error class, reported as an
                 // authentication failure.
-                if (System.Text.RegularExpressions.Regex.IsMatch(ex.Code, @"^28"))
+                if (System.Text.RegularExpressions.Regex.IsMatch((ex as Npgsql.PostgresException)?.SqlState ?? "", @"^28"))
                 {
                     throw new MdrException(
                                            1501,
@@ -303,7 +303,7 @@ namespace CyriNiaReportLib
             }
             catch (Npgsql.NpgsqlException ex)
             {
-                if (System.Text.RegularExpressions.Regex.IsMatch(ex.Code, @"^28"))
+                if (System.Text.RegularExpressions.Regex.IsMatch((ex as Npgsql.PostgresException)?.SqlState ?? "", @"^28"))
                 {
                     throw new MdrException(
                                            1505,

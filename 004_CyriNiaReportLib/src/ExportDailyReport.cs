@@ -301,7 +301,7 @@ namespace CyriNiaReportLib
             {
                 try
                 {
-                    double ver = excel.Version;
+                    double ver = double.Parse(excel.Version, System.Globalization.CultureInfo.InvariantCulture);
                     // Alerts are turned off so the save and close do not stop on Excel dialogs.
                     excel.DisplayAlerts = false;
                     excel.SetAllFont(c_font_name, 10.5f);

@@ -6,12 +6,6 @@ using System.Drawing.Printing;
 
 using Npgsql;                   // DBコントロール用
 
-using Win32Wrapper;
-using Win32Wrapper.DllWrapper.Gdi32;
-using Win32Wrapper.DllWrapper.WinGdi;
-using Win32Wrapper.DllWrapper.WinUser;
-using Win32Wrapper.Gdi32.GdiPrimitives;
-using Win32Wrapper.GDI;
 
 namespace CyriNiaReportLib
 {
@@ -215,7 +209,7 @@ namespace CyriNiaReportLib
             {
                 try
                 {
-                    int version = mng_excel.Version;
+                    int version = (int)double.Parse(mng_excel.Version, System.Globalization.CultureInfo.InvariantCulture);
                     mng_excel.DisplayAlerts = false;
                     mng_excel.SetAllFont("ＭＳ Ｐゴシック", 9f);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZalreTec;
 using Npgsql;
 
 namespace CyriNiaReportLib
@@ -173,7 +172,7 @@ namespace CyriNiaReportLib
             }
             catch (NpgsqlException ne)
             {
-                if (ne.Code.StartsWith("28"))
+                if (ne is PostgresException && ((PostgresException)ne).SqlState.StartsWith("28"))
                 {
                     throw new MdrException(701, "DB の認証に失敗しました。");
                 }
@@ -226,7 +225,7 @@ namespace CyriNiaReportLib
             }
             catch (NpgsqlException ne)
             {
-                if (ne.Code.StartsWith("28"))
+                if (ne is PostgresException && ((PostgresException)ne).SqlState.StartsWith("28"))
                 {
                     throw new MdrException(705, "DB の認証に失敗しました。");
                 }

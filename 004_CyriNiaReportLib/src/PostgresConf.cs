@@ -167,8 +167,7 @@ namespace CyriNiaReportLib
                         Write(writer);
                     }
                     
-                    // Runs only after the writer is closed so the file is not still held open; a
-                    // failure here also returns error.
+                    // Runs only after the writer is closed so the file is not still held open.
                     Commons.SetFileFullControl(file_path);
                 }
                 else

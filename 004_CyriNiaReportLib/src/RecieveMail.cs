@@ -7,12 +7,6 @@ using OpenPop.Pop3;             // POP3通信用
 using OpenPop.Mime;             // メール解析イベントを置くのに必要
 using OpenPop.Mime.Header;      // メールヘッダ用
 
-using Win32Wrapper;
-using Win32Wrapper.DllWrapper.Gdi32;
-using Win32Wrapper.DllWrapper.WinGdi;
-using Win32Wrapper.DllWrapper.WinUser;
-using Win32Wrapper.Gdi32.GdiPrimitives;
-using Win32Wrapper.GDI;
 
 namespace CyriNiaReportLib
 {

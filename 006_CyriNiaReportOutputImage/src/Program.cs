@@ -24,7 +24,7 @@ namespace CyriNiaReportOutputImage
             ConfDb = new CyriNiaReportLib.PostgresConf();
             // The error log lives in the database, so nothing can be logged until this
             // configuration has been read.
-            if (ConfDb.Read(CyriNiaReportLib.SharedData.SavePath) != CyriNiaReportLib.Define.Return.Success){
+            if (ConfDb.Read(CyriNiaReportLib.SharedData.SavePath) != CyriNiaReportLib.Define.Return.normal){
                 return;
             }
 
