@@ -32,6 +32,7 @@ namespace OpenPop.Mime
             Multipart multipart = entity as Multipart;
             TextPart text = entity as TextPart;
             MimePart part = entity as MimePart;
+            IsMultiPart = multipart != null;
             if (multipart != null)
             {
                 foreach (MimeEntity child in multipart)
@@ -55,7 +56,7 @@ namespace OpenPop.Mime
             }
         }
 
-        public bool IsMultiPart { get { return MessageParts.Count > 0 || ContentType.MediaType.StartsWith("multipart/"); } }
+        public bool IsMultiPart { get; private set; }
         public List<MessagePart> MessageParts { get; private set; }
         public System.Net.Mime.ContentType ContentType { get; private set; }
         public Encoding BodyEncoding { get; private set; }
