@@ -5,7 +5,6 @@ using System.Linq;
 using CyriNiaReportLib;
 using OpenPop.Mime;
 using OpenPop.Mime.Header;
-using OpenPop.Common.Logging;
 
 namespace CyriNiaReportService
 {
@@ -122,7 +121,7 @@ namespace CyriNiaReportService
                 List<string> image_files = new List<string>();
                 OutputData output_data = null;
 
-                Define.DbMnp dbmnp = Define.DbMnp.None;
+                Define.DbMnp dbmnp = Define.DbMnp.insert;
 
                 String msg_text = RecieveMail.GetText(msg.MessagePart);
                 msg_text = msg_text.Trim();
@@ -189,14 +188,14 @@ namespace CyriNiaReportService
                     output_data = new OutputData(cnct_conf.DbConf, num, rcv_mail_id);
                     // Group numbers follow the parentheses: 1 is the staff number, 2 the password,
                     // 3 the optional suffix, 4 its alternation, 5 "upd", 6 "del". With no suffix
-                    // both are empty and the mode stays None.
+                    // both are empty and the mode stays insert.
                     if (head_m.Groups[5].Value != "")
                     {
-                        dbmnp = Define.DbMnp.Updt;
+                        dbmnp = Define.DbMnp.update;
                     }
                     else if (head_m.Groups[6].Value != "")
                     {
-                        dbmnp = Define.DbMnp.Dlet;
+                        dbmnp = Define.DbMnp.delete;
                     }
                 }
                 else
@@ -296,8 +295,8 @@ namespace CyriNiaReportService
                                         eu += "\n作業時間の合計値が合計値 S と異なります\n";
                                     }
 
-                                    if (dbmnp == Define.DbMnp.None ||
-                                        dbmnp == Define.DbMnp.Updt)
+                                    if (dbmnp == Define.DbMnp.insert ||
+                                        dbmnp == Define.DbMnp.update)
                                     {
                                         // A delete needs no work lines; only new and update
                                         // reports must contain at least one.
@@ -489,7 +488,7 @@ namespace CyriNiaReportService
                         using (System.Diagnostics.Process proc = new System.Diagnostics.Process())
                         {
                             System.Diagnostics.ProcessStartInfo info
-                            = new System.Diagnostics.ProcessStartInfo(OutputData.GetOutputExePath(), output_data_path);
+                            = new System.Diagnostics.ProcessStartInfo(OutputData.GetOutputExePath(), "\"" + output_data_path + "\"");
                             info.CreateNoWindow = true;
                             proc.StartInfo = info;
                             proc.Start();
@@ -605,7 +604,7 @@ namespace CyriNiaReportService
 
                 // 正常に動作したのでログに記録する。
                 string log_body = (head_line == "") ? body : body.Replace(head_line, masked_head);
-                ConnectLogRecord cl = new ConnectLogRecord(DateTime.Now, ConnectLogRecord.MessageType.SendMessage,
+                ConnectLogRecord cl = new ConnectLogRecord(DateTime.Now, ConnectLogRecord.MessageType.send,
                         msg.Headers.From.Address, subject, log_body);
                 ConnectionLog.AppendRecord(SharedData.SavePath, cl);
 
