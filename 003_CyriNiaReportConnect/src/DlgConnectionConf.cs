@@ -24,7 +24,7 @@ namespace CyriNiaReportConnect
             // Mail and database settings are read separately, so one group can load from the saved
             // file while the other falls back to defaults.
             Define.Return rt = conf.Read(SharedData.SavePath);
-            if (rt == Define.Return.Success)
+            if (rt == Define.Return.normal)
             {
                 tboxPopServer.Text = conf.PopServer;
                 chboxPopSsl.Checked = conf.PopSsl;
@@ -48,7 +48,7 @@ namespace CyriNiaReportConnect
             }
             PostgresConf dbconf = new PostgresConf();
             rt = dbconf.Read(SharedData.SavePath);
-            if (rt == Define.Return.Success)
+            if (rt == Define.Return.normal)
             {
                 tboxDbServer.Text = dbconf.Server;
                 chboxDbSsl.Checked = dbconf.Ssl;
