@@ -87,18 +87,18 @@ namespace CyriNiaReportLookUp {
             {
                 switch( this.m_interrogating.ReportType  )
                 {
-                    case Interrogating.ReportTypes.Daily:                                     
+                    case Interrogating.ReportTypes.daily_report:                                     
                         this.LoadDailyData();
                         break;
 
-                    case Interrogating.ReportTypes.Monthly:
-                    case Interrogating.ReportTypes.MonthlyDetailed:
-                    case Interrogating.ReportTypes.MonthlyWholeSubjectSearch:
-                    case Interrogating.ReportTypes.MonthlySameSubjectSearch:
+                    case Interrogating.ReportTypes.monthly_report:
+                    case Interrogating.ReportTypes.monthly_report_details:
+                    case Interrogating.ReportTypes.monthly_report_whole:
+                    case Interrogating.ReportTypes.monthly_report_subject:
                         this.LoadMonthlyData();
                         break;
 
-                    case Interrogating.ReportTypes.ErrorLog:
+                    case Interrogating.ReportTypes.error_log:
                         this.LoadErrorLog();
                         break;
 
@@ -205,8 +205,8 @@ namespace CyriNiaReportLookUp {
 
                     // Only the per-member report types need a known member. Subject searches span
                     // all members in m_mem_conf_list.Members.
-                    if(this.m_interrogating.ReportType == Interrogating.ReportTypes.Monthly 
-                        || this.m_interrogating.ReportType == Interrogating.ReportTypes.MonthlyDetailed )
+                    if(this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report 
+                        || this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report_details )
                     { 
                         if(mem_conf == null)
                         {
@@ -219,16 +219,16 @@ namespace CyriNiaReportLookUp {
                     List<DailyReport>   src_lst = null;
 
                     // 全社員件名検索の場合
-                    if(this.m_interrogating.ReportType == Interrogating.ReportTypes.MonthlyWholeSubjectSearch 
-                        || this.m_interrogating.ReportType == Interrogating.ReportTypes.MonthlySameSubjectSearch)
+                    if(this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report_whole 
+                        || this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report_subject)
                     { 
-                        if(this.m_interrogating.ReportType == Interrogating.ReportTypes.MonthlyWholeSubjectSearch)
+                        if(this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report_whole)
                         { 
                             src_lst = DailyReport.GetMonthlyReportWhole(
                                 mdr_db, this.m_interrogating.SearchType, this.m_interrogating.Subject, 
                                 this.m_interrogating.StartDate, this.m_interrogating.EndDate, this.m_mem_conf_list.Members);
                         }
-                        else if(this.m_interrogating.ReportType == Interrogating.ReportTypes.MonthlySameSubjectSearch)
+                        else if(this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report_subject)
                         { 
                             // The same-subject search takes only StartDate. EndDate is not passed.
                             src_lst = DailyReport.GetMonthlyReportWithSubject(
@@ -288,11 +288,11 @@ namespace CyriNiaReportLookUp {
                         // dt is not later than EndDate. dt keeps StartDate's day.
                         for( DateTime dt = this.m_interrogating.StartDate; dt <= this.m_interrogating.EndDate; dt = dt.AddMonths(1))
                         { 
-                            if(this.m_interrogating.ReportType == Interrogating.ReportTypes.Monthly)
+                            if(this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report)
                             { 
                                 src_lst = DailyReport.GetMonthlyReport(mdr_db, this.m_interrogating.MemberId, dt);
                             }
-                            else if(this.m_interrogating.ReportType == Interrogating.ReportTypes.MonthlyDetailed)
+                            else if(this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report_details)
                             { 
                                 src_lst = DailyReport.GetMonthlyReportDetails(mdr_db, 
                                     this.m_interrogating.MemberId, this.m_interrogating.SearchType, this.m_interrogating.Subject, dt);
