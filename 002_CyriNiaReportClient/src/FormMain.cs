@@ -18,10 +18,10 @@ namespace CyriNiaReportClient
 {
     public partial class FormMain : Form
     {
-        private readonly string DATA_PATH = @"Data\Data.xml";
-        private readonly string DATA_LOG_PATH = @"Data\SendLog.xml";
-        private readonly string CONFIG_FILE_PATH = @"Config\WordSetting.xml";
-        private readonly string CONFIG_CLIENT_SETTING_PATH = @"Config\ClientSetting.xml";
+        private readonly string DATA_PATH = Path.Combine("Data", "Data.xml");
+        private readonly string DATA_LOG_PATH = Path.Combine("Data", "SendLog.xml");
+        private readonly string CONFIG_FILE_PATH = Path.Combine("Config", "WordSetting.xml");
+        private readonly string CONFIG_CLIENT_SETTING_PATH = Path.Combine("Config", "ClientSetting.xml");
 
         private DataTable m_dtData = new DataTable();
         DataTable m_dtSendLog = null;
@@ -51,6 +51,8 @@ namespace CyriNiaReportClient
             {
                 MessageBox.Show("設定の読み込みに失敗しました。\r\n" + ex.Message.ToString());
             }
+            // Mono の DataGridView は列幅の自動調整中に列を追加できないため、列を作った後で設定する
+            this.dataGridView_Data.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             Console.WriteLine(String.IsNullOrEmpty(DBNull.Value.ToString()));
 
             this.button_ADD.Text = "⇒\n\n変\n換";
@@ -90,7 +92,9 @@ namespace CyriNiaReportClient
                 DataSet ds = new DataSet();
                 if (File.Exists(DATA_PATH))
                 {
-                    ds.ReadXml(DATA_PATH);
+                    // Mono のチェックボックスセルは bool の値しか扱えないため、UseFlg ("1"/"0") を bool で読む
+                    ds.Tables.Add("Data").Columns.Add("UseFlg", typeof(bool));
+                    ds.ReadXml(DATA_PATH, XmlReadMode.InferSchema);
                     this.dataGridView_Data.DataSource = ds.Tables[0];
                 }
                 else
@@ -564,7 +568,8 @@ namespace CyriNiaReportClient
                     List<object> cells = new List<object>();
                     foreach (DataGridViewCell c in row.Cells)
                     {
-                        cells.Add(c.Value);
+                        // Mono のチェックボックスセルはクリックで TrueValue/FalseValue ではなく bool を持つため、"1"/"0" に直す
+                        cells.Add(c.Value is bool ? ((bool)c.Value ? this.UseFlg.TrueValue : this.UseFlg.FalseValue) : c.Value);
                     }
 
                     // The value list must line up with the column order added above.
