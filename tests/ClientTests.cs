@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CyriNiaReportClient;
+using CyriNiaReportLib;
+using MailKit.Net.Pop3;
+using Xunit;
+
+namespace CyriNiaReport.Tests
+{
+    // FormMain を一時フォルダ (Config/WordSetting.xml と Data/ を置く) で起動し、ハンドラーを直接呼ぶ
+    public class ClientTests : IDisposable
+    {
+        static readonly string[] c_default_names = { "営業", "打合せ", "見積作成", "プログラム設計", "プログラム作成", "プログラム試験", "納品図面作成", "不具合・調査対応" };
+        static readonly string c_shipped = Path.Combine(Path.GetDirectoryName(typeof(FormMain).Assembly.Location), "Config", "WordSetting.xml");
+        readonly string m_cwd = Environment.CurrentDirectory;
+        readonly string m_dir = Path.Combine(Path.GetTempPath(), "client_" + Guid.NewGuid().ToString("N"));
+
+        public ClientTests()
+        {
+            Directory.CreateDirectory(Path.Combine(m_dir, "Config"));
+            Directory.CreateDirectory(Path.Combine(m_dir, "Data"));
+            File.Copy(c_shipped, Path.Combine(m_dir, "Config", "WordSetting.xml"));
+            Environment.CurrentDirectory = m_dir;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = m_cwd;
+            Directory.Delete(m_dir, true);
+        }
+
+        static FormMain Start(string id = "1", string pass = "pass01")
+        {
+            FormMain fm = new FormMain();
+            fm.Show();
+            Application.DoEvents();
+            Get<RichTextBox>(fm, "textbox_UserID").Text = id;
+            Get<RichTextBox>(fm, "textbox_UserPass").Text = pass;
+            Get<DateTimePicker>(fm, "dateTimePicker_Data").Value = new DateTime(2026, 12, 1);
+            return fm;
+        }
+
+        static T Get<T>(object o, string field)
+        {
+            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Click(object o, string handler)
+        {
+            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        // act の間に開くモーダル画面のうち、MessageBox は本文を記録して answer の結果で閉じ、
+        // ほかの画面 (設定画面) は dialog に渡す。記録した本文を返す。
+        static List<string> Modal(Action act, DialogResult answer, Action<Form> dialog = null)
+        {
+            List<string> texts = new List<string>();
+            bool busy = false;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
+                    FieldInfo text = f == null ? null : f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (text != null)
+                    {
+                        texts.Add((string)text.GetValue(f));
+                        f.DialogResult = answer;
+                    }
+                    else if (f != null && !busy)
+                    {
+                        // Mono の Timer は Tick 中に再び Tick しないので、画面の操作はメッセージループから行う
+                        busy = true;
+                        f.BeginInvoke((Action)(() => { (dialog ?? (x => x.DialogResult = DialogResult.Cancel))(f); busy = false; }));
+                    }
+                };
+                timer.Start();
+                act();
+            }
+            return texts;
+        }
+
+        static void Row(DataGridView grid, int row, params string[] col_values)
+        {
+            // Mono のチェックボックスはクリックで true を入れる
+            grid.Rows[row].Cells["UseFlg"].Value = true;
+            for (int i = 0; i < col_values.Length; i += 2)
+            {
+                grid.Rows[row].Cells[col_values[i]].Value = col_values[i + 1];
+            }
+        }
+
+        static void Select(FormMain fm, int send_type, int type)
+        {
+            Get<ComboBox>(fm, "comboBox_SendType").SelectedIndex = send_type;
+            Get<ComboBox>(fm, "comboBox_Type").SelectedIndex = type;
+        }
+
+        static string[] Lines(FormMain fm)
+        {
+            return Get<RichTextBox>(fm, "textbox_Mail_Main").Text.Replace("\r", "").TrimEnd('\n').Split('\n');
+        }
+
+        [Fact]
+        public void TwoTickedRowsConvertIntoABodyTheLibraryParses()
+        {
+            using (FormMain fm = Start())
+            {
+                DataGridView grid = Get<DataGridView>(fm, "dataGridView_Data");
+                Assert.Equal(c_default_names, grid.Columns.Cast<DataGridViewColumn>().Skip(3).Select(c => c.HeaderText));
+                Row(grid, 0, "W", "件名A", "M", "客先", "B", "1.5", "T", "2");
+                Row(grid, 2, "W", "件名B", "A", "0.5", "F", "x");
+                grid.Rows[1].Cells["W"].Value = "未チェック";
+                Get<RichTextBox>(fm, "textbox_Titledata").Text = "日報";
+
+                Click(fm, "button_ADD_Click");
+
+                string[] lines = Lines(fm);
+                Assert.Equal(new[] { "X001,Zpass01", "R001,Y20261201", "W 件名A,M 客先,B1.50,T2.00", "W 件名B,A0.50", "S4", "//" }, lines);
+                Assert.Equal("日報", Get<RichTextBox>(fm, "textbox_Mail_Title").Text);
+
+                // サービス (ParseMessage) と同じく R 行の後から DailyReport.ExtractData に読ませる
+                StringReader sr = new StringReader(string.Join("\n", lines.Skip(2)));
+                DailyReport dr = new DailyReport(1, new DateTime(2026, 12, 1), -1);
+                string next = "", errors = "", warnings = "";
+                bool sum_differs = true;
+                int line_no = 2;
+                Assert.Equal(0, dr.ExtractData(sr, ref next, ref sum_differs, ref line_no, ref errors, ref warnings));
+                Assert.Equal("", errors + warnings);
+                Assert.False(sum_differs);
+                Assert.Equal(new[] { "件名A", "件名B" }, dr.Works.Select(w => w.Subject));
+                Assert.Equal("客先", dr.Works[0].Memo);
+                Assert.Equal(new float[] { 1.5f, 0, 0, 0, 0, 2, 0, 0 }, dr.Works[0].WorkTimes);
+                Assert.Equal(new float[] { 0, 0.5f, 0, 0, 0, 0, 0, 0 }, dr.Works[1].WorkTimes);
+                fm.Close();
+            }
+        }
+
+        [Fact]
+        public void ReadRequestsUpdateAndDeleteConvertUnderOneHeader()
+        {
+            using (FormMain fm = Start())
+            {
+                Row(Get<DataGridView>(fm, "dataGridView_Data"), 0, "W", "件名A", "B", "8");
+                Select(fm, 0, 1);
+                Click(fm, "button_ADD_Click");
+                Assert.Equal(new[] { "X001,Zpass01,DEL", "R001,Y20261201", "W 件名A,B8.00", "S8", "//" }, Lines(fm));
+
+                Click(fm, "button1_Click");
+                Select(fm, 1, 2);
+                Click(fm, "button_ADD_Click");
+                Select(fm, 2, 0);
+                Click(fm, "button_ADD_Click");
+                Assert.Equal(new[] { "X001,Zpass01,UPD", "R002,Y20261201", "//", "R003,Y20261201", "//" }, Lines(fm));
+                fm.Close();
+            }
+        }
+
+        [Fact]
+        public void ConversionRefusesANonNumericUserIdAndABodyWithoutTickedRows()
+        {
+            using (FormMain fm = Start("abc"))
+            {
+                Assert.Equal(new[] { "ユーザーIDが有効ではありません。" }, Modal(() => Click(fm, "button_ADD_Click"), DialogResult.OK));
+                Get<RichTextBox>(fm, "textbox_UserID").Text = "7";
+                Assert.Equal(new[] { "有効行がありません。" }, Modal(() => Click(fm, "button_ADD_Click"), DialogResult.OK));
+                Assert.Equal("", Get<RichTextBox>(fm, "textbox_Mail_Main").Text);
+                fm.Close();
+            }
+        }
+
+        // メールクライアント設定の画面: ポート番号が数値でなければ閉じない
+        static void FillClientSetting(Form f)
+        {
+            string[] values = { "127.0.0.1", "x25", "", "", "member1@localhost", "report@localhost" };
+            string[] names = { "textBox_SmtpHost", "textBox_SmtpPort", "textBox_UserName", "textBox_UserPass", "textBox_MailAddress", "textBox_SendTO" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                Get<TextBox>(f, names[i]).Text = values[i];
+            }
+            Get<CheckBox>(f, "checkBox_SSL").Checked = false;
+            Click(f, "button_OK_Click");
+            Get<TextBox>(f, "textBox_SmtpPort").Text = "25";
+            Click(f, "button_OK_Click");
+        }
+
+        [Fact]
+        public void ClientSettingRefusesABadPortAndIsSavedEncryptedOnClosing()
+        {
+            using (FormMain fm = Start())
+            {
+                Assert.Equal(new[] { "SMTPポート番号が有効ではありません。" }, Modal(() => Click(fm, "ToolStripMenuItem_ClientSetting_Click"), DialogResult.OK, FillClientSetting));
+                fm.Close();
+            }
+            Assert.DoesNotContain("member1", File.ReadAllText(Path.Combine("Config", "ClientSetting.xml")));
+            using (FormMain fm = new FormMain())
+            {
+                Assert.Equal("SmtpHost=[127.0.0.1] SmtpPort=[25] UserName=[] MailAddress=[member1@localhost] SendTO=[report@localhost] SSL=[False]",
+                             Get<object>(fm, "m_MailClientInfo").ToString());
+            }
+        }
+
+        [Fact]
+        public void SendDeliversTheBodyToTheServiceMailboxWithTheBccList()
+        {
+            string title = "日報 " + Guid.NewGuid().ToString("N");
+            string body;
+            List<string> texts;
+            using (FormMain fm = Start())
+            {
+                Modal(() => Click(fm, "ToolStripMenuItem_ClientSetting_Click"), DialogResult.OK, FillClientSetting);
+                Row(Get<DataGridView>(fm, "dataGridView_Data"), 0, "W", "件名A", "B", "1");
+                Get<RichTextBox>(fm, "textbox_Titledata").Text = title;
+                Get<RichTextBox>(fm, "textbox_BCC").Text = "member2@localhost";
+                Click(fm, "button_ADD_Click");
+                body = string.Join("\n", Lines(fm));
+                texts = Modal(() => Click(fm, "button_Send_Click"), DialogResult.Yes);
+                fm.Close();
+            }
+            Assert.Equal(new[] { "送信確認\n12月01日の日報登録です。\n送信してよろしいですか？\n", "送信完了しました。" }, texts.Select(t => t.Replace("\r", "")));
+
+            // report の受信箱から送ったメールだけを探して消す (member2 への写しも消す)
+            foreach (string user in new[] { "report", "member2" })
+            {
+                using (Pop3Client pop = new Pop3Client())
+                {
+                    pop.Connect("127.0.0.1", 110, MailKit.Security.SecureSocketOptions.None);
+                    pop.Authenticate(user, user);
+                    int index = Enumerable.Range(0, pop.Count).Single(i => pop.GetMessage(i).Subject == title);
+                    MimeKit.MimeMessage msg = pop.GetMessage(index);
+                    Assert.Equal("member1@localhost", msg.From.Mailboxes.Single().Address);
+                    Assert.Equal(new[] { "report@localhost", "member2@localhost" }, msg.To.Mailboxes.Select(m => m.Address));
+                    Assert.Equal(body, msg.TextBody.Replace("\r", "").Trim());
+                    pop.DeleteMessage(index);
+                    pop.Disconnect(true);
+                }
+            }
+        }
+
+        [Fact]
+        public void DisplaySettingRenamesAColumnAndWritesWordSetting()
+        {
+            using (FormMain fm = Start())
+            {
+                // 変更なしの OK は出荷した WordSetting.xml と同じ内容を書く
+                Modal(() => Click(fm, "ToolStripMenuItem_DispSetting_Click"), DialogResult.OK, f => f.DialogResult = DialogResult.OK);
+                Assert.Equal(File.ReadAllBytes(c_shipped), File.ReadAllBytes(Path.Combine("Config", "WordSetting.xml")));
+
+                Modal(() => Click(fm, "ToolStripMenuItem_DispSetting_Click"), DialogResult.OK, f =>
+                {
+                    Get<TextBox>(f, "textBox_CompanyName").Text = "テスト商事";
+                    Get<DataGridView>(f, "dataGridView_Grid").Rows[1].Cells[2].Value = "会議";
+                    f.DialogResult = DialogResult.OK;
+                });
+                Assert.Equal("会議", Get<DataGridView>(fm, "dataGridView_Data").Columns["A"].HeaderText);
+                Assert.Equal("メールdeレポート　日報送信　Ver1.05　テスト商事", fm.Text);
+                fm.Close();
+            }
+            DataSet ds = new DataSet();
+            ds.ReadXml(Path.Combine("Config", "WordSetting.xml"));
+            Assert.Equal("テスト商事", ds.Tables["COMPANY"].Rows[0]["Name"]);
+            Assert.Equal(new[] { "営業", "会議" }, ds.Tables["GRID"].AsEnumerable().Take(2).Select(r => r["Name"]));
+        }
+
+        [Fact]
+        public void GridUserAndSettingsAreBackAfterClosingAndStartingAgain()
+        {
+            using (FormMain fm = Start("12", "pw"))
+            {
+                Row(Get<DataGridView>(fm, "dataGridView_Data"), 1, "W", "件名A", "M", "客先", "P", "3");
+                Get<RichTextBox>(fm, "textbox_Titledata").Text = "日報";
+                Get<RichTextBox>(fm, "textbox_BCC").Text = "member2@localhost";
+                fm.Close();
+            }
+            Assert.Contains("<UseFlg>1</UseFlg>", File.ReadAllText(Path.Combine("Data", "Data.xml")));
+            // ユーザー設定はファイルから読み直す
+            ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("CyriNiaReportClient.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["UserID"] = "";
+            settings.Reload();
+            using (FormMain fm = new FormMain())
+            {
+                fm.Show();
+                Assert.Equal(new[] { "12", "pw", "日報", "member2@localhost" },
+                             new[] { "textbox_UserID", "textbox_UserPass", "textbox_Titledata", "textbox_BCC" }.Select(n => Get<RichTextBox>(fm, n).Text));
+                DataGridViewRow row = Get<DataGridView>(fm, "dataGridView_Data").Rows[1];
+                Assert.Equal(new object[] { true, "件名A", "客先", "3" }, new[] { "UseFlg", "W", "M", "P" }.Select(c => row.Cells[c].Value));
+                fm.Close();
+            }
+        }
+    }
+}
