@@ -141,6 +141,25 @@ namespace CyriNiaReport.Tests
         }
 
         [Fact]
+        public void PrintWritesThePreviewPagesToThePdfPrinter()
+        {
+            PostgresConf conf = Seed(out ListMemberConf members, out List<GroupRecord> groups);
+            Interrogating inquiry = new Interrogating(1, 0, 1, new DateTime(2026, 11, 2), new DateTime(2026, 11, 2), "");
+            string pdf_dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF");
+            Directory.CreateDirectory(pdf_dir);
+            int before = Directory.GetFiles(pdf_dir, "*.pdf").Length;
+
+            using (PreviewForm form = new PreviewForm(conf, inquiry, members, groups, Load(conf, members, groups, inquiry)[0].Tag))
+            {
+                form.Show();
+                CloseModal(() => Field<Button>(form, "btnPrint").PerformClick(), dialog => dialog.DialogResult = DialogResult.OK);
+            }
+
+            for (int i = 0; i < 300 && Directory.GetFiles(pdf_dir, "*.pdf").Length == before; i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(before + 1, Directory.GetFiles(pdf_dir, "*.pdf").Length);
+        }
+
+        [Fact]
         public void ErrorLogListsEveryMonthOfTheRangeAndPreviewsIt()
         {
             PostgresConf conf = Seed(out ListMemberConf members, out List<GroupRecord> groups);
