@@ -4,12 +4,12 @@ using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CyriNiaReportClient;
 using CyriNiaReportLib;
 using MailKit.Net.Pop3;
 using Xunit;
+using static CyriNiaReport.Tests.TestForms;
 
 namespace CyriNiaReport.Tests
 {
@@ -40,50 +40,10 @@ namespace CyriNiaReport.Tests
             FormMain fm = new FormMain();
             fm.Show();
             Application.DoEvents();
-            Get<RichTextBox>(fm, "textbox_UserID").Text = id;
-            Get<RichTextBox>(fm, "textbox_UserPass").Text = pass;
-            Get<DateTimePicker>(fm, "dateTimePicker_Data").Value = new DateTime(2026, 12, 1);
+            Field<RichTextBox>(fm, "textbox_UserID").Text = id;
+            Field<RichTextBox>(fm, "textbox_UserPass").Text = pass;
+            Field<DateTimePicker>(fm, "dateTimePicker_Data").Value = new DateTime(2026, 12, 1);
             return fm;
-        }
-
-        static T Get<T>(object o, string field)
-        {
-            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Click(object o, string handler)
-        {
-            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-        }
-
-        // act の間に開くモーダル画面のうち、MessageBox は本文を記録して answer の結果で閉じ、
-        // ほかの画面 (設定画面) は dialog に渡す。記録した本文を返す。
-        static List<string> Modal(Action act, DialogResult answer, Action<Form> dialog = null)
-        {
-            List<string> texts = new List<string>();
-            bool busy = false;
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-                    FieldInfo text = f == null ? null : f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (text != null)
-                    {
-                        texts.Add((string)text.GetValue(f));
-                        f.DialogResult = answer;
-                    }
-                    else if (f != null && !busy)
-                    {
-                        // Mono の Timer は Tick 中に再び Tick しないので、画面の操作はメッセージループから行う
-                        busy = true;
-                        f.BeginInvoke((Action)(() => { (dialog ?? (x => x.DialogResult = DialogResult.Cancel))(f); busy = false; }));
-                    }
-                };
-                timer.Start();
-                act();
-            }
-            return texts;
         }
 
         static void Row(DataGridView grid, int row, params string[] col_values)
@@ -98,13 +58,13 @@ namespace CyriNiaReport.Tests
 
         static void Select(FormMain fm, int send_type, int type)
         {
-            Get<ComboBox>(fm, "comboBox_SendType").SelectedIndex = send_type;
-            Get<ComboBox>(fm, "comboBox_Type").SelectedIndex = type;
+            Field<ComboBox>(fm, "comboBox_SendType").SelectedIndex = send_type;
+            Field<ComboBox>(fm, "comboBox_Type").SelectedIndex = type;
         }
 
         static string[] Lines(FormMain fm)
         {
-            return Get<RichTextBox>(fm, "textbox_Mail_Main").Text.Replace("\r", "").TrimEnd('\n').Split('\n');
+            return Field<RichTextBox>(fm, "textbox_Mail_Main").Text.Replace("\r", "").TrimEnd('\n').Split('\n');
         }
 
         [Fact]
@@ -112,18 +72,18 @@ namespace CyriNiaReport.Tests
         {
             using (FormMain fm = Start())
             {
-                DataGridView grid = Get<DataGridView>(fm, "dataGridView_Data");
+                DataGridView grid = Field<DataGridView>(fm, "dataGridView_Data");
                 Assert.Equal(c_default_names, grid.Columns.Cast<DataGridViewColumn>().Skip(3).Select(c => c.HeaderText));
                 Row(grid, 0, "W", "件名A", "M", "客先", "B", "1.5", "T", "2");
                 Row(grid, 2, "W", "件名B", "A", "0.5", "F", "x");
                 grid.Rows[1].Cells["W"].Value = "未チェック";
-                Get<RichTextBox>(fm, "textbox_Titledata").Text = "日報";
+                Field<RichTextBox>(fm, "textbox_Titledata").Text = "日報";
 
-                Click(fm, "button_ADD_Click");
+                Call(fm, "button_ADD_Click");
 
                 string[] lines = Lines(fm);
                 Assert.Equal(new[] { "X001,Zpass01", "R001,Y20261201", "W 件名A,M 客先,B1.50,T2.00", "W 件名B,A0.50", "S4", "//" }, lines);
-                Assert.Equal("日報", Get<RichTextBox>(fm, "textbox_Mail_Title").Text);
+                Assert.Equal("日報", Field<RichTextBox>(fm, "textbox_Mail_Title").Text);
 
                 // サービス (ParseMessage) と同じく R 行の後から DailyReport.ExtractData に読ませる
                 StringReader sr = new StringReader(string.Join("\n", lines.Skip(2)));
@@ -147,16 +107,16 @@ namespace CyriNiaReport.Tests
         {
             using (FormMain fm = Start())
             {
-                Row(Get<DataGridView>(fm, "dataGridView_Data"), 0, "W", "件名A", "B", "8");
+                Row(Field<DataGridView>(fm, "dataGridView_Data"), 0, "W", "件名A", "B", "8");
                 Select(fm, 0, 1);
-                Click(fm, "button_ADD_Click");
+                Call(fm, "button_ADD_Click");
                 Assert.Equal(new[] { "X001,Zpass01,DEL", "R001,Y20261201", "W 件名A,B8.00", "S8", "//" }, Lines(fm));
 
-                Click(fm, "button1_Click");
+                Call(fm, "button1_Click");
                 Select(fm, 1, 2);
-                Click(fm, "button_ADD_Click");
+                Call(fm, "button_ADD_Click");
                 Select(fm, 2, 0);
-                Click(fm, "button_ADD_Click");
+                Call(fm, "button_ADD_Click");
                 Assert.Equal(new[] { "X001,Zpass01,UPD", "R002,Y20261201", "//", "R003,Y20261201", "//" }, Lines(fm));
                 fm.Close();
             }
@@ -167,10 +127,10 @@ namespace CyriNiaReport.Tests
         {
             using (FormMain fm = Start("abc"))
             {
-                Assert.Equal(new[] { "ユーザーIDが有効ではありません。" }, Modal(() => Click(fm, "button_ADD_Click"), DialogResult.OK));
-                Get<RichTextBox>(fm, "textbox_UserID").Text = "7";
-                Assert.Equal(new[] { "有効行がありません。" }, Modal(() => Click(fm, "button_ADD_Click"), DialogResult.OK));
-                Assert.Equal("", Get<RichTextBox>(fm, "textbox_Mail_Main").Text);
+                Assert.Equal(new[] { "ユーザーIDが有効ではありません。" }, Modal(() => Call(fm, "button_ADD_Click"), DialogResult.OK));
+                Field<RichTextBox>(fm, "textbox_UserID").Text = "7";
+                Assert.Equal(new[] { "有効行がありません。" }, Modal(() => Call(fm, "button_ADD_Click"), DialogResult.OK));
+                Assert.Equal("", Field<RichTextBox>(fm, "textbox_Mail_Main").Text);
                 fm.Close();
             }
         }
@@ -182,12 +142,12 @@ namespace CyriNiaReport.Tests
             string[] names = { "textBox_SmtpHost", "textBox_SmtpPort", "textBox_UserName", "textBox_UserPass", "textBox_MailAddress", "textBox_SendTO" };
             for (int i = 0; i < names.Length; i++)
             {
-                Get<TextBox>(f, names[i]).Text = values[i];
+                Field<TextBox>(f, names[i]).Text = values[i];
             }
-            Get<CheckBox>(f, "checkBox_SSL").Checked = false;
-            Click(f, "button_OK_Click");
-            Get<TextBox>(f, "textBox_SmtpPort").Text = "25";
-            Click(f, "button_OK_Click");
+            Field<CheckBox>(f, "checkBox_SSL").Checked = false;
+            Call(f, "button_OK_Click");
+            Field<TextBox>(f, "textBox_SmtpPort").Text = "25";
+            Call(f, "button_OK_Click");
         }
 
         [Fact]
@@ -195,14 +155,14 @@ namespace CyriNiaReport.Tests
         {
             using (FormMain fm = Start())
             {
-                Assert.Equal(new[] { "SMTPポート番号が有効ではありません。" }, Modal(() => Click(fm, "ToolStripMenuItem_ClientSetting_Click"), DialogResult.OK, FillClientSetting));
+                Assert.Equal(new[] { "SMTPポート番号が有効ではありません。" }, Modal(() => Call(fm, "ToolStripMenuItem_ClientSetting_Click"), DialogResult.OK, FillClientSetting));
                 fm.Close();
             }
             Assert.DoesNotContain("member1", File.ReadAllText(Path.Combine("Config", "ClientSetting.xml")));
             using (FormMain fm = new FormMain())
             {
                 Assert.Equal("SmtpHost=[127.0.0.1] SmtpPort=[25] UserName=[] MailAddress=[member1@localhost] SendTO=[report@localhost] SSL=[False]",
-                             Get<object>(fm, "m_MailClientInfo").ToString());
+                             Field<object>(fm, "m_MailClientInfo").ToString());
             }
         }
 
@@ -214,13 +174,13 @@ namespace CyriNiaReport.Tests
             List<string> texts;
             using (FormMain fm = Start())
             {
-                Modal(() => Click(fm, "ToolStripMenuItem_ClientSetting_Click"), DialogResult.OK, FillClientSetting);
-                Row(Get<DataGridView>(fm, "dataGridView_Data"), 0, "W", "件名A", "B", "1");
-                Get<RichTextBox>(fm, "textbox_Titledata").Text = title;
-                Get<RichTextBox>(fm, "textbox_BCC").Text = "member2@localhost";
-                Click(fm, "button_ADD_Click");
+                Modal(() => Call(fm, "ToolStripMenuItem_ClientSetting_Click"), DialogResult.OK, FillClientSetting);
+                Row(Field<DataGridView>(fm, "dataGridView_Data"), 0, "W", "件名A", "B", "1");
+                Field<RichTextBox>(fm, "textbox_Titledata").Text = title;
+                Field<RichTextBox>(fm, "textbox_BCC").Text = "member2@localhost";
+                Call(fm, "button_ADD_Click");
                 body = string.Join("\n", Lines(fm));
-                texts = Modal(() => Click(fm, "button_Send_Click"), DialogResult.Yes);
+                texts = Modal(() => Call(fm, "button_Send_Click"), DialogResult.Yes);
                 fm.Close();
             }
             Assert.Equal(new[] { "送信確認\n12月01日の日報登録です。\n送信してよろしいですか？\n", "送信完了しました。" }, texts.Select(t => t.Replace("\r", "")));
@@ -249,16 +209,16 @@ namespace CyriNiaReport.Tests
             using (FormMain fm = Start())
             {
                 // 変更なしの OK は出荷した WordSetting.xml と同じ内容を書く
-                Modal(() => Click(fm, "ToolStripMenuItem_DispSetting_Click"), DialogResult.OK, f => f.DialogResult = DialogResult.OK);
+                Modal(() => Call(fm, "ToolStripMenuItem_DispSetting_Click"), DialogResult.OK, f => f.DialogResult = DialogResult.OK);
                 Assert.Equal(File.ReadAllBytes(c_shipped), File.ReadAllBytes(Path.Combine("Config", "WordSetting.xml")));
 
-                Modal(() => Click(fm, "ToolStripMenuItem_DispSetting_Click"), DialogResult.OK, f =>
+                Modal(() => Call(fm, "ToolStripMenuItem_DispSetting_Click"), DialogResult.OK, f =>
                 {
-                    Get<TextBox>(f, "textBox_CompanyName").Text = "テスト商事";
-                    Get<DataGridView>(f, "dataGridView_Grid").Rows[1].Cells[2].Value = "会議";
+                    Field<TextBox>(f, "textBox_CompanyName").Text = "テスト商事";
+                    Field<DataGridView>(f, "dataGridView_Grid").Rows[1].Cells[2].Value = "会議";
                     f.DialogResult = DialogResult.OK;
                 });
-                Assert.Equal("会議", Get<DataGridView>(fm, "dataGridView_Data").Columns["A"].HeaderText);
+                Assert.Equal("会議", Field<DataGridView>(fm, "dataGridView_Data").Columns["A"].HeaderText);
                 Assert.Equal("メールdeレポート　日報送信　Ver1.05　テスト商事", fm.Text);
                 fm.Close();
             }
@@ -273,9 +233,9 @@ namespace CyriNiaReport.Tests
         {
             using (FormMain fm = Start("12", "pw"))
             {
-                Row(Get<DataGridView>(fm, "dataGridView_Data"), 1, "W", "件名A", "M", "客先", "P", "3");
-                Get<RichTextBox>(fm, "textbox_Titledata").Text = "日報";
-                Get<RichTextBox>(fm, "textbox_BCC").Text = "member2@localhost";
+                Row(Field<DataGridView>(fm, "dataGridView_Data"), 1, "W", "件名A", "M", "客先", "P", "3");
+                Field<RichTextBox>(fm, "textbox_Titledata").Text = "日報";
+                Field<RichTextBox>(fm, "textbox_BCC").Text = "member2@localhost";
                 fm.Close();
             }
             Assert.Contains("<UseFlg>1</UseFlg>", File.ReadAllText(Path.Combine("Data", "Data.xml")));
@@ -287,8 +247,8 @@ namespace CyriNiaReport.Tests
             {
                 fm.Show();
                 Assert.Equal(new[] { "12", "pw", "日報", "member2@localhost" },
-                             new[] { "textbox_UserID", "textbox_UserPass", "textbox_Titledata", "textbox_BCC" }.Select(n => Get<RichTextBox>(fm, n).Text));
-                DataGridViewRow row = Get<DataGridView>(fm, "dataGridView_Data").Rows[1];
+                             new[] { "textbox_UserID", "textbox_UserPass", "textbox_Titledata", "textbox_BCC" }.Select(n => Field<RichTextBox>(fm, n).Text));
+                DataGridViewRow row = Field<DataGridView>(fm, "dataGridView_Data").Rows[1];
                 Assert.Equal(new object[] { true, "件名A", "客先", "3" }, new[] { "UseFlg", "W", "M", "P" }.Select(c => row.Cells[c].Value));
                 fm.Close();
             }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using CyriNiaReportConnect;
 using CyriNiaReportLib;
 using Xunit;
+using static CyriNiaReport.Tests.TestForms;
 
 namespace CyriNiaReport.Tests
 {
@@ -38,17 +39,6 @@ namespace CyriNiaReport.Tests
             m_closer.Dispose();
         }
 
-        private static T Get<T>(Form form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        // args が無ければ (sender, EventArgs) のハンドラーとして呼ぶ
-        private static object Call(Form form, string method, object[] args = null)
-        {
-            return form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args ?? new object[] { null, EventArgs.Empty });
-        }
-
         private static T Open<T>(T form) where T : Form
         {
             form.Show();    // Load が走る
@@ -58,7 +48,7 @@ namespace CyriNiaReport.Tests
 
         private static void SetText(Form form, string name, string text)
         {
-            Get<Control>(form, name).Text = text;
+            Field<Control>(form, name).Text = text;
         }
 
         // ローカルの dovecot / postfix / PostgreSQL を指す通信設定
@@ -73,9 +63,9 @@ namespace CyriNiaReport.Tests
             {
                 SetText(dlg, values[i, 0], values[i, 1]);
             }
-            Get<CheckBox>(dlg, "chboxPopSsl").Checked = false;
-            Get<CheckBox>(dlg, "chboxSmtpSsl").Checked = false;
-            Get<CheckBox>(dlg, "chboxDbSsl").Checked = false;
+            Field<CheckBox>(dlg, "chboxPopSsl").Checked = false;
+            Field<CheckBox>(dlg, "chboxSmtpSsl").Checked = false;
+            Field<CheckBox>(dlg, "chboxDbSsl").Checked = false;
         }
 
         private static string MailConfPath
@@ -91,7 +81,7 @@ namespace CyriNiaReport.Tests
             File.Delete(Path.Combine(SharedData.SavePath, "db_conf"));
 
             DlgConnectionConf dlg = Open(new DlgConnectionConf());
-            Assert.Equal("110", Get<TextBox>(dlg, "tboxPopPort").Text);     // 設定が無ければ既定値
+            Assert.Equal("110", Field<TextBox>(dlg, "tboxPopPort").Text);     // 設定が無ければ既定値
             FillLocalServers(dlg, "postgres");
             Call(dlg, "btnSave_Click");
 
@@ -105,10 +95,10 @@ namespace CyriNiaReport.Tests
             Assert.DoesNotContain("postgres", File.ReadAllText(Path.Combine(SharedData.SavePath, "db_conf")));
 
             dlg = Open(new DlgConnectionConf());
-            Assert.Equal("127.0.0.1", Get<TextBox>(dlg, "tboxPopServer").Text);
-            Assert.Equal("report@localhost", Get<TextBox>(dlg, "tboxRecieveAddress").Text);
-            Assert.Equal("30", Get<TextBox>(dlg, "tboxRecieveCheckMinute").Text);
-            Assert.Equal("postgres", Get<TextBox>(dlg, "tboxDbPassword").Text);
+            Assert.Equal("127.0.0.1", Field<TextBox>(dlg, "tboxPopServer").Text);
+            Assert.Equal("report@localhost", Field<TextBox>(dlg, "tboxRecieveAddress").Text);
+            Assert.Equal("30", Field<TextBox>(dlg, "tboxRecieveCheckMinute").Text);
+            Assert.Equal("postgres", Field<TextBox>(dlg, "tboxDbPassword").Text);
             dlg.Close();
         }
 
@@ -154,7 +144,7 @@ namespace CyriNiaReport.Tests
             if (message == null)
             {
                 Assert.Empty(m_messages);
-                Assert.Equal(value.Trim(), Get<TextBox>(dlg, field).Text);
+                Assert.Equal(value.Trim(), Field<TextBox>(dlg, field).Text);
             }
             else
             {
@@ -169,7 +159,7 @@ namespace CyriNiaReport.Tests
             PostgresConf conf = TestDb.Reset();
 
             DlgMemberConf dlg = Open(new DlgMemberConf(conf));
-            DataGridView grid = Get<DataGridView>(dlg, "dgvMembers");
+            DataGridView grid = Field<DataGridView>(dlg, "dgvMembers");
             grid.Rows.Add("2", "鈴木", "pass02", "member2@localhost", "1", "");
             grid.Rows.Add("1", "山田", "pass01", "member1@localhost", "0", "メモ");
             Call(dlg, "btnSave_Click");
@@ -179,7 +169,7 @@ namespace CyriNiaReport.Tests
             Assert.Equal("member1@localhost", TestDb.Scalar(conf, "SELECT address FROM members WHERE mem_num = 1;"));
 
             dlg = Open(new DlgMemberConf(conf));
-            grid = Get<DataGridView>(dlg, "dgvMembers");
+            grid = Field<DataGridView>(dlg, "dgvMembers");
             Assert.Equal(3, grid.Rows.Count);   // 2 人と入力用の空行
             Assert.Equal("山田", grid.Rows[0].Cells[1].Value);
             Assert.Equal(1, grid.Rows[1].Cells[4].Value);
@@ -192,7 +182,7 @@ namespace CyriNiaReport.Tests
             PostgresConf conf = TestDb.Reset();
 
             DlgMemberConf dlg = Open(new DlgMemberConf(conf));
-            Get<DataGridView>(dlg, "dgvMembers").Rows.Add("A1", "山田", "pass01", "member1@localhost", "0", "");
+            Field<DataGridView>(dlg, "dgvMembers").Rows.Add("A1", "山田", "pass01", "member1@localhost", "0", "");
             Call(dlg, "btnSave_Click");
 
             Assert.Equal("1行目の'番号'と'グループ'には整数を入力してください。", Assert.Single(m_messages));
@@ -212,14 +202,14 @@ namespace CyriNiaReport.Tests
             DlgDisplaySetting dlg = Open(new DlgDisplaySetting(conf));
             SetText(dlg, "tboxCompayName", "テスト商事");
             SetText(dlg, "tboxWork8Short", "調査");
-            Get<ComboBox>(dlg, "combImageType").SelectedItem = "jpg";
+            Field<ComboBox>(dlg, "combImageType").SelectedItem = "jpg";
             Call(dlg, "btnSave_Click");
 
             Assert.Empty(m_messages);
             dlg = Open(new DlgDisplaySetting(conf));
-            Assert.Equal("テスト商事", Get<TextBox>(dlg, "tboxCompayName").Text);
-            Assert.Equal("調査", Get<TextBox>(dlg, "tboxWork8Short").Text);
-            Assert.Equal("jpg", Get<ComboBox>(dlg, "combImageType").Text);
+            Assert.Equal("テスト商事", Field<TextBox>(dlg, "tboxCompayName").Text);
+            Assert.Equal("調査", Field<TextBox>(dlg, "tboxWork8Short").Text);
+            Assert.Equal("jpg", Field<ComboBox>(dlg, "combImageType").Text);
             dlg.Close();
         }
 
@@ -248,7 +238,7 @@ namespace CyriNiaReport.Tests
             ConnectionLog.AppendRecord(SharedData.SavePath, new ConnectLogRecord(new DateTime(2026, 12, 1, 9, 1, 0), ConnectLogRecord.MessageType.send, "member1@localhost", "Re:日報", "登録が完了しました"));
 
             MainForm form = Open(new MainForm());
-            ListView list = Get<ListView>(form, "listView");
+            ListView list = Field<ListView>(form, "listView");
             Assert.Equal(2, list.Items.Count);
             Assert.Equal("送信", list.Items[0].SubItems[1].Text);
             Assert.Equal("X001,Zpass01", list.Items[1].SubItems[3].Text);
@@ -256,8 +246,8 @@ namespace CyriNiaReport.Tests
             // Mono には サービスマネージャーも WMI も無い: 状態の確認は NotImplementedException のメッセージになる
             Call(form, "btnConnect_Click");
             Assert.Equal(new[] { "The method or operation is not implemented.", "The method or operation is not implemented." }, m_messages);
-            Assert.Equal("通信無し", Get<Label>(form, "lblConnectLamp").Text);
-            Assert.True(Get<Button>(form, "btnMailConf").Enabled);
+            Assert.Equal("通信無し", Field<Label>(form, "lblConnectLamp").Text);
+            Assert.True(Field<Button>(form, "btnMailConf").Enabled);
             form.Close();
         }
     }

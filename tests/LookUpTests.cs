@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CyriNiaReportLib;
 using CyriNiaReportLookUp;
 using Npgsql;
 using Xunit;
+using static CyriNiaReport.Tests.TestForms;
 
 namespace CyriNiaReport.Tests
 {
@@ -47,33 +47,6 @@ namespace CyriNiaReport.Tests
         {
             new DailyReport(mem, day, 1, subjects.Select(s => new WorkRecord(s, "", new float[] { 1.5f, 1, 0, 0, 0, 0, 0, 0 })).ToList())
                 .SetDB(conf, Define.DbMnp.insert);
-        }
-
-        static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-        }
-
-        // action の間に開いたモーダル (MessageBox、ダイアログ) を 1 つ閉じる。check はそのフォームを調べる
-        static void CloseModal(Action action, Action<Form> check)
-        {
-            bool closed = false;
-            using (Timer timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Form modal = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                    if (modal != null && !closed)
-                    {
-                        closed = true;
-                        check(modal);
-                        modal.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            Assert.True(closed);
         }
 
         // LookUpForm のロードでできた一覧
@@ -152,7 +125,7 @@ namespace CyriNiaReport.Tests
             using (PreviewForm form = new PreviewForm(conf, inquiry, members, groups, Load(conf, members, groups, inquiry)[0].Tag))
             {
                 form.Show();
-                CloseModal(() => Field<Button>(form, "btnPrint").PerformClick(), dialog => dialog.DialogResult = DialogResult.OK);
+                Modal(() => Field<Button>(form, "btnPrint").PerformClick(), DialogResult.OK, dialog => dialog.DialogResult = DialogResult.OK);
             }
 
             for (int i = 0; i < 300 && Directory.GetFiles(pdf_dir, "*.pdf").Length == before; i++) System.Threading.Thread.Sleep(100);
@@ -180,8 +153,7 @@ namespace CyriNiaReport.Tests
             Interrogating inquiry = new Interrogating(1, 1, -1, new DateTime(2026, 11, 1), new DateTime(2026, 12, 31), "");
             List<ListViewItem> items = null;
 
-            CloseModal(() => items = Load(conf, members, groups, inquiry),
-                box => Assert.Equal("指定の社員番号 -1 は存在しません。", Field<string>(box, "msgbox_text")));
+            Assert.Equal(new[] { "指定の社員番号 -1 は存在しません。" }, Modal(() => items = Load(conf, members, groups, inquiry), DialogResult.OK));
 
             Assert.Empty(items);
         }
@@ -216,11 +188,16 @@ namespace CyriNiaReport.Tests
                 Field<DateTimePicker>(form, "dtpEndDate").Value = new DateTime(2026, 12, 31);
                 Field<ComboBox>(form, "combSubject").Text = " 見積 ";
 
-                CloseModal(() => Field<Button>(form, "btnSearch").PerformClick(), list =>
+                Form list = null;
+                string first_row = null;
+                Modal(() => Field<Button>(form, "btnSearch").PerformClick(), DialogResult.OK, f =>
                 {
-                    Assert.IsType<LookUpForm>(list);
-                    Assert.Equal("001 : 山田 : 見積", Field<ListView>(list, "listView").Items[0].SubItems[1].Text);
+                    list = f;
+                    first_row = Field<ListView>(f, "listView").Items[0].SubItems[1].Text;
+                    f.Close();
                 });
+                Assert.IsType<LookUpForm>(list);
+                Assert.Equal("001 : 山田 : 見積", first_row);
                 form.Close();
             }
 
