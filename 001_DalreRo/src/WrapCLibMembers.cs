@@ -5,10 +5,6 @@ namespace DalreRo
         // Dpapi に渡すエントロピー
         public unsafe byte[] getEntropy()
         {
-            if (m_entropy == null)
-            {
-                m_entropy = Entropy.Entropy_new();
-            }
             return Entropy.Entropy_get(m_entropy);
         }
     }

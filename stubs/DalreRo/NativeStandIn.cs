@@ -2,30 +2,18 @@
 // 本物の C++ ライブラリは入手できないため、WrapCLib が呼ぶメンバーだけを持つ。
 // ライセンス部品なので: 試用記録は無く (check_id は常に false)、キー確認は常に拒否し、
 // キー生成はキーを作らない。Entropy は Dpapi に渡すエントロピーのバイト列を返す。
-using System;
-using System.Runtime.InteropServices;
-
 namespace DalreRo
 {
     internal unsafe struct Entropy
     {
         private static readonly byte[] c_entropy = new byte[] { 0x43, 0x79, 0x72, 0x69, 0x4e, 0x69, 0x61, 0x52, 0x65, 0x70, 0x6f, 0x72, 0x74 };
 
-        public static Entropy* Entropy_new()
-        {
-            return (Entropy*)Marshal.AllocHGlobal(sizeof(Entropy));
-        }
-
         public static byte[] Entropy_get(Entropy* entropy)
         {
             return (byte[])c_entropy.Clone();
         }
 
-        public static void* Entropy_delete(Entropy* entropy)
-        {
-            Marshal.FreeHGlobal((IntPtr)entropy);
-            return null;
-        }
+        public static void* Entropy_delete(Entropy* entropy) { return null; }
     }
 
     internal unsafe struct TrialCheck
