@@ -229,26 +229,68 @@ namespace CyriNiaReport.Tests
             dlg.Close();
         }
 
+        // 管理者 (root) の画面: 接続ログを新しい順に表示し、mono-service のサービスを開始・停止する
         [Fact]
-        public void MainWindowListsTheConnectionLogNewestFirstAndReportsTheMissingServiceManager()
+        public void MainWindowListsTheConnectionLogAndStartsAndStopsTheService()
         {
-            SharedData.InitDirectoryPath();
+            PostgresConf db = TestDb.Reset();
+            ListMemberConf members = new ListMemberConf();
+            members.AddMember(new MemberConf(1, "山田", "pass01", "member1@localhost", 0, ""));
+            members.SetMembersToDb(db);
+            File.Delete(MailConfPath);
+            File.Delete(Path.Combine(SharedData.SavePath, "uids"));
             File.Delete(Path.Combine(SharedData.SavePath, "connect"));
+            ServiceTests.Pop("report", true);
             ConnectionLog.AppendRecord(SharedData.SavePath, new ConnectLogRecord(new DateTime(2026, 12, 1, 9, 0, 0), ConnectLogRecord.MessageType.recieve, "member1@localhost", "日報", "X001,Zpass01"));
             ConnectionLog.AppendRecord(SharedData.SavePath, new ConnectLogRecord(new DateTime(2026, 12, 1, 9, 1, 0), ConnectLogRecord.MessageType.send, "member1@localhost", "Re:日報", "登録が完了しました"));
 
             MainForm form = Open(new MainForm());
             ListView list = Field<ListView>(form, "listView");
+            Button connect = Field<Button>(form, "btnConnect");
             Assert.Equal(2, list.Items.Count);
             Assert.Equal("送信", list.Items[0].SubItems[1].Text);
             Assert.Equal("X001,Zpass01", list.Items[1].SubItems[3].Text);
-
-            // Mono には サービスマネージャーも WMI も無い: 状態の確認は NotImplementedException のメッセージになる
-            Call(form, "btnConnect_Click");
-            Assert.Equal(new[] { "The method or operation is not implemented.", "The method or operation is not implemented." }, m_messages);
             Assert.Equal("通信無し", Field<Label>(form, "lblConnectLamp").Text);
-            Assert.True(Field<Button>(form, "btnMailConf").Enabled);
+            Until(() => connect.Enabled);
+
+            // 通信設定が無ければ開始しない
+            Call(form, "btnConnect_Click");
+            Assert.Equal(new[] { "通信設定を行ってください。" }, m_messages);
+            Until(() => connect.Enabled);
+
+            // 通信設定を保存すると開始する。届いている日報は開始直後の受信で接続ログに載る
+            DlgConnectionConf dlg = Open(new DlgConnectionConf());
+            FillLocalServers(dlg, "postgres");
+            Call(dlg, "btnSave_Click");
+            ServiceTests.Send("日報", "X001,Zpass01\nR001,Y20261201\nW 見積,E1\nS1\n//\n");
+            Call(form, "btnConnect_Click");
+            string pid = File.ReadAllText("/tmp/CyriNiaReportService.lock").Trim();
+            Assert.True(Directory.Exists("/proc/" + pid));
+            Assert.Equal("通信中", Field<Label>(form, "lblConnectLamp").Text);
+            Assert.False(Field<Button>(form, "btnMailConf").Enabled);
+            Until(() => connect.Enabled);
+            Assert.Equal("通信終了(&X)", connect.Text);
+            Until(() => list.Items.Count == 4);
+            Assert.Equal("受信", list.Items[1].SubItems[1].Text);
+
+            Call(form, "btnConnect_Click");
+            Assert.False(Directory.Exists("/proc/" + pid));
+            Assert.Equal("通信無し", Field<Label>(form, "lblConnectLamp").Text);
+            Until(() => connect.Enabled);
+            Assert.Equal("通信開始(&S)", connect.Text);
+            Assert.Single(m_messages);
             form.Close();
+        }
+
+        // 画面を動かしながら、条件が成り立つまで最大 60 秒待つ
+        private static void Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 600 && !condition(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(100);
+            }
+            Assert.True(condition());
         }
     }
 }

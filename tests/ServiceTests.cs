@@ -140,7 +140,7 @@ namespace CyriNiaReport.Tests
             return new List<MdrError>();
         }
 
-        private static void Send(string subject, string body)
+        internal static void Send(string subject, string body)
         {
             using (System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient("127.0.0.1", 25))
             {
@@ -149,7 +149,7 @@ namespace CyriNiaReport.Tests
         }
 
         // メールボックスのメールを読む (delete なら削除する)
-        private static List<MimeMessage> Pop(string user, bool delete)
+        internal static List<MimeMessage> Pop(string user, bool delete)
         {
             List<MimeMessage> list = new List<MimeMessage>();
             using (Pop3Client client = new Pop3Client())
