@@ -34,7 +34,8 @@ namespace CyriNiaReportLib
         {
             try
             {
-                if (obj != null)
+                // 代替 (stubs/Excel) のオブジェクトは COM ではないので解放しない
+                if (obj != null && Marshal.IsComObject(obj))
                 {
                     // Releases the runtime wrapper so the spreadsheet process is not held alive by
                     // a lingering reference.
@@ -57,9 +58,17 @@ namespace CyriNiaReportLib
                 // reuse the same instance.
                 if (m_xls_app == null)
                 {
-                    // Throws here if no spreadsheet program is registered for this ProgID.
-                    Type type = Type.GetTypeFromProgID("Excel.Application");
-                    m_xls_app = Activator.CreateInstance(type);
+                    try
+                    {
+                        // Throws here if no spreadsheet program is registered for this ProgID.
+                        Type type = Type.GetTypeFromProgID("Excel.Application");
+                        m_xls_app = Activator.CreateInstance(type);
+                    }
+                    catch (NotImplementedException)
+                    {
+                        // COM の生成ができない (Mono) ときは Excel の代替 (stubs/Excel) を使う
+                        m_xls_app = new Excel.Application();
+                    }
                 }
                 return m_xls_app;
             }
