@@ -7,6 +7,9 @@ using System.Windows.Forms;
 using CyriNiaReportLib;
 using CyriNiaReportLookUp;
 using Npgsql;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.SS.Util;
 using Xunit;
 using static CyriNiaReport.Tests.TestForms;
 
@@ -130,6 +133,38 @@ namespace CyriNiaReport.Tests
 
             for (int i = 0; i < 300 && Directory.GetFiles(pdf_dir, "*.pdf").Length == before; i++) System.Threading.Thread.Sleep(100);
             Assert.Equal(before + 1, Directory.GetFiles(pdf_dir, "*.pdf").Length);
+        }
+
+        [Theory]
+        // 日報: 社員、日付、作業名と時間、合計
+        [InlineData(0, 1, "2026-11-02", "2026-11-02", "", new[] { "Sheet1!A1=テスト商事  社員番号:001  山田", "Sheet1!A2=作業日報（ 2026年 11月 2日）", "Sheet1!B4=見積", "Sheet1!D4=1.5", "Sheet1!E4=1", "Sheet1!L4=2.5", "Sheet1!B5=設計", "Sheet1!L11=5" })]
+        // 全社員・件名 (見積を含む) の 2 か月の月報: 件名ごとの表が 1 枚ずつ、シート "1" と "2" に
+        [InlineData(1, -1, "2026-11-01", "2026-12-31", "見積", new[] { "1!L3=見積", "1!B5=山田 2026年11月", "1!D5=2.5", "1!E5=2.5", "1!B6=鈴木 2026年11月", "2!L3=見積書", "2!B5=鈴木 2026年12月", "2!D5=2.5" })]
+        // エラーログ: 11 月のエラーの行
+        [InlineData(2, -1, "2026-11-20", "2026-12-05", "", new[] { "Sheet1!C1=メッセージ", "Sheet1!A2=20261105 10:00:00", "Sheet1!B2=201", "Sheet1!C2=パスワードが違います。", "Sheet1!D2=001", "Sheet1!E2=3" })]
+        public void ExcelExportWritesThePreviewedReportToTheChosenXls(int second, int mem_id, string start, string end, string subject, string[] expected)
+        {
+            PostgresConf conf = Seed(out ListMemberConf members, out List<GroupRecord> groups);
+            Interrogating inquiry = new Interrogating(1, second, mem_id, DateTime.Parse(start), DateTime.Parse(end), subject);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xls");
+
+            using (PreviewForm form = new PreviewForm(conf, inquiry, members, groups, Load(conf, members, groups, inquiry)[0].Tag))
+            {
+                form.Show();
+                Field<SaveFileDialog>(form, "saveFileDialog").FileName = path;
+                // 保存ダイアログで 保存 を押す。失敗のメッセージは出ず、ビューアーは開いたまま
+                Assert.Empty(Modal(() => Field<Button>(form, "btnExcel").PerformClick(), DialogResult.OK, dialog => dialog.AcceptButton.PerformClick()));
+                Assert.True(form.Visible);
+            }
+
+            using (FileStream stream = File.OpenRead(path))
+            {
+                HSSFWorkbook book = new HSSFWorkbook(stream);
+                Assert.Equal(expected.Select(c => c.Split('!')[0]).Distinct(), Enumerable.Range(0, book.NumberOfSheets).Select(book.GetSheetName));
+                IEnumerable<string> cells = Enumerable.Range(0, book.NumberOfSheets).Select(book.GetSheetAt).SelectMany(sheet => sheet.Cast<IRow>())
+                    .SelectMany(row => row.Cells).Select(c => c.Sheet.SheetName + "!" + new CellReference(c.RowIndex, c.ColumnIndex).FormatAsString() + "=" + c);
+                Assert.Empty(expected.Except(cells));
+            }
         }
 
         [Fact]
