@@ -3,7 +3,6 @@
 // インストールされたサービス CyriNiaReport を、実行中のプログラムのフォルダの CyriNiaReportService.exe と、
 // README の mono-service のコマンドが使うロックファイルとして扱う。
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -115,12 +114,10 @@ namespace System.Management
 
     public class ManagementBaseObject : IDisposable
     {
-        private readonly Dictionary<string, object> m_properties = new Dictionary<string, object>();
-
+        // 引数 (ChangeStartMode の StartMode) は受け取るだけ
         public object this[string name]
         {
-            get { return m_properties[name]; }
-            set { m_properties[name] = value; }
+            set { }
         }
 
         public void Dispose()
