@@ -195,7 +195,8 @@ namespace CyriNiaReport.Tests
                     int index = Enumerable.Range(0, pop.Count).Single(i => pop.GetMessage(i).Subject == title);
                     MimeKit.MimeMessage msg = pop.GetMessage(index);
                     Assert.Equal("member1@localhost", msg.From.Mailboxes.Single().Address);
-                    Assert.Equal(new[] { "report@localhost", "member2@localhost" }, msg.To.Mailboxes.Select(m => m.Address));
+                    // BCC の宛先はどの受信者にも見えない
+                    Assert.Equal(new[] { "report@localhost" }, msg.To.Mailboxes.Select(m => m.Address));
                     Assert.Equal(body, msg.TextBody.Replace("\r", "").Trim());
                     pop.DeleteMessage(index);
                     pop.Disconnect(true);
@@ -226,6 +227,33 @@ namespace CyriNiaReport.Tests
             ds.ReadXml(Path.Combine("Config", "WordSetting.xml"));
             Assert.Equal("テスト商事", ds.Tables["COMPANY"].Rows[0]["Name"]);
             Assert.Equal(new[] { "営業", "会議" }, ds.Tables["GRID"].AsEnumerable().Take(2).Select(r => r["Name"]));
+        }
+
+        [Fact]
+        public void DisplaySettingWithoutWordSettingAddsTheEightColumns()
+        {
+            File.Delete(Path.Combine("Config", "WordSetting.xml"));
+            using (FormMain fm = Start())
+            {
+                Assert.Equal(3, Field<DataGridView>(fm, "dataGridView_Data").Columns.Count);
+                Modal(() => Call(fm, "ToolStripMenuItem_DispSetting_Click"), DialogResult.OK, f =>
+                {
+                    DataGridView grid = Field<DataGridView>(f, "dataGridView_Grid");
+                    for (int i = 0; i < 8; i++)
+                    {
+                        grid.Rows[i].Cells[0].Value = (i + 1).ToString();
+                        grid.Rows[i].Cells[1].Value = "ABCDEFGH"[i].ToString();
+                        grid.Rows[i].Cells[2].Value = c_default_names[i];
+                    }
+                    f.DialogResult = DialogResult.OK;
+                });
+                DataGridView data = Field<DataGridView>(fm, "dataGridView_Data");
+                Assert.Equal(c_default_names, data.Columns.Cast<DataGridViewColumn>().Skip(3).Select(c => c.HeaderText));
+                Row(data, 0, "W", "件名A", "H", "2");
+                Call(fm, "button_ADD_Click");
+                Assert.Equal("W 件名A,H2.00", Lines(fm)[2]);
+                fm.Close();
+            }
         }
 
         [Fact]

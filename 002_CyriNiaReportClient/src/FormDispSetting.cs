@@ -26,6 +26,12 @@ namespace CyriNiaReportClient
             foreach (GridTable gt in new GridTable[] { info.WorkName1, info.WorkName2, info.WorkName3, info.WorkName4,
                                                        info.WorkName5, info.WorkName6, info.WorkName7, info.WorkName8 })
             {
+                // WordSetting.xml が無かったときは空の行
+                if (gt == null)
+                {
+                    this.m_dtGrid.Rows.Add();
+                    continue;
+                }
                 this.m_dtGrid.Rows.Add(gt.Index.ToString(), gt.Tag, gt.Name);
             }
             this.dataGridView_Grid.DataSource = this.m_dtGrid;

@@ -213,8 +213,16 @@ namespace CyriNiaReportClient
                 }
 
                 // The first three grid columns are the designer's UseFlg, W and M, so the eight
-                // configured columns start at index 3. This needs all eight GRID entries to have
-                // been added by CreateDataGridView.
+                // configured columns start at index 3. Without WordSetting.xml at start
+                // CreateDataGridView added none, so the missing columns are added here.
+                if (this.dataGridView_Data.Columns.Count <= col_no + 3)
+                {
+                    // Mono の DataGridView は列幅の自動調整中に列を追加できないため、調整を止めて足す
+                    this.dataGridView_Data.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+                    this.dataGridView_Data.Columns.Add(new DataGridViewTextBoxColumn { SortMode = DataGridViewColumnSortMode.NotSortable });
+                    this.dataGridView_Data.Columns[col_no + 3].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+                    this.dataGridView_Data.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+                }
                 this.dataGridView_Data.Columns[col_no + 3].Name = gt.Tag;
                 this.dataGridView_Data.Columns[col_no + 3].HeaderText = gt.Name;
                 this.dataGridView_Data.Columns[col_no + 3].DataPropertyName = gt.Tag;

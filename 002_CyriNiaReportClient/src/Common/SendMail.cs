@@ -27,17 +27,18 @@ namespace CyriNiaReportClient.Common
             clent.EnableSsl = true;
             Console.WriteLine(clent.Timeout);
 
+            // 送信後に SMTP の接続を閉じる (QUIT)
+            using (clent)
             // MailMessage here takes To as a single address string; a null or malformed value
             // throws before anything is sent.
             using (MailMessage MailMsg = new MailMessage(mailAddress, To, subject, text))
             {
                 if (Bcc != null)
                 {
-                    // Despite the parameter name, each extra address is added to the To line, so
-                    // every recipient sees all the others. A malformed entry throws
-                    // FormatException and nothing is sent.
+                    // Each extra address is a blind copy, so no recipient sees the others. A
+                    // malformed entry throws FormatException and nothing is sent.
                     foreach (string bcc in Bcc.ToArray())
-                        MailMsg.To.Add(new MailAddress(bcc));
+                        MailMsg.Bcc.Add(new MailAddress(bcc));
                 }
 
                 // Send blocks until the server answers or the client timeout expires; SMTP
@@ -59,12 +60,14 @@ namespace CyriNiaReportClient.Common
             clent.EnableSsl = info.SSL;
             Console.WriteLine(clent.Timeout);
 
+            // 送信後に SMTP の接続を閉じる (QUIT)
+            using (clent)
             using (MailMessage MailMsg = new MailMessage(info.MailAddress, info.SendTO, subject, text))
             {
                 if (Bcc != null)
                 {
                     foreach (string bcc in Bcc.ToArray())
-                        MailMsg.To.Add(new MailAddress(bcc));
+                        MailMsg.Bcc.Add(new MailAddress(bcc));
                 }
 
                 clent.Send(MailMsg);
