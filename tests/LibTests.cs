@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using CyriNiaReportLib;
 using Xunit;
 
@@ -40,6 +41,15 @@ namespace CyriNiaReport.Tests
             Assert.Equal(302, Error(() => Report(day, "e").SetDB(conf, Define.DbMnp.update)));
             Assert.Equal(303, Error(() => Report(day).SetDB(conf, Define.DbMnp.delete)));
             Assert.Equal(304, Error(() => Report(day).SetDB(new PostgresConf("127.0.0.1", false, "5432", "postgres", "wrong"), Define.DbMnp.delete)));
+
+            // 詳細の無い日報は一覧に入らない
+            using (MngrDb db = new MngrDb(conf))
+            using (Npgsql.NpgsqlCommand cmd = new Npgsql.NpgsqlCommand("INSERT INTO dly_reports(mem_id, dly_date, rcv_mail_id) VALUES(1, :d, 7);"))
+            {
+                cmd.Parameters.AddWithValue("d", NpgsqlTypes.NpgsqlDbType.Date, day);
+                db.ExecuteNonQuery(cmd);
+                Assert.Empty(DailyReport.GetDalilyReport(db, -1, day));
+            }
         }
 
         static DailyReport Extract(string body, out int result, out bool sum_differs, out string line, out string errors, out string warnings)
@@ -102,6 +112,9 @@ namespace CyriNiaReport.Tests
             Assert.Equal(Holiday.DayTypes.substitute, Holiday.GetHoliday(new DateTime(2026, 5, 6)).Type);
             Assert.Equal(Holiday.DayTypes.substitute, Holiday.GetHoliday(new DateTime(2025, 11, 24)).Type);
             Assert.Equal("国民の休日", Holiday.GetHoliday(new DateTime(2009, 9, 22)).Name);
+            Assert.Equal("春分の日", Holiday.GetHoliday(new DateTime(2026, 3, 20)).Name);
+            Assert.Equal("国民の休日", Holiday.GetHoliday(new DateTime(2026, 9, 22)).Name);
+            Assert.Equal("秋分の日", Holiday.GetHoliday(new DateTime(2026, 9, 23)).Name);
 
             DateTime vacation = new DateTime(2026, 12, 28);
             Assert.False(Holiday.IsHoliday(conf, vacation));
@@ -137,6 +150,29 @@ namespace CyriNiaReport.Tests
             Assert.Equal("s0", log.LogList[0].Subject);
             log.Read(SharedData.SavePath);
             Assert.Equal(500, log.LogList.Count);
+
+            // 無いフォルダへは待ち続けずにエラー 207
+            Task<int> missing = Task.Run(() => Error(() => ConnectionLog.AppendRecord(Path.Combine(SharedData.SavePath, "none"), log.LogList[0])));
+            Assert.True(missing.Wait(10000));
+            Assert.Equal(207, missing.Result);
+        }
+
+        [Fact]
+        public void ReceivedMailIsStoredWithTheTextOfANestedPartAndReadBack()
+        {
+            PostgresConf conf = TestDb.Reset();
+            MimeKit.MimeMessage mail = new MimeKit.MimeMessage();
+            mail.From.Add(MimeKit.MailboxAddress.Parse("member1@localhost"));
+            mail.Subject = "日報";
+            MimeKit.Multipart alternative = new MimeKit.Multipart("alternative") { new MimeKit.TextPart("plain") { Text = "X001,Zpass01" }, new MimeKit.TextPart("html") { Text = "<p>X001</p>" } };
+            mail.Body = new MimeKit.Multipart("mixed") { alternative, new MimeKit.MimePart("application", "octet-stream") { Content = new MimeKit.MimeContent(new MemoryStream(new byte[] { 1 })) } };
+            using (MngrDb db = new MngrDb(conf))
+            {
+                int id = RecieveMail.Append(db, new OpenPop.Mime.Message(mail));
+                // 同じ接続で続けて読める
+                Assert.Equal("X001,Zpass01", new RecieveMail().GetMessage(db, id).Text);
+                Assert.Equal("member1@localhost", new RecieveMail().GetMessage(db, id).Address);
+            }
         }
 
         [Fact]

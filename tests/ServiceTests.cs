@@ -42,6 +42,7 @@ namespace CyriNiaReport.Tests
             Send("参照", "X001,Zpass01\nR002,Y20261201\nR003,Y20261201\n//\n");
             Send("誤り", "X001,Zpass02\nR001,Y20261202\nW 見積,E1\nS1\n//\n");
             Assert.Equal(3, WaitFor("report", 3).Count);
+            SaveWithoutFrom("nofrom", "hello");
 
             // README の起動方法: mono-service -l:<lock file> <output folder>/CyriNiaReportService.exe、SIGTERM で停止
             string lock_file = Path.Combine(Path.GetTempPath(), "cyrinia-service-test.lock");
@@ -54,7 +55,7 @@ namespace CyriNiaReport.Tests
             for (int i = 0; i < 300 && Directory.Exists("/proc/" + pid); i++) Thread.Sleep(100);
             Assert.False(Directory.Exists("/proc/" + pid));
 
-            Assert.Equal(3L, TestDb.Scalar(m_conf.DbConf, "SELECT count(*) FROM rcv_mails;"));
+            Assert.Equal(4L, TestDb.Scalar(m_conf.DbConf, "SELECT count(*) FROM rcv_mails;"));
             Assert.Equal("1:2026-12-01:1", TestDb.Scalar(m_conf.DbConf, "SELECT mem_id || ':' || dly_date || ':' || rcv_mail_id FROM dly_reports;"));
             Assert.Equal("見積:客先A:100,250,0;設計::0,0,450", TestDb.Scalar(m_conf.DbConf,
                 "SELECT string_agg(subject || ':' || memo || ':' || t0 || ',' || t2 || ',' || t3, ';' ORDER BY t3) FROM dly_report_details;"));
@@ -65,21 +66,23 @@ namespace CyriNiaReport.Tests
             Assert.Contains(c_report.Replace("Zpass01", "Z********").Trim(), text.Replace("\r\n", "\n"));
             Assert.DoesNotContain("pass01", text);
             Assert.Equal(new[] { "20261201.png", "202612.png" }, replies[1].Attachments.Select(a => a.ContentDisposition.FileName));
+            Assert.Contains("--" + replies[1].Body.ContentType.Boundary + "--", Raw("member1", 1));
             Assert.DoesNotContain("見つかりません", replies[1].TextBody);
 
-            Assert.Equal("1201:1:3", TestDb.Scalar(m_conf.DbConf, "SELECT string_agg(err_id || ':' || mem_id || ':' || mail_id, ';') FROM errors;"));
+            // From の無いメールも保存され、本文の誤りだけが記録される
+            Assert.Equal("1201:1:3;1202:-1:4", TestDb.Scalar(m_conf.DbConf, "SELECT string_agg(err_id || ':' || mem_id || ':' || mail_id, ';' ORDER BY mail_id) FROM errors;"));
             ConnectionLog log = new ConnectionLog();
             log.Read(SharedData.SavePath);
-            Assert.Equal(new[] { "受信 日報", "受信 参照", "受信 誤り", "送信 Re 日報", "送信 Re 参照" },
+            Assert.Equal(new[] { "受信 日報", "受信 参照", "受信 誤り", "受信 nofrom", "送信 Re 日報", "送信 Re 参照" },
                 log.LogList.Select(r => r.Type + " " + r.Subject));
-            Assert.All(log.LogList, r => Assert.Equal("member1@localhost", r.Address));
-            Assert.Contains("X001,Z********", log.LogList[3].Body);
+            Assert.Equal(new[] { "member1@localhost", "" }, log.LogList.Select(r => r.Address).Distinct());
+            Assert.Contains("X001,Z********", log.LogList[4].Body);
         }
 
         [Fact]
         public void HeaderLineInsertsUpdatesOrDeletesTheDayAndABadHeaderIsOnlyLogged()
         {
-            Assert.Empty(Parse("新規", c_report));
+            Assert.Empty(Parse("新規", c_report + ".メモ\n.\n.\n"));
             Assert.Equal(new[] { 1204 }, Parse("二重", c_report).Select(e => e.Num));
             Assert.Equal(2L, TestDb.Scalar(m_conf.DbConf, "SELECT count(*) FROM dly_report_details;"));
 
@@ -96,6 +99,8 @@ namespace CyriNiaReport.Tests
 
             List<MimeMessage> replies = WaitFor("member1", 4);
             Assert.Equal(new[] { "Re 新規", "Re 二重", "Re 更新", "Re 削除" }, replies.Select(m => m.Subject));
+            // 点で始まる行もそのまま返る
+            Assert.Contains("//\n.メモ\n.\n.", replies[0].TextBody.Replace("\r\n", "\n"));
             Assert.Contains("をDB へ登録中にエラーが起きました。", replies[1].TextBody);
             Assert.Contains("301:", replies[1].TextBody);
             Assert.Contains("更新が完了しました", replies[2].TextBody);
@@ -119,7 +124,7 @@ namespace CyriNiaReport.Tests
             Assert.Contains("作業内容が書かれていません。", replies[0].TextBody);
             Assert.DoesNotContain("完了しました", replies[0].TextBody);
             Assert.Contains("登録が完了しました", replies[1].TextBody);
-            Assert.DoesNotContain("合計値", replies[1].TextBody);
+            Assert.Contains("作業時間の合計値が合計値 S と異なります", replies[1].TextBody);
         }
 
         // member1 からのメールを ParseMessage に渡し、投げられたエラーを返す
@@ -167,6 +172,31 @@ namespace CyriNiaReport.Tests
                 client.Disconnect(true);
             }
             return list;
+        }
+
+        // メールボックスの index 番目のメールを MIME の区切りも含めてそのまま読む
+        private static string Raw(string user, int index)
+        {
+            using (Pop3Client client = new Pop3Client())
+            {
+                client.Connect("127.0.0.1", 110, SecureSocketOptions.None);
+                client.Authenticate(user, user);
+                using (StreamReader reader = new StreamReader(client.GetStream(index)))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+
+        // From の無いメールを report の受信箱に直接置く (postfix は From を足すため)
+        private static void SaveWithoutFrom(string subject, string body)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("doveadm", "save -u report") { UseShellExecute = false, RedirectStandardInput = true }))
+            {
+                p.StandardInput.Write("To: report@localhost\nSubject: " + subject + "\n\n" + body + "\n");
+                p.StandardInput.Close();
+                Assert.True(p.WaitForExit(30000));
+            }
         }
 
         private static List<MimeMessage> WaitFor(string user, int count)

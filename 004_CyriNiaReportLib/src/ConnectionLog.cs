@@ -284,12 +284,12 @@ namespace CyriNiaReportLib
             {
                 try
                 {
-                    // Any IOException, including a sharing lock held by another process, is
-                    // retried every 300 ms with no limit, so the call can wait indefinitely. Other
-                    // exceptions end the loop as code 207.
+                    // An IOException such as a sharing lock held by another process is retried
+                    // every 300 ms with no limit. A missing file or folder and other exceptions
+                    // end the loop as code 207.
                     fs = File.Open(file, fmode, faccess, fshare);
                 }
-                catch (IOException)
+                catch (IOException e) when (!(e is FileNotFoundException) && !(e is DirectoryNotFoundException))
                 {
                     Thread.Sleep(c_file_wait_time);
                     continue;

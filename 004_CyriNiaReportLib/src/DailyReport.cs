@@ -560,11 +560,15 @@ namespace CyriNiaReportLib
                 }
             }
 
-            // GetDailyReportDetails returns null for a report that has no matching detail rows.
+            // GetDailyReportDetails returns null for a report that has no matching detail rows,
+            // and that report is left out.
             for (int i = 0; i < dly_id_list.Count; i++)
             {
                 DailyReport daily_report = GetDailyReportDetails(data_base, mem_id_list[i], dly_id_list[i], rcv_mail_id_list[i], work_date);
-                result.Add(daily_report);
+                if (daily_report != null)
+                {
+                    result.Add(daily_report);
+                }
             }
             return result;
         }

@@ -283,6 +283,7 @@ namespace CyriNiaReportLib
                 str = PrintMethods.GetFNumText(sum);
                 PrintMethods.DrawStringInBounds(e.Graphics, str, font, Brushes.Black, layout, PrintMethods.TextPosX.right, PrintMethods.TextPosY.center);
             }
+            pen.Dispose();
             m_current_page_number++;
         }
 
@@ -619,6 +620,7 @@ namespace CyriNiaReportLib
                     str = PrintMethods.GetFNumText(sum);
                     PrintMethods.DrawStringInBounds(g, str, font, Brushes.Black, layout, PrintMethods.TextPosX.right, PrintMethods.TextPosY.center);
                 }
+                pen.Dispose();
                 bmp.Save(file_path, image_format);
             }
         }

@@ -187,6 +187,7 @@ namespace CyriNiaReportLib
                 {
                     m_current_page_number++;
                 }
+                pen_line.Dispose();
             }
             finally
             {
@@ -265,12 +266,14 @@ namespace CyriNiaReportLib
                             string range = MngrExcel.CovertCellIndexStr(2, err_idx + 1);
                             mng_excel.SetValue(range, err.Message);
                         }
-                        // 社員番号
+                        // 社員番号 (印刷と同じく、無ければ空欄)
+                        if (err.MemberId > 0)
                         {
                             string range = MngrExcel.CovertCellIndexStr(3, err_idx + 1);
                             mng_excel.SetValue(range, err.MemberId.ToString("D3"));
                         }
                         // 受信番号
+                        if (err.RcvMailId > 0)
                         {
                             string range = MngrExcel.CovertCellIndexStr(4, err_idx + 1);
                             mng_excel.SetValue(range, err.RcvMailId.ToString());

@@ -381,7 +381,8 @@ namespace CyriNiaReportLib
 
 				// start_index holds the row where this page resumes. The first row on a page is
 				// always drawn, even if it is too tall, so a single oversized row cannot loop
-				// forever across blank pages.
+				// forever across blank pages. A table that starts below another table on the page
+				// (its header lower than the page's first table) sends even its first row on.
 				int start_index = m_cur_seq_index;
 				// m_cur_seq_index is a field, so after a page break the next call carries on from
 				// the row that did not fit.
@@ -393,7 +394,7 @@ namespace CyriNiaReportLib
 					// cell in this row.
 					rect = PrintMethods.GetTextRect(e.Graphics, font, rect, conv_data.Keys[m_cur_seq_index]);
 
-					if (start_index != m_cur_seq_index)
+					if (start_index != m_cur_seq_index || start_y_list[0] > e.MarginBounds.Y + 29)
 					{
 						//次ページに送る場合
 						if ((int)rect.Bottom > e.MarginBounds.Bottom)
@@ -489,8 +490,16 @@ namespace CyriNiaReportLib
 				}	//for (; m_cur_seq_index < conv_data.Keys.Count; m_cur_seq_index++)
 
 				// The totals row is drawn only once the last row is placed. Then the sums and row
-				// index are reset so the next table starts from zero.
-				if (m_cur_seq_index >= conv_data.Keys.Count)
+				// index are reset so the next table starts from zero. A totals row that does not fit
+				// below the rows of this page goes to the next page under the header.
+				if (m_cur_seq_index >= conv_data.Keys.Count && start_index != m_cur_seq_index
+					&& (int)(m_start_y + c_cell_y_length) > e.MarginBounds.Bottom)
+				{
+					e.HasMorePages = true;
+					m_start_y = 0;
+					++m_current_page_number;
+				}
+				else if (m_cur_seq_index >= conv_data.Keys.Count)
 				{
 					//列の合計
 					if (!m_is_calc_for_print)
@@ -525,6 +534,7 @@ namespace CyriNiaReportLib
 					m_x_sum_list = Enumerable.Repeat<float>(0, 32).ToArray();
 					m_cur_seq_index = 0;
 				}
+				pen.Dispose();
 			}	//using (Font font = new Font(c_font_name, 8f))
 		}
 		/// <summary>
@@ -1522,6 +1532,7 @@ namespace CyriNiaReportLib
 						designer.DrawLine(pen, new PointF(start_x_list[k], y), new PointF(start_x_list[k], y + cell_y_length));
 					}
 				}
+				pen.Dispose();
 				canvas.Save(file_path, image_format);
 			}	//using (Bitmap canvas = new Bitmap((int)(Math.Ceiling(x)), (int)(Math.Ceiling(height))))
 		}

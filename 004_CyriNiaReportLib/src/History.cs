@@ -99,6 +99,12 @@ namespace CyriNiaReportLib
 		    {
 			    m_history_list.Add(str);
 		    }
+
+		    // 最大件数を超えた古いものを削除
+		    if(m_history_list.Count > m_max_history_count)
+		    {
+			    m_history_list.RemoveRange(m_max_history_count, m_history_list.Count - m_max_history_count);
+		    }
 	    }
 
 	    /// <summary>

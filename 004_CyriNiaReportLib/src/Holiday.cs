@@ -149,8 +149,9 @@ namespace CyriNiaReportLib
         // 春分の日
         private static int SpringEquinoxDay(int year)
         {
-            // 99 is returned for years outside 1948-2013, so no March or September day ever
-            // matches and no equinox holiday is reported for those years.
+            // 99 is returned for years outside 1948-2099, the range of these formulas, so no
+            // March or September day ever matches and no equinox holiday is reported for those
+            // years.
             int day;
 
             if (year <= 1947)
@@ -163,7 +164,7 @@ namespace CyriNiaReportLib
                 // the fraction rather than rounding.
                 day = (int)(20.8357 + 0.242194 * (year - 1980) - (int)((year - 1983) / 4));
             }
-            else if (year <= 2013)
+            else if (year <= 2099)
             {
                 day = (int)(20.8431 + 0.242194 * (year - 1980) - (int)((year - 1980) / 4));
             }
@@ -188,7 +189,7 @@ namespace CyriNiaReportLib
             {
                 day = (int)(23.2588 + 0.242194 * (year - 1980) - (int)((year - 1983) / 4));
             }
-            else if (year <= 2013)
+            else if (year <= 2099)
             {
                 day = (int)(23.2488 + 0.242194 * (year - 1980) - (int)((year - 1980) / 4));
             }
@@ -202,7 +203,7 @@ namespace CyriNiaReportLib
 
 
 		private static readonly DateTime c_national_holiday_date   = new DateTime(1948, 7, 20);
-		private static readonly DateTime c_substitue_holiday_date  = new DateTime(1973, 7, 12);
+		private static readonly DateTime c_substitue_holiday_date  = new DateTime(1973, 4, 12);
 
 		// 国民の祝日
 		public static Holiday GetHoliday(DateTime date_time)

@@ -181,6 +181,10 @@ namespace CyriNiaReportLib
                     throw new MdrException(702, ne.Message);
                 }
             }
+            catch (MdrException e)
+            {
+                throw e;
+            }
             catch (Exception e)
             {
                 throw new MdrException(703, e.Message);
@@ -233,6 +237,10 @@ namespace CyriNiaReportLib
                 {
                     throw new MdrException(706, ne.Message);
                 }
+            }
+            catch (MdrException e)
+            {
+                throw e;
             }
             catch (Exception e)
             {

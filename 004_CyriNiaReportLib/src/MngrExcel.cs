@@ -222,7 +222,7 @@ namespace CyriNiaReportLib
             int      sheet_count = (int)GetProperty(Sheets, "Count");
 
             // A sheet is added only when the requested number is past the current count; otherwise
-            // the cached sheet is just renamed.
+            // the existing sheet of that number becomes the cached sheet.
             if (sheet_num > sheet_count)
             {
                 object work = m_xls_sheet;
@@ -236,6 +236,14 @@ namespace CyriNiaReportLib
                 param[3] = Type.Missing;
 
                 m_xls_sheet = InvokeMember(Sheets, "Add", param);
+
+                ReleaseComObject(ref work);
+            }
+            else
+            {
+                object work = m_xls_sheet;
+
+                m_xls_sheet = GetProperty(Sheets, "Item", new object[] { sheet_num });
 
                 ReleaseComObject(ref work);
             }

@@ -67,18 +67,18 @@ namespace CyriNiaReportLib
 
                             // 受信 log を push back する
                             string body = RecieveMail.GetText(message.MessagePart);
-                            // A null subject is logged as an empty string.
+                            // A null subject, or a missing From header, is logged as an empty string.
                             string subject = (message.Headers.Subject == null) ? "" : message.Headers.Subject;
-                            ConnectLogRecord record = new ConnectLogRecord(System.DateTime.Now, ConnectLogRecord.MessageType.recieve, message.Headers.From.Address, subject, body);
+                            string from = (message.Headers.From == null) ? "" : message.Headers.From.Address;
+                            ConnectLogRecord record = new ConnectLogRecord(System.DateTime.Now, ConnectLogRecord.MessageType.recieve, from, subject, body);
                             personal_log.LogList.Add(record);
 
                             // 最大受信数超えたら for から抜ける
                             if (recieve_mail_list.Count >= c_max_recieve_mail_count)
                             {
                                 // After an early break, UIDs further down the server list are
-                                // never blanked in the snapshot. If they were already seen, the
-                                // loop below removes them from seen_uids, and they will be fetched
-                                // again on a later call.
+                                // never blanked in the snapshot, so the loop below also checks the
+                                // server list before removing a seen UID.
                                 break;
                             }
                         }
@@ -100,9 +100,10 @@ namespace CyriNiaReportLib
                     // きれいになっていない uids を削除する
                     foreach (string uid in uids_shadow)
                     {
-                        // Only UIDs that were not blanked reach the removal. UIDs added during
-                        // this call are not in the snapshot, so they are never removed.
-                        if (uid != "")
+                        // Only UIDs that were not blanked and are not on the server reach the
+                        // removal. UIDs added during this call are not in the snapshot, so they
+                        // are never removed.
+                        if (uid != "" && !uids.Contains(uid))
                         {
                             int index = seen_uids.BinarySearch(uid);
                             if (index >= 0)

@@ -401,9 +401,9 @@ namespace CyriNiaReportLib
 			else
 			{
 				outstr += body;
-				// A body line holding a single dot is doubled so the server does not take it as
-				// the end of DATA.
-				outstr = outstr.Replace("\r\n.\r\n", "\r\n..\r\n");
+				// The dot at the start of every body line is doubled, so the server neither takes
+				// a line holding a single dot as the end of DATA nor drops the leading dot.
+				outstr = outstr.Replace("\r\n.", "\r\n..");
 			}
 
 			res = ServerAccess(stream, outstr, false);
@@ -427,6 +427,8 @@ namespace CyriNiaReportLib
 						AttachmentFile(stream, attachment_file_keyword, str[0], str[1]);
 					}
 				}
+				// 最後の区切り
+				ServerAccess(stream, "\r\n--" + attachment_file_keyword + "--\r\n", false);
 			}
 
 			res = ServerAccess(stream, "\r\n.\r\n", true);
@@ -451,7 +453,7 @@ namespace CyriNiaReportLib
 					// Waits out the rest of the five-second spacing since the last session ended,
 					// measured in milliseconds from 100 ns ticks. For example, 2000 ms since the
 					// last send gives a 3000 ms sleep.
-					long wait = (long)System.Math.Round(c_send_interval - (((DateTime.Now.Ticks - (long)m_last_tick) / 10000.0) % 100000.0));
+					long wait = (long)System.Math.Round(c_send_interval - ((DateTime.Now.Ticks - (long)m_last_tick) / 10000.0));
 					if (wait > 0)
 					{
 						Thread.Sleep((int)wait);
@@ -520,7 +522,7 @@ namespace CyriNiaReportLib
 				Stream stream = null;
 				try
 				{
-					long wait = (long)System.Math.Round(c_send_interval - (((DateTime.Now.Ticks - (long)m_last_tick) / 10000.0) % 100000.0));
+					long wait = (long)System.Math.Round(c_send_interval - ((DateTime.Now.Ticks - (long)m_last_tick) / 10000.0));
 					if (wait > 0)
 					{
 						Thread.Sleep((int)wait);

@@ -24,19 +24,29 @@ namespace CyriNiaReportLib
             if (string.IsNullOrEmpty(text))
             {
                 string str = "a";
-                StringFormat sfmt = new StringFormat();
-                CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, str.Length) };
-                sfmt.SetMeasurableCharacterRanges(ranges);
-                Region[] regions = graphics.MeasureCharacterRanges(str, font, rect, sfmt);
-                return regions[0].GetBounds(graphics);
+                using (StringFormat sfmt = new StringFormat())
+                {
+                    CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, str.Length) };
+                    sfmt.SetMeasurableCharacterRanges(ranges);
+                    Region[] regions = graphics.MeasureCharacterRanges(str, font, rect, sfmt);
+                    using (Region region = regions[0])
+                    {
+                        return region.GetBounds(graphics);
+                    }
+                }
             }
             else
             {
-                StringFormat sfmt = new StringFormat();
-                CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, text.Length) };
-                sfmt.SetMeasurableCharacterRanges(ranges);
-                Region[] regions = graphics.MeasureCharacterRanges(text, font, rect, sfmt);
-                 return regions[0].GetBounds(graphics);
+                using (StringFormat sfmt = new StringFormat())
+                {
+                    CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, text.Length) };
+                    sfmt.SetMeasurableCharacterRanges(ranges);
+                    Region[] regions = graphics.MeasureCharacterRanges(text, font, rect, sfmt);
+                    using (Region region = regions[0])
+                    {
+                        return region.GetBounds(graphics);
+                    }
+                }
             }
         }
 
@@ -236,6 +246,11 @@ namespace CyriNiaReportLib
 					{
 						separated_strings.Add(sep_str);
 					}
+					sfmt.Dispose();
+					foreach (Region char_area in char_areas)
+					{
+						char_area.Dispose();
+					}
 
 					if (have_to_shrink)
 					{
@@ -245,11 +260,11 @@ namespace CyriNiaReportLib
 						}
 						else
 						{
-							// 小さいので仕方がないので都合よく表示
-							break;
+							// 小さいので仕方がないので都合よく表示 (分かれた文字列の位置で描く)
+							have_to_shrink = false;
 						}
 					}
-					else
+					if (!have_to_shrink)
 					{
 						can_draw = true;
 

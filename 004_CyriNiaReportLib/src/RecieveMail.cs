@@ -41,7 +41,7 @@ namespace CyriNiaReportLib
             string subject = rcv_mail.Headers.Subject;
             // 送信メールアドレス
             string address = "";
-            if (rcv_mail.Headers.From.HasValidMailAddress)
+            if (rcv_mail.Headers.From != null && rcv_mail.Headers.From.HasValidMailAddress)
             {
                 address = rcv_mail.Headers.From.MailAddress.Address;
             }
@@ -97,11 +97,13 @@ namespace CyriNiaReportLib
         {
             string sql = String.Format(
                 "SELECT * FROM {0} WHERE rcv_mail_id = {1};", c_rcv_mail_table, rcv_mail_id);
-            NpgsqlDataReader reader = data_base.ExecuteReader(sql);
             MailData data = null;
-            if (reader.Read() && reader.FieldCount > 0)
+            using (NpgsqlDataReader reader = data_base.ExecuteReader(sql))
             {
-                data = new MailData((int)reader[0], (string)reader[1], (string)reader[2], (string)reader[3]);
+                if (reader.Read() && reader.FieldCount > 0)
+                {
+                    data = new MailData((int)reader[0], (string)reader[1], (string)reader[2], (string)reader[3]);
+                }
             }
             return data;
         }
@@ -122,6 +124,15 @@ namespace CyriNiaReportLib
                     {
                         bodyText = RecieveMail.GetText(part);
                         break;
+                    }
+                    // 入れ子の multipart (mixed の中の alternative など) の中も探す
+                    if (part.IsMultiPart)
+                    {
+                        bodyText = RecieveMail.GetText(part);
+                        if (bodyText != "")
+                        {
+                            break;
+                        }
                     }
                 }
             }

@@ -528,7 +528,7 @@ namespace CyriNiaReportService
 
                 System.Threading.Thread.Sleep(200);
                 string to = "";
-                if (msg.Headers.From.HasValidMailAddress)
+                if (msg.Headers.From != null && msg.Headers.From.HasValidMailAddress)
                 {
                     to = msg.Headers.From.Address;
                 }
@@ -547,7 +547,7 @@ namespace CyriNiaReportService
                 {
                     subject = "Re " + mail_subject;
                     body = string.Format(
-                        "メールｄｅレポートより送信\n\n{0}\n{1}\n{2}\nOriginal Message--------------------\n\n{3}\n", okr, et, ew, reply_text);
+                        "メールｄｅレポートより送信\n\n{0}\n{1}\n{2}\nOriginal Message--------------------\n\n{3}\n", okr, et, eu + ew, reply_text);
                 }
                 else
                 {
@@ -555,12 +555,12 @@ namespace CyriNiaReportService
                     if (user_dr.Count > 0)
                     {
                         body = string.Format(
-                            "メールｄｅレポートより送信\n\n{0}が完了しました。\n\n{1}\nOriginal Message--------------------\n\n{2}", Define.GetDbMnpString(dbmnp), ew, reply_text);
+                            "メールｄｅレポートより送信\n\n{0}が完了しました。\n\n{1}\nOriginal Message--------------------\n\n{2}", Define.GetDbMnpString(dbmnp), eu + ew, reply_text);
                     }
                     else
                     {
                         body = string.Format(
-                            "メールｄｅレポートより送信\n\n{0}\nOriginal Message--------------------\n\n{1}", ew, reply_text);
+                            "メールｄｅレポートより送信\n\n{0}\nOriginal Message--------------------\n\n{1}", eu + ew, reply_text);
                     }
                 }
 

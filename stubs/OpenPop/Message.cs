@@ -78,7 +78,8 @@ namespace OpenPop.Mime.Header
                 from = mailbox;
                 break;
             }
-            From = new RfcMailAddress(from);
+            // OpenPop と同じく From ヘッダが無ければ null
+            From = message.Headers.Contains(HeaderId.From) ? new RfcMailAddress(from) : null;
         }
 
         public string Subject { get; private set; }
