@@ -198,8 +198,11 @@ namespace CyriNiaReport.Tests
         public void DisplaySettingIsSavedAndShownAgain()
         {
             PostgresConf conf = TestDb.Reset();
+            // 一覧に無い画像の種類が保存されていれば既定の種類を選ぶ
+            new DisplaySetting().SetDb(conf, "", DisplaySetting.DefaultWorkNameArray, DisplaySetting.DefaultWorkShortNameArray, "tiff");
 
             DlgDisplaySetting dlg = Open(new DlgDisplaySetting(conf));
+            Assert.Equal(DisplaySetting.DefaultImageType, Field<ComboBox>(dlg, "combImageType").Text);
             SetText(dlg, "tboxCompayName", "テスト商事");
             SetText(dlg, "tboxWork8Short", "調査");
             Field<ComboBox>(dlg, "combImageType").SelectedItem = "jpg";

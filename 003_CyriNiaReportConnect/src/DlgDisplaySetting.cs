@@ -64,7 +64,7 @@ namespace CyriNiaReportConnect
                 }
                 else
                 {
-                    this.combImageType.SelectedText = DisplaySetting.DefaultImageType;
+                    this.combImageType.SelectedItem = DisplaySetting.DefaultImageType;
                 }
             }
             catch (MdrException mdrExp)
@@ -149,6 +149,8 @@ namespace CyriNiaReportConnect
                       workShortNameArray,
                       this.combImageType.Text
                       );
+                // 保存できたときだけ閉じる (失敗したときは入力を残して、やり直せるようにする)
+                this.Close();
             }
             catch (MdrException mdrExp)
             {
@@ -171,9 +173,6 @@ namespace CyriNiaReportConnect
                 // This sits in finally so the ban set before the try is lifted even when SetDb
                 // throws.
                 Program.PermitKillByRegidentProgram();
-                // Closes the dialog whether or not the save succeeded, so after a failure the
-                // edits are gone once the message box is dismissed.
-                this.Close();
             }
         }
 
@@ -208,7 +207,7 @@ namespace CyriNiaReportConnect
             this.tboxWork7Short.Text = DisplaySetting.DefaultWorkShortNameArray[6];
             this.tboxWork8Short.Text = DisplaySetting.DefaultWorkShortNameArray[7];
 
-            this.combImageType.SelectedText = DisplaySetting.DefaultImageType;
+            this.combImageType.SelectedItem = DisplaySetting.DefaultImageType;
         }
 
         private Boolean CheckData()

@@ -81,6 +81,8 @@ namespace CyriNiaReportConnect
             try
             {
                 members.SetMembersToDb(this.m_db_conf);
+                // 保存できたときだけ閉じる (失敗したときは入力を残す)
+                this.Close();
             }
             catch (MdrException mdrExp)
             {
@@ -93,7 +95,6 @@ namespace CyriNiaReportConnect
             finally
             {
                 Program.PermitKillByRegidentProgram();
-                this.Close();
             }
         }
     }

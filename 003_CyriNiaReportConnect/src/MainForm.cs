@@ -48,8 +48,9 @@ namespace CyriNiaReportConnect
 
 		private void btnMailConf_Click (object sender, EventArgs e)
 		{
-			var dlg = new DlgConnectionConf ();
-			dlg.ShowDialog(this);
+			using (var dlg = new DlgConnectionConf ()) {
+				dlg.ShowDialog(this);
+			}
 		}
 
 		private void btnMemberConf_Click (object sender, EventArgs e)
@@ -66,8 +67,9 @@ namespace CyriNiaReportConnect
 				return;
 			}
 
-			var dlg = new DlgMemberConf(conf_data.DbConf);
-			dlg.ShowDialog(this);
+			using (var dlg = new DlgMemberConf(conf_data.DbConf)) {
+				dlg.ShowDialog(this);
+			}
 		}
 
 		private void btnConnect_Click (object sender, EventArgs e)
@@ -132,8 +134,9 @@ namespace CyriNiaReportConnect
 		private void btnUserIdAndNumber_Click (object sender, EventArgs e)
 		{
 			// ユーザID＆軽減税率登録番号の設定
-			var dlg = new DlgUserIdAndNumConf ();
-			dlg.ShowDialog (this);
+			using (var dlg = new DlgUserIdAndNumConf ()) {
+				dlg.ShowDialog (this);
+			}
 		}
 
 		private void btnDisplaySetting_Click(object sender, EventArgs e)
@@ -148,8 +151,9 @@ namespace CyriNiaReportConnect
 				return;
 			}
 
-			var dlg = new DlgDisplaySetting(conf_data.DbConf);
-			dlg.ShowDialog(this);
+			using (var dlg = new DlgDisplaySetting(conf_data.DbConf)) {
+				dlg.ShowDialog(this);
+			}
 		}
 
 		private void ChangeServiceStartMode (string exec_service, string start_mode)
@@ -157,8 +161,12 @@ namespace CyriNiaReportConnect
 			// サービスのオブジェクトを操作
 			var service_obj_path = string.Format ("Win32_Service.Name='{0}'", c_serviece_name);
 			using (var service = new ManagementObject (service_obj_path)) {
-				// サービスのコール
-				service.InvokeMethod (exec_service, null, null);
+				// サービスのコール (戻り値 ReturnValue が 0 でなければ失敗)
+				using (var result = service.InvokeMethod (exec_service, null, null)) {
+					if (Convert.ToUInt32 (result ["ReturnValue"]) != 0) {
+						throw new InvalidOperationException (string.Format ("{0} が失敗しました。(ReturnValue = {1})", exec_service, result ["ReturnValue"]));
+					}
+				}
 				var args = service.GetMethodParameters ("ChangeStartMode");
 				args ["StartMode"] = start_mode;
 				service.InvokeMethod ("ChangeStartMode", args, null);
@@ -186,6 +194,7 @@ namespace CyriNiaReportConnect
 						if (m_admin_right) {
 							btnConnect.Enabled = false;
 							Thread thread = new Thread(WaitUntilRunning);
+							thread.IsBackground = true;
 							thread.Start ();
 						}
 
@@ -204,6 +213,7 @@ namespace CyriNiaReportConnect
 						if (m_admin_right) {
 							btnConnect.Enabled = false;
 							Thread thread = new Thread(WaitUntilStopped);
+							thread.IsBackground = true;
 							thread.Start ();
 						}
 
@@ -229,8 +239,9 @@ namespace CyriNiaReportConnect
 		private void ServieceSwitchPending (ServiceControllerStatus status)
 		{
 			var flag = false;
-			// Polls every 500 ms and returns only once the status equals the target. A service
-			// that never reaches it keeps this thread looping.
+			// Polls every 500 ms and returns once the status equals the target, or once the form
+			// is closed. A service that never reaches it keeps this background thread looping
+			// while the form is open.
 			do {
 				// 500ミリ秒待つ
 				Thread.Sleep (500);
@@ -239,10 +250,12 @@ namespace CyriNiaReportConnect
 				using (ServiceController controller = new ServiceController (c_serviece_name)) {
 					flag = (controller.Status == status);
 				}
-			} while (flag != true);	// 作動するまでループ
+			} while (flag != true && !IsDisposed);	// 作動するまでループ
 
 			// サービス書き換えボタンを操作可能にする
-			BtnConnectEnabled (true);
+			if (!IsDisposed) {
+				BtnConnectEnabled (true);
+			}
 		}
 
 		private void BtnConnectEnabled (bool flag)
@@ -406,8 +419,10 @@ namespace CyriNiaReportConnect
 			// A call with no running thread does nothing.
 			if (m_log_access_thread != null) {
 				// Abort can land between ListViewBeginUpdate and ListViewEndUpdate in the polling
-				// thread, so the next line closes any update that was left open.
+				// thread, so once the thread has ended the next line closes any update that was
+				// left open.
 				m_log_access_thread.Abort ();
+				m_log_access_thread.Join ();
 				ListViewEndUpdate ();
 
 				// Forced reread, so the list shows the latest log even if the tag check reports no

@@ -71,9 +71,9 @@ namespace System.ServiceProcess
             return 0;
         }
 
-        // README と同じく mono-service で開始し、ロックファイルができるまで待つ。
+        // README と同じく mono-service で開始し、ロックファイルができるまで待つ (動き出せば true)。
         // mono-service はロックファイルがあると開始しないので、止まったサービスが残したものは消す
-        public static void Start()
+        public static bool Start()
         {
             if (RunningPid() == 0)
             {
@@ -81,27 +81,29 @@ namespace System.ServiceProcess
             }
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CyriNiaReportService.exe");
             Process.Start(new ProcessStartInfo("mono-service", string.Format("-l:{0} \"{1}\"", c_lock_file, exe)) { UseShellExecute = false }).Dispose();
-            WaitFor(() => RunningPid() != 0);
+            return WaitFor(() => RunningPid() != 0);
         }
 
-        // SIGTERM で停止し (mono-service が OnStop を呼ぶ)、プロセスが終わるまで待つ
-        public static void Stop()
+        // SIGTERM で停止し (mono-service が OnStop を呼ぶ)、プロセスが終わるまで待つ (止まれば true)
+        public static bool Stop()
         {
             int pid = RunningPid();
             if (pid != 0)
             {
                 kill(pid, c_sigterm);
-                WaitFor(() => kill(pid, 0) != 0);
+                return WaitFor(() => kill(pid, 0) != 0);
             }
+            return true;
         }
 
         // 最大 30 秒
-        private static void WaitFor(Func<bool> done)
+        private static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 300 && !done(); i++)
             {
                 Thread.Sleep(100);
             }
+            return done();
         }
     }
 }
@@ -114,10 +116,13 @@ namespace System.Management
 
     public class ManagementBaseObject : IDisposable
     {
-        // 引数 (ChangeStartMode の StartMode) は受け取るだけ
+        private readonly System.Collections.Generic.Dictionary<string, object> m_values = new System.Collections.Generic.Dictionary<string, object>();
+
+        // 引数 (ChangeStartMode の StartMode) と戻り値 (ReturnValue)
         public object this[string name]
         {
-            set { }
+            get { return m_values[name]; }
+            set { m_values[name] = value; }
         }
 
         public void Dispose()
@@ -140,24 +145,28 @@ namespace System.Management
             return new ManagementBaseObject();
         }
 
-        // ChangeStartMode: ここには OS 起動時の開始が無いので受け付けるだけ
+        // ChangeStartMode: ここには OS 起動時の開始が無いので受け付けるだけ。
+        // ReturnValue は Win32_Service と同じく 0 が成功、7 が時間切れ (Service Request Timeout)
         public ManagementBaseObject InvokeMethod(string methodName, ManagementBaseObject inParameters, InvokeMethodOptions options)
         {
             ServiceProcess.InstalledService.Check(m_name);
+            bool done = true;
             switch (methodName)
             {
                 case "StartService":
-                    ServiceProcess.InstalledService.Start();
+                    done = ServiceProcess.InstalledService.Start();
                     break;
                 case "StopService":
-                    ServiceProcess.InstalledService.Stop();
+                    done = ServiceProcess.InstalledService.Stop();
                     break;
                 case "ChangeStartMode":
                     break;
                 default:
                     throw new InvalidOperationException(string.Format("メソッド {0} はありません。", methodName));
             }
-            return null;
+            ManagementBaseObject result = new ManagementBaseObject();
+            result["ReturnValue"] = done ? 0u : 7u;
+            return result;
         }
     }
 }
