@@ -284,9 +284,9 @@ namespace CyriNiaReportLookUp {
                     }
                     else
                     { 
-                        // The loop steps one month at a time, including the month of EndDate while
-                        // dt is not later than EndDate. dt keeps StartDate's day.
-                        for( DateTime dt = this.m_interrogating.StartDate; dt <= this.m_interrogating.EndDate; dt = dt.AddMonths(1))
+                        // The loop steps one month at a time from the first day of StartDate's month,
+                        // so the month of EndDate is always included.
+                        for( DateTime dt = new DateTime(this.m_interrogating.StartDate.Year, this.m_interrogating.StartDate.Month, 1); dt <= this.m_interrogating.EndDate; dt = dt.AddMonths(1))
                         { 
                             if(this.m_interrogating.ReportType == Interrogating.ReportTypes.monthly_report)
                             { 
