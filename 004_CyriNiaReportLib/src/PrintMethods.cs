@@ -24,29 +24,25 @@ namespace CyriNiaReportLib
             if (string.IsNullOrEmpty(text))
             {
                 string str = "a";
-                using (StringFormat sfmt = new StringFormat())
-                {
-                    CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, str.Length) };
-                    sfmt.SetMeasurableCharacterRanges(ranges);
-                    Region[] regions = graphics.MeasureCharacterRanges(str, font, rect, sfmt);
-                    using (Region region = regions[0])
-                    {
-                        return region.GetBounds(graphics);
-                    }
-                }
+                StringFormat sfmt = new StringFormat();
+                CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, str.Length) };
+                sfmt.SetMeasurableCharacterRanges(ranges);
+                Region[] regions = graphics.MeasureCharacterRanges(str, font, rect, sfmt);
+                RectangleF bounds = regions[0].GetBounds(graphics);
+                regions[0].Dispose();
+                sfmt.Dispose();
+                return bounds;
             }
             else
             {
-                using (StringFormat sfmt = new StringFormat())
-                {
-                    CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, text.Length) };
-                    sfmt.SetMeasurableCharacterRanges(ranges);
-                    Region[] regions = graphics.MeasureCharacterRanges(text, font, rect, sfmt);
-                    using (Region region = regions[0])
-                    {
-                        return region.GetBounds(graphics);
-                    }
-                }
+                StringFormat sfmt = new StringFormat();
+                CharacterRange[] ranges = new CharacterRange[] { new CharacterRange(0, text.Length) };
+                sfmt.SetMeasurableCharacterRanges(ranges);
+                Region[] regions = graphics.MeasureCharacterRanges(text, font, rect, sfmt);
+                RectangleF bounds = regions[0].GetBounds(graphics);
+                regions[0].Dispose();
+                sfmt.Dispose();
+                return bounds;
             }
         }
 
