@@ -3,6 +3,7 @@
 // インストールされたサービス CyriNiaReport を、実行中のプログラムのフォルダの CyriNiaReportService.exe と、
 // README の mono-service のコマンドが使うロックファイルとして扱う。
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -116,7 +117,7 @@ namespace System.Management
 
     public class ManagementBaseObject : IDisposable
     {
-        private readonly System.Collections.Generic.Dictionary<string, object> m_values = new System.Collections.Generic.Dictionary<string, object>();
+        private readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
 
         // 引数 (ChangeStartMode の StartMode) と戻り値 (ReturnValue)
         public object this[string name]
