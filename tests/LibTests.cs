@@ -48,7 +48,7 @@ namespace CyriNiaReport.Tests
             {
                 cmd.Parameters.AddWithValue("d", NpgsqlTypes.NpgsqlDbType.Date, day);
                 db.ExecuteNonQuery(cmd);
-                Assert.Empty(DailyReport.GetDalilyReport(db, -1, day));
+                Assert.Empty(DailyReport.GetDailyReport(db, -1, day));
             }
         }
 

@@ -188,7 +188,7 @@ namespace CyriNiaReportConnect
         /// </summary>
         private void SetDefaultValue()
         {
-            this.tboxCompayName.Text = DisplaySetting.DefaultComapanyName;
+            this.tboxCompayName.Text = DisplaySetting.DefaultCompanyName;
             this.tboxWork1.Text = DisplaySetting.DefaultWorkNameArray[0];
             this.tboxWork2.Text = DisplaySetting.DefaultWorkNameArray[1];
             this.tboxWork3.Text = DisplaySetting.DefaultWorkNameArray[2];

@@ -37,11 +37,11 @@ namespace CyriNiaReportLib
         public bool Read(string path)
         {
             bool ret = true;
-            if((int)Define.Return.normal != (int)m_mail_conf.Read(path))
+            if(Define.Return.normal != m_mail_conf.Read(path))
             {
                 ret = false;
             }
-            if ((int)Define.Return.normal != (int)m_db_conf.Read(path))
+            if (Define.Return.normal != m_db_conf.Read(path))
             {
                 ret = false;
             }
@@ -51,11 +51,11 @@ namespace CyriNiaReportLib
         public bool Write(string path)
         {
             bool ret = true;
-            if((int)Define.Return.normal != (int)m_mail_conf.Write(path))
+            if(Define.Return.normal != m_mail_conf.Write(path))
             {
                 ret = false;
             }
-            if((int)Define.Return.normal != (int)m_db_conf.Write(path))
+            if(Define.Return.normal != m_db_conf.Write(path))
             {
                 ret = false;
             }

@@ -186,7 +186,7 @@ namespace CyriNiaReportLib
 				string file_path = Path.Combine(path, c_log_file_name);
 				using (BinaryWriter writer = new BinaryWriter(FileOpen(file_path, FileMode.Create, FileAccess.Write, FileShare.None)))
 				{
-					writer.Write((int)m_connect_log_list.Count);
+					writer.Write(m_connect_log_list.Count);
 					foreach (var rec in m_connect_log_list)
 					{
 						rec.Write(writer);
@@ -225,7 +225,7 @@ namespace CyriNiaReportLib
 					// The header becomes the old count plus the in-memory list count. The list is
 					// appended whole, with no check against what the file already holds.
 					count += m_connect_log_list.Count;
-					writer.Write((int)count);
+					writer.Write(count);
 					writer.Seek(0, SeekOrigin.End);
 					foreach (var rec in m_connect_log_list)
 					{
@@ -261,7 +261,7 @@ namespace CyriNiaReportLib
 				{
 					// Adds exactly one record. The 500 cap is applied only on the next Read.
 					count++;
-					writer.Write((int)count);
+					writer.Write(count);
 					writer.Seek(0, SeekOrigin.End);
 					record.Write(writer);
 				}

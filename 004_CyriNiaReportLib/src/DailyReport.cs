@@ -24,14 +24,14 @@ namespace CyriNiaReportLib
         /// Every reader skips a row unless its column count equals this value, so changing the
         /// table's columns means changing this count as well.
         /// </summary>
-        private static readonly int c_daily_report_table_row_count = 4;//dly_id, mem_id, dly_date, rcv_mail_id
+        private static readonly int c_daily_report_table_column_count = 4;//dly_id, mem_id, dly_date, rcv_mail_id
 
         private static readonly string c_daily_report_detail_table = "dly_report_details";
         /// <summary>
         /// Columns are dly_id, subject, memo and t0 to t7. InsertSelf inserts without a column
         /// list, so the table's column order must stay exactly this.
         /// </summary>
-        private static readonly int c_daily_report_detail_table_row_count = 11;//dly_id, top_rank_category, memo, t0, t1, ... t7
+        private static readonly int c_daily_report_detail_table_column_count = 11;//dly_id, top_rank_category, memo, t0, t1, ... t7
 
         int m_member_id;
         DateTime m_date;
@@ -73,7 +73,7 @@ namespace CyriNiaReportLib
             get { return m_rcv_mail_id; }
         }
 
-        public int ExtractData(StringReader sreader, ref string cur_line, ref bool check_sum_ok, ref int line_no, ref string error_message, ref string warning_message)
+        public int ExtractData(StringReader sreader, ref string cur_line, ref bool sum_differs, ref int line_no, ref string error_message, ref string warning_message)
         {
             bool break_loop = false;
             float line_sum_of_work_time = 0.0f;
@@ -97,7 +97,7 @@ namespace CyriNiaReportLib
                     string memo;
                     float[] work_times;
                     string msg;
-                    float subject_work_time_sum;
+                    float stated_work_time_sum;
                     float work_time;
 
                     switch (cur_line[0])
@@ -111,15 +111,15 @@ namespace CyriNiaReportLib
                             {
                                 // The three alternatives cover "7.", ".5" and "7". Exactly one of
                                 // groups 2 to 4 is filled, and the value stays 0 if none is.
-                                subject_work_time_sum = 0.0f;
+                                stated_work_time_sum = 0.0f;
                                 if (rgx.Groups[2].Value != "")
-                                    subject_work_time_sum = Convert.ToSingle(rgx.Groups[2].Value);
+                                    stated_work_time_sum = Convert.ToSingle(rgx.Groups[2].Value);
                                 else if (rgx.Groups[3].Value != "")
-                                    subject_work_time_sum = Convert.ToSingle(rgx.Groups[3].Value);
+                                    stated_work_time_sum = Convert.ToSingle(rgx.Groups[3].Value);
                                 else if (rgx.Groups[4].Value != "")
-                                    subject_work_time_sum = Convert.ToSingle(rgx.Groups[4].Value);
+                                    stated_work_time_sum = Convert.ToSingle(rgx.Groups[4].Value);
 
-                                check_sum_ok = (line_sum_of_work_time != subject_work_time_sum);
+                                sum_differs = (line_sum_of_work_time != stated_work_time_sum);
                             }
                             break;
                         case 'R':
@@ -298,7 +298,7 @@ namespace CyriNiaReportLib
         /// report already exists, 302 and 303 mean no report was found, 304 is a database error,
         /// 305 is any other error, 306 is an insert failure and 307 is a delete failure.
         /// </summary>
-        public void SetDB(PostgresConf db_conf, Define.DbMnp dp_mnp)
+        public void SetDB(PostgresConf db_conf, Define.DbMnp db_mnp)
         {
             try
             {
@@ -314,7 +314,7 @@ namespace CyriNiaReportLib
                         // leaves the old report in place.
                         mngr_db.ExecuteNonQuery("BEGIN;");
 
-                        if (dp_mnp == Define.DbMnp.insert)
+                        if (db_mnp == Define.DbMnp.insert)
                         {
                             if (data_id == -1)
                             {
@@ -326,7 +326,7 @@ namespace CyriNiaReportLib
                                 throw new MdrException(301, String.Format("日付'{0}'の日報は既に登録されています。", m_date.ToShortDateString()));
                             }
                         }
-                        else if (dp_mnp == Define.DbMnp.update)
+                        else if (db_mnp == Define.DbMnp.update)
                         {
                             if (data_id >= 0)
                             {
@@ -340,7 +340,7 @@ namespace CyriNiaReportLib
                                 throw new MdrException(302, "この日付の日報を更新しようとしましたが、データが見つかりませんでした。");
                             }
                         }
-                        else if (dp_mnp == Define.DbMnp.delete)
+                        else if (db_mnp == Define.DbMnp.delete)
                         {
                             if (data_id >= 0)
                             {
@@ -501,8 +501,7 @@ namespace CyriNiaReportLib
                                                                                                         mem_id, date.ToString("yyyy/MM/dd"));
             using (NpgsqlDataReader daly_reports = data_base.ExecuteReader(command))
             {
-                var read = daly_reports.Read();
-                if (read && daly_reports.FieldCount == c_daily_report_table_row_count)
+                if (daly_reports.Read() && daly_reports.FieldCount == c_daily_report_table_column_count)
                 {
                     daly_id = (int)daly_reports[0];
                 }
@@ -518,7 +517,7 @@ namespace CyriNiaReportLib
           \param[in] work_date 検索する日付オブジェクト
           \return 指定した日付の日報情報
         */
-        public static List<DailyReport> GetDalilyReport(MngrDb data_base, int mem_id, DateTime work_date )
+        public static List<DailyReport> GetDailyReport(MngrDb data_base, int mem_id, DateTime work_date )
         {
             List<DailyReport> result = new List<DailyReport>();
 
@@ -551,7 +550,7 @@ namespace CyriNiaReportLib
                 // The nested queries use the same connection.
                 while (daly_reports.Read())//一応複数データベースに入っているケースを考えて
                 {
-                    if (daly_reports.FieldCount == c_daily_report_table_row_count)
+                    if (daly_reports.FieldCount == c_daily_report_table_column_count)
                     {
                         dly_id_list.Add((int)daly_reports[0]);
                         mem_id_list.Add((int)daly_reports[1]);
@@ -626,7 +625,7 @@ namespace CyriNiaReportLib
             {
                 while (query_work_detail.Read())
                 {
-                    if (query_work_detail.FieldCount == c_daily_report_detail_table_row_count)
+                    if (query_work_detail.FieldCount == c_daily_report_detail_table_column_count)
                     {
                         string subject = (string)query_work_detail[1];
                         // The subject is trimmed before it is compared, so stored padding does not
@@ -708,7 +707,7 @@ namespace CyriNiaReportLib
             {
                 while (query_daily_reports.Read())
                 {
-                    if (query_daily_reports.FieldCount == c_daily_report_table_row_count)
+                    if (query_daily_reports.FieldCount == c_daily_report_table_column_count)
                     {
                         dly_id_list.Add((int)query_daily_reports[0]);
                         date_list.Add((DateTime)query_daily_reports[2]);
@@ -759,7 +758,7 @@ namespace CyriNiaReportLib
             {
                 while (query_daily_reports.Read())
                 {
-                    if (query_daily_reports.FieldCount == c_daily_report_table_row_count)
+                    if (query_daily_reports.FieldCount == c_daily_report_table_column_count)
                     {
                         dly_id_list.Add((int)query_daily_reports[0]);
                         date_list.Add((DateTime)query_daily_reports[2]);
@@ -827,7 +826,7 @@ namespace CyriNiaReportLib
             {
                 while (query_daily_reports.Read())
                 {
-                    if (query_daily_reports.FieldCount == c_daily_report_table_row_count)
+                    if (query_daily_reports.FieldCount == c_daily_report_table_column_count)
                     {
                         dly_id_list.Add((int)query_daily_reports[0]);
                         mem_id_list.Add((int)query_daily_reports[1]);
@@ -896,7 +895,7 @@ namespace CyriNiaReportLib
             {
                 while (query_daily_reports.Read())
                 {
-                    if (query_daily_reports.FieldCount == c_daily_report_table_row_count)
+                    if (query_daily_reports.FieldCount == c_daily_report_table_column_count)
                     {
                         dly_id_list.Add((int)query_daily_reports[0]);
                         mem_id_list.Add((int)query_daily_reports[1]);

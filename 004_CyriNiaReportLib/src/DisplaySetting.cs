@@ -11,7 +11,7 @@ namespace CyriNiaReportLib
         /// The expected column count is 1 company name + 8 work names + 8 short names + 1 image
         /// type = 18. GetData rejects any other row shape.
         /// </summary>
-        static readonly int    c_setting_row_count = 18;
+        static readonly int    c_setting_column_count = 18;
 
         static readonly String c_default_company_name = "サンプル商事";
         static readonly String[] c_default_work_name_array = 
@@ -54,7 +54,7 @@ namespace CyriNiaReportLib
         String[] m_work_short_name_array;
         String   m_image_type = "";
 
-        public static String DefaultComapanyName
+        public static String DefaultCompanyName
         {
             get { return c_default_company_name; }
         }
@@ -271,7 +271,7 @@ namespace CyriNiaReportLib
                         // fields keep their previous values and the arrays may stay null.
                         while (reader.Read())
                         {
-                            if (reader.FieldCount != c_setting_row_count)
+                            if (reader.FieldCount != c_setting_column_count)
                             {
                                 throw new MdrException(
                                                        1504,

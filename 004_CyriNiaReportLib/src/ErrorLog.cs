@@ -150,7 +150,7 @@ namespace CyriNiaReportLib
 		//========================================================================
 
 		private static readonly string c_error_log_table = "errors";
-		private static readonly int c_error_table_row_count = 5;
+		private static readonly int c_error_table_column_count = 5;
 
 		/// <summary>
 		/// Returns the errors of the month of date_time, or null rather than an empty list when
@@ -179,7 +179,7 @@ namespace CyriNiaReportLib
 					{
 						// Rows are read only when the table has exactly these five columns;
 						// otherwise every row is skipped and the result is null.
-						if(res.FieldCount == c_error_table_row_count)
+						if(res.FieldCount == c_error_table_column_count)
 						{
 							ErrorLog err = new ErrorLog();
 

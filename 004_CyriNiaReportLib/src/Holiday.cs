@@ -9,7 +9,7 @@ namespace CyriNiaReportLib
 	{
 		public enum DayTypes { weekday, holiday, substitute, national, vacation } ;
 
-		private DayTypes m_holiday;
+		private DayTypes m_type;
 		private DayOfWeek m_week;
 		private string m_name;
 
@@ -20,7 +20,7 @@ namespace CyriNiaReportLib
 
 		public DayTypes Type
 		{
-			get { return m_holiday; }
+			get { return m_type; }
 		}
 
 		public DayOfWeek Week
@@ -71,7 +71,7 @@ namespace CyriNiaReportLib
 		//========================================================================
 
 		private static readonly string c_holiday_table       = "holidays";
-		private static readonly int    c_holiday_row_count   = 2;
+		private static readonly int    c_holiday_column_count = 2;
 
 		/// <summary>
 		/// Returns the company day off stored for that date, or null. Driver errors become 603,
@@ -104,7 +104,7 @@ namespace CyriNiaReportLib
 						{
 							// The column count is checked before reading; a table with other than
 							// two columns never yields a day off.
-							if (res.FieldCount == c_holiday_row_count)
+							if (res.FieldCount == c_holiday_column_count)
 							{
 								if (res.Read())
 								{
@@ -119,7 +119,7 @@ namespace CyriNiaReportLib
 									holiday = new Holiday();
 									holiday.m_name = name;
 									holiday.m_week = date_time.DayOfWeek;
-									holiday.m_holiday = DayTypes.vacation;
+									holiday.m_type = DayTypes.vacation;
 								}
 							}
 							
@@ -162,11 +162,11 @@ namespace CyriNiaReportLib
             {
                 // Example for 1980: 20.8431 + 0 - 0 gives day 20. The (int) on the whole sum drops
                 // the fraction rather than rounding.
-                day = (int)(20.8357 + 0.242194 * (year - 1980) - (int)((year - 1983) / 4));
+                day = (int)(20.8357 + 0.242194 * (year - 1980) - (year - 1983) / 4);
             }
             else if (year <= 2099)
             {
-                day = (int)(20.8431 + 0.242194 * (year - 1980) - (int)((year - 1980) / 4));
+                day = (int)(20.8431 + 0.242194 * (year - 1980) - (year - 1980) / 4);
             }
             else
             {
@@ -187,11 +187,11 @@ namespace CyriNiaReportLib
             }
             else if (year <= 1979)
             {
-                day = (int)(23.2588 + 0.242194 * (year - 1980) - (int)((year - 1983) / 4));
+                day = (int)(23.2588 + 0.242194 * (year - 1980) - (year - 1983) / 4);
             }
             else if (year <= 2099)
             {
-                day = (int)(23.2488 + 0.242194 * (year - 1980) - (int)((year - 1980) / 4));
+                day = (int)(23.2488 + 0.242194 * (year - 1980) - (year - 1980) / 4);
             }
             else
             {
@@ -216,7 +216,7 @@ namespace CyriNiaReportLib
 			Holiday holiday = new Holiday();
 
 			holiday.m_week = dayOfWeek;
-			holiday.m_holiday = DayTypes.weekday;
+			holiday.m_type = DayTypes.weekday;
 
 			if (date_time < c_national_holiday_date)
 			{
@@ -228,7 +228,7 @@ namespace CyriNiaReportLib
 				case 1: // 1月
 					if (day == 1)
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "元日";
 					}
 					else if (year >= 2000)
@@ -237,14 +237,14 @@ namespace CyriNiaReportLib
 						// Monday; == 2 means days 15-21, the third Monday.
 						if ((((day - 1) / 7) == 1) && (dayOfWeek == DayOfWeek.Monday))
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "成人の日";
 						}
 					}
 					else {
 						if (day == 15)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "成人の日";
 						}
 					}
@@ -254,20 +254,20 @@ namespace CyriNiaReportLib
 					{
 						if (year >= 1967)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "建国記念の日";
 						}
 					}
 					else if ((year == 1989) && (day == 24))
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "昭和天皇の大喪の礼";
 					}
 					break;
 				case 3: // 3月
 					if (day == SpringEquinoxDay(year))
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "春分の日";
 					}
 					break;
@@ -276,47 +276,47 @@ namespace CyriNiaReportLib
 					{
 						if (year >= 2007)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "昭和の日";
 						}
 						else if (year >= 1989)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "みどりの日";
 						}
 						else {
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "天皇誕生日";
 						}
 					}
 					else if ((year == 1959) && (day == 10))
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "皇太子明仁親王の結婚の儀";
 					}
 					break;
 				case 5: // 5月
 					if (day == 3)
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "憲法記念日";
 					}
 					else if (day == 4)
 					{
 						if (year >= 2007)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "みどりの日";
 						}
 						else if((year >= 1986) && (dayOfWeek >= DayOfWeek.Tuesday))
 						{
-							holiday.m_holiday = DayTypes.holiday;
+							holiday.m_type = DayTypes.holiday;
 							holiday.m_name    = "国民の休日";
 						}
 					}
 					else if (day == 5)
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "こどもの日";
 					}
 					else if (day == 6)
@@ -327,7 +327,7 @@ namespace CyriNiaReportLib
 							// Sunday.
 							if ((dayOfWeek == DayOfWeek.Tuesday) || (dayOfWeek == DayOfWeek.Wednesday))
 							{
-								holiday.m_holiday = DayTypes.substitute;
+								holiday.m_type = DayTypes.substitute;
 								holiday.m_name    = "振替休日";
 							}
 						}
@@ -336,7 +336,7 @@ namespace CyriNiaReportLib
 				case 6: // ６月
 					if ((year == 1993) && (day == 9))
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "皇太子徳仁親王の結婚の儀";
 					}
 					break;
@@ -345,7 +345,7 @@ namespace CyriNiaReportLib
 					{
 						if ((((day - 1) / 7) == 2) && (dayOfWeek == DayOfWeek.Monday))
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "海の日";
 						}
 					}
@@ -353,7 +353,7 @@ namespace CyriNiaReportLib
 					{
 						if (day == 20)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "海の日";
 						}
 					}
@@ -361,19 +361,19 @@ namespace CyriNiaReportLib
 				case 9: // 9月
 					if (day == AutumnalEquinoxDay(year))
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "秋分の日";
 					}
 					else if (year >= 2003)
 					{
 						if ((((day - 1) / 7) == 2) && (dayOfWeek == DayOfWeek.Monday))
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "敬老の日";
 						}
 						else if((dayOfWeek == DayOfWeek.Tuesday) && (day == (AutumnalEquinoxDay(year) - 1)))
 						{
-							holiday.m_holiday = DayTypes.holiday;
+							holiday.m_type = DayTypes.holiday;
 							holiday.m_name    = "国民の休日";
 						}
 					}
@@ -381,7 +381,7 @@ namespace CyriNiaReportLib
 					{
 						if (day == 15)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "敬老の日";
 						}
 					}
@@ -391,7 +391,7 @@ namespace CyriNiaReportLib
 					{
 						if ((((day - 1) / 7) == 1) && (dayOfWeek == DayOfWeek.Monday))
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "体育の日";
 						}
 					}
@@ -399,7 +399,7 @@ namespace CyriNiaReportLib
 					{
 						if (day == 10)
 						{
-							holiday.m_holiday = DayTypes.national;
+							holiday.m_type = DayTypes.national;
 							holiday.m_name    = "体育の日";
 						}
 					}
@@ -407,24 +407,24 @@ namespace CyriNiaReportLib
 				case 11: // 11月
 					if(day == 3)
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "文化の日";
 					}
 					else if(day == 23)
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "勤労感謝の日";
 					}
 					else if ((year == 1990) && (day == 12))
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "即位礼正殿の儀";
 					}
 					break;
 				case 12: // 12月
 					if ((day == 23) && (year >= 1989))
 					{
-						holiday.m_holiday = DayTypes.national;
+						holiday.m_type = DayTypes.national;
 						holiday.m_name    = "天皇誕生日";
 					}
 					break;
@@ -432,7 +432,7 @@ namespace CyriNiaReportLib
 
 			// Only a plain weekday or a between-holidays day off can turn into a Monday
 			// substitute; a named public holiday keeps its name.
-			if ((holiday.m_holiday == DayTypes.weekday)||(holiday.m_holiday == DayTypes.holiday))
+			if ((holiday.m_type == DayTypes.weekday)||(holiday.m_type == DayTypes.holiday))
 			{
 				if (dayOfWeek == DayOfWeek.Monday)
 				{
@@ -440,9 +440,9 @@ namespace CyriNiaReportLib
 					{
 						// Recursion goes back one day only: Sunday is never a Monday, so it does
 						// not recurse further.
-						if (GetHoliday(date_time.AddDays(-1)).m_holiday == DayTypes.national)
+						if (GetHoliday(date_time.AddDays(-1)).m_type == DayTypes.national)
 						{
-							holiday.m_holiday = DayTypes.substitute;
+							holiday.m_type = DayTypes.substitute;
 							holiday.m_name    = "振替休日";
 						}
 					}

@@ -88,7 +88,7 @@ namespace CyriNiaReportLib
     public class ListMemberConf
     {
         private static readonly string c_member_table = "members";
-        private static readonly int c_member_table_row_count = 6;
+        private static readonly int c_member_table_column_count = 6;
 
         private List<MemberConf> m_members;
 
@@ -205,7 +205,7 @@ namespace CyriNiaReportLib
                     {
                         while (dr.Read())
                         {
-                            if (dr.FieldCount != c_member_table_row_count)
+                            if (dr.FieldCount != c_member_table_column_count)
                             {
                                 throw new MdrException(704
                                     , "社員テーブルの列数が違います。");

@@ -38,14 +38,14 @@ namespace CyriNiaReportLib
 
             switch (m_type)
             {
-                case 0:
+                case Define.TYPE_DAILY:
                     // 日
                     bw.Write(m_date.Date.Year);
                     bw.Write(m_date.Date.Month);
                     bw.Write(m_date.Date.Day);
 
                     break;
-                case 1:
+                case Define.TYPE_MONTHLY:
                     // 月
                     bw.Write(m_date.Date.Year);
                     bw.Write(m_date.Date.Month);
@@ -62,7 +62,7 @@ namespace CyriNiaReportLib
 
             switch (m_type)
             {
-                case 0:
+                case Define.TYPE_DAILY:
                     // 日
                     {
                         int year = br.ReadInt32();
@@ -75,7 +75,7 @@ namespace CyriNiaReportLib
                     }
                     break;
 
-                case 1:
+                case Define.TYPE_MONTHLY:
                     // 月
                     {
                         int year = br.ReadInt32();
@@ -99,11 +99,11 @@ namespace CyriNiaReportLib
 
             switch (m_type)
             {
-                case 0:
+                case Define.TYPE_DAILY:
                     // 日
                     filename = (m_date.ToString("yyyyMMdd") + file_ext);
                     break;
-                case 1:
+                case Define.TYPE_MONTHLY:
                     // 月
                     filename = (m_date.ToString("yyyyMM") + file_ext);
                     break;
@@ -125,7 +125,7 @@ namespace CyriNiaReportLib
     {
         private string m_image_ext;
         private ImageFormat m_image_format;
-        public static readonly string c_ouput_exe_file_name = "CyriNiaReportOutputImage.exe";
+        public static readonly string c_output_exe_file_name = "CyriNiaReportOutputImage.exe";
 
         private List<OutputDataItem> m_items;
         private int m_mem_id;
@@ -243,7 +243,7 @@ namespace CyriNiaReportLib
         {
             string s = Assembly.GetEntryAssembly().Location;
             FileInfo fi = new FileInfo(s);
-            return Path.Combine(fi.Directory.FullName, c_ouput_exe_file_name);
+            return Path.Combine(fi.Directory.FullName, c_output_exe_file_name);
         }
     }
 

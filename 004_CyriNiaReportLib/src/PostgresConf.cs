@@ -8,7 +8,7 @@ namespace CyriNiaReportLib
     public class PostgresConf
     {
         private static readonly string c_db_conf_file_name = "db_conf";
-        private static readonly string m_db_name = "CyriNiaReport";
+        private static readonly string c_db_name = "CyriNiaReport";
 
         /// <summary>
         /// Defaults used when no settings file has been read yet.
@@ -25,11 +25,11 @@ namespace CyriNiaReportLib
         /// <summary>
         /// Port comes in as text and Convert.ToInt32 throws on non-numeric input.
         /// </summary>
-        public PostgresConf(string server, bool ssl, string pop_port, string user, string password)
+        public PostgresConf(string server, bool ssl, string port, string user, string password)
         {
             m_server   = server;
             m_ssl      = ssl;
-            m_port     = Convert.ToInt32(pop_port);
+            m_port     = Convert.ToInt32(port);
             m_user     = user;
             m_password = password;
         }
@@ -73,7 +73,7 @@ namespace CyriNiaReportLib
         {
             get
             {
-                return m_db_name;
+                return c_db_name;
             }
         }
         // メンバ読み取り

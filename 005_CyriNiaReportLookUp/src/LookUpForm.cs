@@ -145,7 +145,7 @@ namespace CyriNiaReportLookUp {
                 { 
                     for( DateTime dt = this.m_interrogating.StartDate; dt <= this.m_interrogating.EndDate; dt = dt.AddDays(1))
                     { 
-                        List<DailyReport> list = DailyReport.GetDalilyReport(
+                        List<DailyReport> list = DailyReport.GetDailyReport(
                             mdr_db, this.m_interrogating.MemberId, dt);
 
                         foreach( DailyReport record in list )

@@ -76,7 +76,7 @@ namespace CyriNiaReportOutputImage
                                         case CyriNiaReportLib.Define.TYPE_DAILY:
                                             {
                                                 //指定された条件のデータベースの集計データを読み込む
-                                                var lstDailyReport = CyriNiaReportLib.DailyReport.GetDalilyReport(mngrDb, item.Interrogating.MemberId, item.Interrogating.StartDate);
+                                                var lstDailyReport = CyriNiaReportLib.DailyReport.GetDailyReport(mngrDb, item.Interrogating.MemberId, item.Interrogating.StartDate);
                                                 if (lstDailyReport != null)
                                                 {
                                                     // A null or empty result writes no image and logs
