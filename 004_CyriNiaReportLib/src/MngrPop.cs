@@ -335,8 +335,7 @@ namespace CyriNiaReportLib
                         int count = reader.ReadInt32();
                         for (int i = 0; i < count; ++i)
                         {
-                            string uid = reader.ReadString();
-                            seen_list.Add(uid);
+                            seen_list.Add(reader.ReadString());
                         }
                     }
                 }
@@ -397,8 +396,6 @@ namespace CyriNiaReportLib
             bool result = true;
             try
             {
-                ConnectionLog personal_log = new ConnectionLog();
-
                 using (OpenPop.Pop3.Pop3Client client = new OpenPop.Pop3.Pop3Client())
                 {
                     ConnectPopServer(client, mail_conf);

@@ -28,7 +28,7 @@ namespace CyriNiaReportLib
 		private static readonly string c_utf7 = "UTF-7";
 		private static readonly string c_ascii = "US-ASCII";
 		private static readonly int    c_timeout = 25 * 1000;
-		private static readonly int    c_timeout2 = 60 * 1000;
+		private static readonly int    c_data_timeout = 60 * 1000;
 		private static readonly long   c_send_interval = 5000;
 
 		public static readonly string c_auto     = "AUTO";
@@ -306,7 +306,7 @@ namespace CyriNiaReportLib
 		{
 			string res = "";
 			string outstr = "";
-			string attachment_file_keyword = "";
+			string mime_boundary = "";
 
 			from_adr = from_adr.Trim();
 			MailAddress ma = new MailAddress(from_adr);
@@ -328,8 +328,8 @@ namespace CyriNiaReportLib
 
 			// The body and attachments can take longer than the 25 s command timeout, so the limit
 			// is raised to 60 s for DATA.
-			tcp_client.ReceiveTimeout = c_timeout2;
-			tcp_client.SendTimeout = c_timeout2;
+			tcp_client.ReceiveTimeout = c_data_timeout;
+			tcp_client.SendTimeout = c_data_timeout;
 
 			res = ServerAccess(stream, "DATA\r\n", true);
 			if(res.IndexOf("2") != 0 && res.IndexOf("3") != 0)
@@ -357,10 +357,10 @@ namespace CyriNiaReportLib
 
 				// The boundary joins an eight-digit random number, padded to ten digits, with the
 				// 20-digit current tick count.
-				attachment_file_keyword = "----=_MultiPart_" + r.Next(10000000, 99999999).ToString("0000000000") + "_" + DateTime.Now.Ticks.ToString("00000000000000000000");
+				mime_boundary = "----=_MultiPart_" + r.Next(10000000, 99999999).ToString("0000000000") + "_" + DateTime.Now.Ticks.ToString("00000000000000000000");
 
-				outstr += "Content-Type: multipart/mixed; boundary=\""+attachment_file_keyword+"\"\r\n";
-				outstr += "\r\n--" + attachment_file_keyword+"\r\n";
+				outstr += "Content-Type: multipart/mixed; boundary=\""+mime_boundary+"\"\r\n";
+				outstr += "\r\n--" + mime_boundary+"\r\n";
 			}
 
 			ServerAccess(stream, outstr, false);
@@ -417,18 +417,18 @@ namespace CyriNiaReportLib
 					// gives at least two items, so "a.txt" becomes path "a.txt" with an empty
 					// type. The caller's list entries are changed by this.
 					files[i] += "|";
-					string[] str = files[i].Split('|');
-					str[0] = str[0].Trim();
-					str[1] = str[1].Trim();
+					string[] parts = files[i].Split('|');
+					parts[0] = parts[0].Trim();
+					parts[1] = parts[1].Trim();
 
 					// Files that are missing or have an empty path are skipped without an error.
-					if (!string.IsNullOrEmpty(str[0]) && File.Exists(str[0]))
+					if (!string.IsNullOrEmpty(parts[0]) && File.Exists(parts[0]))
 					{
-						AttachmentFile(stream, attachment_file_keyword, str[0], str[1]);
+						AttachmentFile(stream, mime_boundary, parts[0], parts[1]);
 					}
 				}
 				// 最後の区切り
-				ServerAccess(stream, "\r\n--" + attachment_file_keyword + "--\r\n", false);
+				ServerAccess(stream, "\r\n--" + mime_boundary + "--\r\n", false);
 			}
 
 			res = ServerAccess(stream, "\r\n.\r\n", true);
@@ -453,7 +453,7 @@ namespace CyriNiaReportLib
 					// Waits out the rest of the five-second spacing since the last session ended,
 					// measured in milliseconds from 100 ns ticks. For example, 2000 ms since the
 					// last send gives a 3000 ms sleep.
-					long wait = (long)System.Math.Round(c_send_interval - ((DateTime.Now.Ticks - (long)m_last_tick) / 10000.0));
+					long wait = (long)System.Math.Round(c_send_interval - ((DateTime.Now.Ticks - m_last_tick) / 10000.0));
 					if (wait > 0)
 					{
 						Thread.Sleep((int)wait);
@@ -522,7 +522,7 @@ namespace CyriNiaReportLib
 				Stream stream = null;
 				try
 				{
-					long wait = (long)System.Math.Round(c_send_interval - ((DateTime.Now.Ticks - (long)m_last_tick) / 10000.0));
+					long wait = (long)System.Math.Round(c_send_interval - ((DateTime.Now.Ticks - m_last_tick) / 10000.0));
 					if (wait > 0)
 					{
 						Thread.Sleep((int)wait);
@@ -700,7 +700,7 @@ namespace CyriNiaReportLib
 			return ret;
 		}
 
-		private string EncordeBase64(string str, int mode, bool half)
+		private string EncordeBase64(string str, int mode, bool always_encode)
 		{
 			string buf="";
 
@@ -709,10 +709,9 @@ namespace CyriNiaReportLib
 				// Header text is sent unchanged when each character takes one Shift-JIS byte.
 				// Otherwise it becomes an encoded word "=?charset?B?...?=". Empty or null input
 				// gives "".
-				if (!half && str.Length == Encoding.GetEncoding("Shift-JIS").GetByteCount(str))
+				if (!always_encode && str.Length == Encoding.GetEncoding("Shift-JIS").GetByteCount(str))
 				{
-					buf=str;
-					return buf;
+					return str;
 				}
 				else
 				{
@@ -730,26 +729,22 @@ namespace CyriNiaReportLib
 			return buf;
 		}
 
-		private string CreateCram_Md5(byte[] dat, string pass)
+		private string CreateCram_Md5(byte[] challenge, string pass)
 		{
-			string buf="";
-
 			byte[] pass_data = Encoding.ASCII.GetBytes(pass);
 			HMACMD5 hmac_md5 = new HMACMD5(pass_data);
-			byte[] data = hmac_md5.ComputeHash(dat);
+			byte[] digest = hmac_md5.ComputeHash(challenge);
 
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
-			for (int i = 0; i < data.Length; i++)
+			for (int i = 0; i < digest.Length; i++)
 			{
-				sb.Append(data[i].ToString("x2"));
+				sb.Append(digest[i].ToString("x2"));
 			}
 
-			buf = sb.ToString();
-
-			return buf;
+			return sb.ToString();
 		}
 
-		private byte[] AttachmentFile(Stream stream, string attachment_file_keyword, string path, string content_type)
+		private byte[] AttachmentFile(Stream stream, string mime_boundary, string path, string content_type)
 		{
 			byte[] buf = new byte[0];
 
@@ -762,7 +757,7 @@ namespace CyriNiaReportLib
 
 					StringBuilder file_data = new StringBuilder();
 					string str = "";
-					str+="\r\n--" + attachment_file_keyword+"\r\n";
+					str+="\r\n--" + mime_boundary+"\r\n";
 
 					if (string.IsNullOrEmpty(content_type))
 					{
@@ -817,11 +812,11 @@ namespace CyriNiaReportLib
 
 		public static void Send(MailConf mail_conf, string to_adrs, string subject, string str_msg, List<string> send_files)
 		{
-			MngrSmtp c_mngr_send_mail = new MngrSmtp();
+			MngrSmtp mngr_smtp = new MngrSmtp();
 
 			// The configured RecieveAddress is used as the sender. SSL type and login method are
 			// always chosen automatically.
-			c_mngr_send_mail.Send(mail_conf.SmtpServer, mail_conf.SmtpPort, c_auto,
+			mngr_smtp.Send(mail_conf.SmtpServer, mail_conf.SmtpPort, c_auto,
 				mail_conf.SmtpSsl, c_auto, mail_conf.User, mail_conf.Password,
 				mail_conf.RecieveAddress, to_adrs, subject, str_msg, send_files);
 		}
@@ -830,11 +825,11 @@ namespace CyriNiaReportLib
 		{
 			int ret = 0;
 
-			MngrSmtp c_mngr_send_mail = new MngrSmtp();
+			MngrSmtp mngr_smtp = new MngrSmtp();
 
 			try
 			{
-				ret = c_mngr_send_mail.ConnectionCheck(mail_conf.SmtpServer, mail_conf.SmtpPort, c_auto,
+				ret = mngr_smtp.ConnectionCheck(mail_conf.SmtpServer, mail_conf.SmtpPort, c_auto,
 														mail_conf.SmtpSsl, c_auto, mail_conf.User, mail_conf.Password,
 														mail_conf.RecieveAddress);
 			}
