@@ -324,7 +324,7 @@ namespace CyriNiaReportLib
                     // Covers the two title rows, the header row, the task rows and the totals row.
                     for (int i = 0; i < row_num + 4; i++)
                     {
-                        rows += MngrExcel.CovertCellIndexStr(0, i) + ",";
+                        rows += MngrExcel.ConvertCellIndexStr(0, i) + ",";
                     }
                     rows = rows.TrimEnd(',');
                     excel.SetCellHeight(rows, row_height);
@@ -341,12 +341,12 @@ namespace CyriNiaReportLib
 
                     // Each title line is merged across all 12 columns, A to L.
                     excel.MergeCells("A1:L1,A2:L2");
-                    excel.DrawLine("A3:" + MngrExcel.CovertCellIndexStr(11, row_num + 3));
+                    excel.DrawLine("A3:" + MngrExcel.ConvertCellIndexStr(11, row_num + 3));
                     excel.DrawLine("A1:L2", MngrExcel.XlBordersIndex.xlEdgeTop, MngrExcel.XlLineStyle.xlContinuous);
                     excel.DrawLine("A1:L2", MngrExcel.XlBordersIndex.xlEdgeRight, MngrExcel.XlLineStyle.xlContinuous);
                     excel.DrawLine("A1:L2", MngrExcel.XlBordersIndex.xlEdgeLeft, MngrExcel.XlLineStyle.xlContinuous);
                     // A double line above the totals row, matching the gap in the printed version.
-                    excel.DrawLine(MngrExcel.CovertCellIndexStr(0, row_num + 3) + ":" + MngrExcel.CovertCellIndexStr(11, row_num + 3), MngrExcel.XlBordersIndex.xlEdgeTop, MngrExcel.XlLineStyle.xlDouble);
+                    excel.DrawLine(MngrExcel.ConvertCellIndexStr(0, row_num + 3) + ":" + MngrExcel.ConvertCellIndexStr(11, row_num + 3), MngrExcel.XlBordersIndex.xlEdgeTop, MngrExcel.XlLineStyle.xlDouble);
 
 
                     string str = "";
@@ -362,9 +362,9 @@ namespace CyriNiaReportLib
 
                     for (int i = 0; i < m_columns.Length; i++)
                     {
-                        excel.SetValue(MngrExcel.CovertCellIndexStr(i, 2), m_columns[i]);
+                        excel.SetValue(MngrExcel.ConvertCellIndexStr(i, 2), m_columns[i]);
                     }
-                    str = MngrExcel.CovertCellIndexStr(0, 2) + ":" + MngrExcel.CovertCellIndexStr(m_columns.Length - 1, 2);
+                    str = MngrExcel.ConvertCellIndexStr(0, 2) + ":" + MngrExcel.ConvertCellIndexStr(m_columns.Length - 1, 2);
                     excel.SetAlignment(str, MngrExcel.XlHAlign.xlHAlignCenter, MngrExcel.XlVAlign.xlVAlignCenter);
 
                     float[] sum_work_times = Enumerable.Repeat(0f, c_work_type_count).ToArray();
@@ -374,14 +374,14 @@ namespace CyriNiaReportLib
                     for (int r = 0; r < row_num; r++)
                     {
                         str = string.Format("{0}", r + 1);
-                        excel.SetValue(MngrExcel.CovertCellIndexStr(0, y), str);
-                        excel.SetAlignment(MngrExcel.CovertCellIndexStr(0, y), MngrExcel.XlHAlign.xlHAlignCenter, MngrExcel.XlVAlign.xlVAlignCenter);
+                        excel.SetValue(MngrExcel.ConvertCellIndexStr(0, y), str);
+                        excel.SetAlignment(MngrExcel.ConvertCellIndexStr(0, y), MngrExcel.XlHAlign.xlHAlignCenter, MngrExcel.XlVAlign.xlVAlignCenter);
 
                         if (r < m_dly_rep.Works.Count)
                         {
                             WorkRecord work = m_dly_rep.Works[r];
-                            excel.SetValue(MngrExcel.CovertCellIndexStr(1, y), work.Subject);
-                            excel.SetValue(MngrExcel.CovertCellIndexStr(2, y), work.Memo);
+                            excel.SetValue(MngrExcel.ConvertCellIndexStr(1, y), work.Subject);
+                            excel.SetValue(MngrExcel.ConvertCellIndexStr(2, y), work.Memo);
                             float row_sum = 0f;
                             for (int c = 0; c < c_work_type_count; c++)
                             {
@@ -390,7 +390,7 @@ namespace CyriNiaReportLib
                                     sum_work_times[c] += work.WorkTimes[c];
                                     row_sum += work.WorkTimes[c];
                                     str = PrintMethods.GetFNumText(work.WorkTimes[c]);
-                                    excel.SetValue(MngrExcel.CovertCellIndexStr(c + 3, y), str);
+                                    excel.SetValue(MngrExcel.ConvertCellIndexStr(c + 3, y), str);
                                     // The widest number written is tracked to size the work-type
                                     // and total columns.
                                     if (max_char_num < str.Length)
@@ -402,7 +402,7 @@ namespace CyriNiaReportLib
                             if(row_sum > 0)
                             {
                                 str = PrintMethods.GetFNumText(row_sum);
-                                excel.SetValue(MngrExcel.CovertCellIndexStr(11, y), str); if (max_char_num < str.Length)
+                                excel.SetValue(MngrExcel.ConvertCellIndexStr(11, y), str); if (max_char_num < str.Length)
                                 {
                                     max_char_num = str.Length;
                                 }
@@ -413,7 +413,7 @@ namespace CyriNiaReportLib
 
                     // After the loop y points at the row just below the last task row, which holds
                     // the totals.
-                    excel.SetValue(MngrExcel.CovertCellIndexStr(2, y), c_sum_label);
+                    excel.SetValue(MngrExcel.ConvertCellIndexStr(2, y), c_sum_label);
                     float sum = 0f;
                     for (int c = 0; c < c_work_type_count; c++)
                     {
@@ -421,7 +421,7 @@ namespace CyriNiaReportLib
                         {
                             sum += sum_work_times[c];
                             str = PrintMethods.GetFNumText(sum_work_times[c]);
-                            excel.SetValue(MngrExcel.CovertCellIndexStr(c + 3, y), str);
+                            excel.SetValue(MngrExcel.ConvertCellIndexStr(c + 3, y), str);
                             if (max_char_num < str.Length)
                             {
                                 max_char_num = str.Length;
@@ -429,7 +429,7 @@ namespace CyriNiaReportLib
                         }
                     }
                     str = PrintMethods.GetFNumText(sum);
-                    excel.SetValue(MngrExcel.CovertCellIndexStr(11, y), str);
+                    excel.SetValue(MngrExcel.ConvertCellIndexStr(11, y), str);
                     if (max_char_num < str.Length)
                     {
                         max_char_num = str.Length;
@@ -459,31 +459,31 @@ namespace CyriNiaReportLib
         /// </summary>
         public void ExportImage(string file_path, ImageFormat image_format)
         {
-            float b_British_one = c_cell_length * 1.5f;
+            float cell_length = c_cell_length * 1.5f;
             float[] tbl_x = new float[13];
             tbl_x[0] = 1;
-            tbl_x[1] = tbl_x[0] + b_British_one * 1.5f;
-            tbl_x[2] = tbl_x[1] + b_British_one * 10f - b_British_one * 0.5f;
-            tbl_x[3] = tbl_x[2] + b_British_one * 4f;
-            tbl_x[4] = tbl_x[3] + b_British_one * 2f;
-            tbl_x[5] = tbl_x[4] + b_British_one * 2f;
-            tbl_x[6] = tbl_x[5] + b_British_one * 2f;
-            tbl_x[7] = tbl_x[6] + b_British_one * 2f;
-            tbl_x[8] = tbl_x[7] + b_British_one * 2f;
-            tbl_x[9] = tbl_x[8] + b_British_one * 2f;
-            tbl_x[10] = tbl_x[9] + b_British_one * 2f;
-            tbl_x[11] = tbl_x[10] + b_British_one * 2f;
-            tbl_x[12] = tbl_x[11] + b_British_one * 2f;
+            tbl_x[1] = tbl_x[0] + cell_length * 1.5f;
+            tbl_x[2] = tbl_x[1] + cell_length * 10f - cell_length * 0.5f;
+            tbl_x[3] = tbl_x[2] + cell_length * 4f;
+            tbl_x[4] = tbl_x[3] + cell_length * 2f;
+            tbl_x[5] = tbl_x[4] + cell_length * 2f;
+            tbl_x[6] = tbl_x[5] + cell_length * 2f;
+            tbl_x[7] = tbl_x[6] + cell_length * 2f;
+            tbl_x[8] = tbl_x[7] + cell_length * 2f;
+            tbl_x[9] = tbl_x[8] + cell_length * 2f;
+            tbl_x[10] = tbl_x[9] + cell_length * 2f;
+            tbl_x[11] = tbl_x[10] + cell_length * 2f;
+            tbl_x[12] = tbl_x[11] + cell_length * 2f;
             float[] tbl_y = new float[3];
             tbl_y[0] = 1;
-            tbl_y[1] = tbl_y[0] + b_British_one * 4f;
-            tbl_y[2] = tbl_y[1] + b_British_one * 2f;
+            tbl_y[1] = tbl_y[0] + cell_length * 4f;
+            tbl_y[2] = tbl_y[1] + cell_length * 2f;
 
             int row_num = m_dly_rep.Works.Count < 7 ? 7 : m_dly_rep.Works.Count;
             // With 7 rows the bitmap is 903 x 606: width 1 + 599.94 * 1.5 + 2, height 164.62 + 7 *
             // 54.54 + 3 + 54.54 + 2, each rounded up.
             float print_width = tbl_x[12] + 2;
-            float print_height = tbl_y[2] + b_British_one * 2 * row_num + 3 + b_British_one * 2 + 2;
+            float print_height = tbl_y[2] + cell_length * 2 * row_num + 3 + cell_length * 2 + 2;
 
             using (Bitmap bmp = new Bitmap((int)Math.Ceiling(print_width), (int)Math.Ceiling(print_height)))
             using (Graphics g = Graphics.FromImage(bmp))
@@ -548,23 +548,23 @@ namespace CyriNiaReportLib
                     float[] sum_work_times = Enumerable.Repeat(0f, c_work_type_count).ToArray();
                     for (int r = 0; r < row_num; r++)
                     {
-                        layout = new RectangleF(tbl_x[0], y, tbl_x[1] - tbl_x[0], b_British_one * 2f);
+                        layout = new RectangleF(tbl_x[0], y, tbl_x[1] - tbl_x[0], cell_length * 2f);
                         str = string.Format("{0}", r + 1);
                         PrintMethods.DrawString(g, str, font, layout, PrintMethods.TextPosX.center, PrintMethods.TextPosY.center);
 
                         for (i = 0; i < tbl_x.Length; i++)
                         {
-                            g.DrawLine(pen, tbl_x[i], y, tbl_x[i], y + b_British_one * 2f);
+                            g.DrawLine(pen, tbl_x[i], y, tbl_x[i], y + cell_length * 2f);
                         }
                         g.DrawLine(pen, tbl_x[0], y, tbl_x[tbl_x.Length - 1], y);
-                        g.DrawLine(pen, tbl_x[0], y + b_British_one * 2f, tbl_x[tbl_x.Length - 1], y + b_British_one * 2f);
+                        g.DrawLine(pen, tbl_x[0], y + cell_length * 2f, tbl_x[tbl_x.Length - 1], y + cell_length * 2f);
 
                         if (r < m_dly_rep.Works.Count)
                         {
                             WorkRecord work = m_dly_rep.Works[r];
-                            layout = new RectangleF(tbl_x[1], y, tbl_x[2] - tbl_x[1], b_British_one * 2f);
+                            layout = new RectangleF(tbl_x[1], y, tbl_x[2] - tbl_x[1], cell_length * 2f);
                             PrintMethods.DrawStringInBounds(g, work.Subject, font, Brushes.Black, layout, PrintMethods.TextPosX.left, PrintMethods.TextPosY.center);
-                            layout = new RectangleF(tbl_x[2], y, tbl_x[3] - tbl_x[2], b_British_one * 2f);
+                            layout = new RectangleF(tbl_x[2], y, tbl_x[3] - tbl_x[2], cell_length * 2f);
                             PrintMethods.DrawStringInBounds(g, work.Memo, font, Brushes.Black, layout, PrintMethods.TextPosX.left, PrintMethods.TextPosY.center);
                             float row_sum = 0f;
                             for (int c = 0; c < c_work_type_count; c++)
@@ -587,13 +587,13 @@ namespace CyriNiaReportLib
                                 PrintMethods.DrawStringInBounds(g, str, font, Brushes.Black, layout, PrintMethods.TextPosX.right, PrintMethods.TextPosY.center);
                             }
                         }
-                        y += b_British_one * 2f;
+                        y += cell_length * 2f;
                     }
 
                     float[] tbl_y2 = new float[3];
                     tbl_y2[0] = y;
                     tbl_y2[1] = tbl_y2[0] + 3f;
-                    tbl_y2[2] = tbl_y2[1] + b_British_one * 2f;
+                    tbl_y2[2] = tbl_y2[1] + cell_length * 2f;
                     g.DrawLine(pen, tbl_x[0], tbl_y2[0], tbl_x[0], tbl_y2[1]);
                     g.DrawLine(pen, tbl_x[tbl_x.Length - 1], tbl_y2[0], tbl_x[tbl_x.Length - 1], tbl_y2[1]);
                     for (i = 0; i < tbl_x.Length; i++)

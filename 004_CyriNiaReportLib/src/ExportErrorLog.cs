@@ -117,7 +117,7 @@ namespace CyriNiaReportLib
                     }
                 }
                 float pos_y = pos_y_org_list[1];
-                int cur_err_idx = m_cur_err_idx;
+                int start_err_idx = m_cur_err_idx;
                 // エラーログ一覧
                 while (m_cur_err_idx < m_err_list.Count)
                 {
@@ -133,7 +133,7 @@ namespace CyriNiaReportLib
                         rect.Height = 20;
                     }
 
-                    if ((int)rect.Bottom > e.MarginBounds.Bottom && cur_err_idx != m_cur_err_idx)
+                    if ((int)rect.Bottom > e.MarginBounds.Bottom && start_err_idx != m_cur_err_idx)
                     {
                         e.HasMorePages = true;
                         m_current_page_number++;
@@ -214,12 +214,12 @@ namespace CyriNiaReportLib
                     mng_excel.DisplayAlerts = false;
                     mng_excel.SetAllFont("ＭＳ Ｐゴシック", 9f);
 
-                    float[] pos_y_org_list = new float[5];
-                    pos_y_org_list[0] = 120;
-                    pos_y_org_list[1] = pos_y_org_list[0] + 70;
-                    pos_y_org_list[2] = pos_y_org_list[1] + 317;
-                    pos_y_org_list[3] = pos_y_org_list[2] + 70;
-                    pos_y_org_list[4] = pos_y_org_list[3] + 70;
+                    float[] pos_x_org_list = new float[5];
+                    pos_x_org_list[0] = 120;
+                    pos_x_org_list[1] = pos_x_org_list[0] + 70;
+                    pos_x_org_list[2] = pos_x_org_list[1] + 317;
+                    pos_x_org_list[3] = pos_x_org_list[2] + 70;
+                    pos_x_org_list[4] = pos_x_org_list[3] + 70;
                     double widthA1 = mng_excel.GetWidth("A1");
                     double coefUnit = 0.72;
                     double coefA1 = widthA1 / 8.43;
@@ -227,16 +227,16 @@ namespace CyriNiaReportLib
                     // 列幅を1単位0.75ポイント(列幅0.08文字)
                     {
                         // A1:B1
-                        double width = pos_y_org_list[0] * coefUnit / coefA1;
+                        double width = pos_x_org_list[0] * coefUnit / coefA1;
                         mng_excel.SetCellWidth("A1", width);
                         // B1:C1
-                        width = (pos_y_org_list[1] - pos_y_org_list[0]) * coefUnit / coefA1;
+                        width = (pos_x_org_list[1] - pos_x_org_list[0]) * coefUnit / coefA1;
                         mng_excel.SetCellWidth("B1", width);
                         // C1:D1
-                        width = (pos_y_org_list[2] - pos_y_org_list[1]) * coefUnit / coefA1;
+                        width = (pos_x_org_list[2] - pos_x_org_list[1]) * coefUnit / coefA1;
                         mng_excel.SetCellWidth("C1", width);
                         // D1:E1
-                        width = (pos_y_org_list[3] - pos_y_org_list[2]) * coefUnit / coefA1;
+                        width = (pos_x_org_list[3] - pos_x_org_list[2]) * coefUnit / coefA1;
                         mng_excel.SetCellWidth("D1", width);
                     }
                     // 外枠線
@@ -244,7 +244,7 @@ namespace CyriNiaReportLib
                     // カラムヘッダ
                     for (int i = 0; i < c_column_headers.Length; i++)
                     {
-                        string range = MngrExcel.CovertCellIndexStr(i, 0);
+                        string range = MngrExcel.ConvertCellIndexStr(i, 0);
                         mng_excel.SetValue(range, c_column_headers[i]);
                     }
                     // エラーログ一覧
@@ -253,35 +253,35 @@ namespace CyriNiaReportLib
                         ErrorLog err = m_err_list[err_idx];
                         // 日時
                         {
-                            string range = MngrExcel.CovertCellIndexStr(0, err_idx + 1);
+                            string range = MngrExcel.ConvertCellIndexStr(0, err_idx + 1);
                             mng_excel.SetValue(range, err.Date.ToString("yyyyMMdd HH:mm:ss"));
                         }
                         // エラー番号
                         {
-                            string range = MngrExcel.CovertCellIndexStr(1, err_idx + 1);
+                            string range = MngrExcel.ConvertCellIndexStr(1, err_idx + 1);
                             mng_excel.SetValue(range, err.ErrNum.ToString());
                         }
                         // メッセージ
                         {
-                            string range = MngrExcel.CovertCellIndexStr(2, err_idx + 1);
+                            string range = MngrExcel.ConvertCellIndexStr(2, err_idx + 1);
                             mng_excel.SetValue(range, err.Message);
                         }
                         // 社員番号 (印刷と同じく、無ければ空欄)
                         if (err.MemberId > 0)
                         {
-                            string range = MngrExcel.CovertCellIndexStr(3, err_idx + 1);
+                            string range = MngrExcel.ConvertCellIndexStr(3, err_idx + 1);
                             mng_excel.SetValue(range, err.MemberId.ToString("D3"));
                         }
                         // 受信番号
                         if (err.RcvMailId > 0)
                         {
-                            string range = MngrExcel.CovertCellIndexStr(4, err_idx + 1);
+                            string range = MngrExcel.ConvertCellIndexStr(4, err_idx + 1);
                             mng_excel.SetValue(range, err.RcvMailId.ToString());
                         }
                         // 内枠線
                         {
-                            string range = MngrExcel.CovertCellIndexStr(0, err_idx + 1) +
-                                           ":" + MngrExcel.CovertCellIndexStr(4, err_idx + 1);
+                            string range = MngrExcel.ConvertCellIndexStr(0, err_idx + 1) +
+                                           ":" + MngrExcel.ConvertCellIndexStr(4, err_idx + 1);
                             mng_excel.DrawLine(range);
                         }
                     }

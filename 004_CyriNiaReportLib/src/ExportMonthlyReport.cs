@@ -1006,7 +1006,6 @@ namespace CyriNiaReportLib
 			xls.SetCellWidth("A2", cell_width);
 
 			//列番号1幅設定
-			string col_1 = MngrExcel.CovertCellIndexStr(1, 0);
 			cell_width = c_cell_x_length * 5 * page_width_rate / one_unit;
 			xls.SetCellWidth("B2", cell_width);
 
@@ -1096,10 +1095,10 @@ namespace CyriNiaReportLib
 					{
 						// Column indexes 2..32 are day columns C..AG. Row index 3 is sheet row 4,
 						// the header row.
-						xls.SetCellColor(MngrExcel.CovertCellIndexStr(x + 2, 3), Color.Orange);
+						xls.SetCellColor(MngrExcel.ConvertCellIndexStr(x + 2, 3), Color.Orange);
 					}
 				}
-				xls.SetValue(MngrExcel.CovertCellIndexStr(x + 2, 3), (x + 1).ToString());
+				xls.SetValue(MngrExcel.ConvertCellIndexStr(x + 2, 3), (x + 1).ToString());
 			}
 			// Column AH (index 33) holds the row totals and grand total, matching the last cell of
 			// x_sum_row.
@@ -1116,10 +1115,10 @@ namespace CyriNiaReportLib
 			{
 				//テーブル項目作成
 				//列番号0：NO
-				xls.SetValue(MngrExcel.CovertCellIndexStr(0, y + 4), (y + 1).ToString());
-				xls.SetAlignment(MngrExcel.CovertCellIndexStr(0, y + 4), MngrExcel.XlHAlign.xlHAlignCenter, MngrExcel.XlVAlign.xlVAlignCenter);
+				xls.SetValue(MngrExcel.ConvertCellIndexStr(0, y + 4), (y + 1).ToString());
+				xls.SetAlignment(MngrExcel.ConvertCellIndexStr(0, y + 4), MngrExcel.XlHAlign.xlHAlignCenter, MngrExcel.XlVAlign.xlVAlignCenter);
 				//NO+1：入力データ
-				xls.SetValue(MngrExcel.CovertCellIndexStr(1, y + 4), conv_data.Keys[y]);
+				xls.SetValue(MngrExcel.ConvertCellIndexStr(1, y + 4), conv_data.Keys[y]);
 
 				//1-31:入力データ
 				float[] values = conv_data.Values[y];
@@ -1142,7 +1141,7 @@ namespace CyriNiaReportLib
 								DateTime dt = Convert.ToDateTime(String.Format(c_datetime_format, year, month, x + 1));
 								if (Holiday.IsHoliday(m_db_conf, dt))
 								{
-									xls.SetCellColor(MngrExcel.CovertCellIndexStr(x + 2, y + 4), Color.PeachPuff);
+									xls.SetCellColor(MngrExcel.ConvertCellIndexStr(x + 2, y + 4), Color.PeachPuff);
 								}
 							}
 						}
@@ -1151,7 +1150,7 @@ namespace CyriNiaReportLib
 					if (0 < values[x])
 					{
 						string str = PrintMethods.GetFNumText(values[x]);
-						xls.SetValue(MngrExcel.CovertCellIndexStr(x + 2, y + 4), str);
+						xls.SetValue(MngrExcel.ConvertCellIndexStr(x + 2, y + 4), str);
 
 						// The longest number text, in characters, decides the width of all day and
 						// sum columns.
@@ -1167,26 +1166,25 @@ namespace CyriNiaReportLib
 				// The grand total adds every row's sum. It goes in the last of the 32 slots.
 				x_sum_row[x_sum_row.Length - 1] += sum;
 				string sum_str = PrintMethods.GetFNumText(sum);
-				xls.SetValue(MngrExcel.CovertCellIndexStr(33, y + 4), sum_str);
+				xls.SetValue(MngrExcel.ConvertCellIndexStr(33, y + 4), sum_str);
 
 				if (max_cell_width < sum_str.Length)
 				{
 					max_cell_width = sum_str.Length;
 				}
 
-				string p1 = MngrExcel.CovertCellIndexStr(0, y + 4);
-				string p2 = MngrExcel.CovertCellIndexStr(33, y + 4);
-				string p_all = p1 + ":" + p2;
-				xls.DrawLine(p_all);
+				string p1 = MngrExcel.ConvertCellIndexStr(0, y + 4);
+				string p2 = MngrExcel.ConvertCellIndexStr(33, y + 4);
+				xls.DrawLine(p1 + ":" + p2);
 			}
 
 			// After the loop, y equals the number of data rows, so the totals go in the row just
 			// below them.
-			xls.SetValue(MngrExcel.CovertCellIndexStr(1, y + 4), c_sum_label);
+			xls.SetValue(MngrExcel.ConvertCellIndexStr(1, y + 4), c_sum_label);
 			for (int x = 0; x < days && x < x_sum_row.Length; x++)
 			{
 				string str = PrintMethods.GetFNumText(x_sum_row[x]);
-				xls.SetValue(MngrExcel.CovertCellIndexStr(x + 2, y + 4), str);
+				xls.SetValue(MngrExcel.ConvertCellIndexStr(x + 2, y + 4), str);
 
 				if (max_cell_width < str.Length)
 				{
@@ -1194,7 +1192,7 @@ namespace CyriNiaReportLib
 				}
 			}
 			string str_sum = PrintMethods.GetFNumText(x_sum_row[x_sum_row.Length - 1]);
-			xls.SetValue(MngrExcel.CovertCellIndexStr(33, y + 4), str_sum);
+			xls.SetValue(MngrExcel.ConvertCellIndexStr(33, y + 4), str_sum);
 
 			if (max_cell_width < str_sum.Length)
 			{
@@ -1206,10 +1204,9 @@ namespace CyriNiaReportLib
 			// character. Otherwise the scaled standard cell width is used.
 			xls.SetCellWidth("C1:AH1", (max_cell_width > 3) ? (max_cell_width * 0.875) : cell_width);
 
-			string p_1 = MngrExcel.CovertCellIndexStr(0, y + 4);
-			string p_2 = MngrExcel.CovertCellIndexStr(33, y + 4);
-			string p_all_2 = p_1 + ":" + p_2;
-			xls.DrawLine(p_all_2);
+			string p_1 = MngrExcel.ConvertCellIndexStr(0, y + 4);
+			string p_2 = MngrExcel.ConvertCellIndexStr(33, y + 4);
+			xls.DrawLine(p_1 + ":" + p_2);
 			#endregion
 		}
 		/// <summary>
@@ -1264,14 +1261,14 @@ namespace CyriNiaReportLib
 			#endregion
 			// The canvas is 2 units wider than the right edge of the sum column, so the last
 			// vertical line is not clipped.
-			float x = start_x_list[start_x_list.Length - 1] + 2;
+			float width = start_x_list[start_x_list.Length - 1] + 2;
 
 			#region 画像の高さを算出
 			float height = y;
 			// Rows can wrap to several lines, so the bitmap height is unknown until each key has
 			// been measured. This pass measures on a small scratch canvas first, so the real
 			// canvas can be made the right size.
-			using (Bitmap measure_canvas = new Bitmap((int)(Math.Ceiling(x)), (int)(Math.Ceiling(height))))
+			using (Bitmap measure_canvas = new Bitmap((int)(Math.Ceiling(width)), (int)(Math.Ceiling(height))))
 			using (Graphics measure_designer = Graphics.FromImage(measure_canvas))
 			using (Font font = new Font(c_font_name, 8f))
 			{
@@ -1286,21 +1283,21 @@ namespace CyriNiaReportLib
 			height += cell_y_length + 2f;
 			#endregion
 
-			using (Bitmap canvas = new Bitmap((int)(Math.Ceiling(x)), (int)(Math.Ceiling(height))))
+			using (Bitmap canvas = new Bitmap((int)(Math.Ceiling(width)), (int)(Math.Ceiling(height))))
 			using (Graphics designer = Graphics.FromImage(canvas))
 			using (Font font = new Font(c_font_name, 8f))
 			{
 				//背景を白で塗りつぶす
-				designer.FillRectangle(Brushes.White, 0f, 0f, x, height);
+				designer.FillRectangle(Brushes.White, 0f, 0f, width, height);
 
 				Pen pen = new Pen(Color.Black, 1f);
 				string text = "";
 
 				//タイトルを描画
-				using (Font font2 = new Font(c_font_name, 14.0f, FontStyle.Bold))
+				using (Font title_font = new Font(c_font_name, 14.0f, FontStyle.Bold))
 				{
 					PrintMethods.DrawString(
-						designer, title, font2, title_rect,
+						designer, title, title_font, title_rect,
 						PrintMethods.TextPosX.left, PrintMethods.TextPosY.center);
 				}	//using (Font font = new Font("ＭＳ Ｐゴシック", 14.0f, FontStyle.Bold))
 
@@ -1534,7 +1531,7 @@ namespace CyriNiaReportLib
 				}
 				pen.Dispose();
 				canvas.Save(file_path, image_format);
-			}	//using (Bitmap canvas = new Bitmap((int)(Math.Ceiling(x)), (int)(Math.Ceiling(height))))
+			}	//using (Bitmap canvas = new Bitmap((int)(Math.Ceiling(width)), (int)(Math.Ceiling(height))))
 		}
 		/// <summary>
 		/// 変換データ

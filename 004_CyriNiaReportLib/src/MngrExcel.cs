@@ -177,20 +177,16 @@ namespace CyriNiaReportLib
         // プロパティ取得
         private object GetProperty(object obj, string property, object[] parameters)
         {
-            object ret = obj.GetType().InvokeMember(property, BindingFlags.GetProperty, null, obj, parameters);
-            return ret;
+            return obj.GetType().InvokeMember(property, BindingFlags.GetProperty, null, obj, parameters);
         }
         // 範囲
         private object GetRange(string range_str)
         {
             object[] param = null;
-            object ret = null;
 
             param    = new object[1];
             param[0] = range_str;
-            ret = Sheet.GetType().InvokeMember("Range", BindingFlags.GetProperty, null, Sheet, param);
-			
-            return ret;
+            return Sheet.GetType().InvokeMember("Range", BindingFlags.GetProperty, null, Sheet, param);
         }
 		// 範囲の値設定
 		private void SetRangeValue(object range, string value)
@@ -225,27 +221,27 @@ namespace CyriNiaReportLib
             // the existing sheet of that number becomes the cached sheet.
             if (sheet_num > sheet_count)
             {
-                object work = m_xls_sheet;
+                object old_sheet = m_xls_sheet;
 
                 param    = new object[4];
                 param[0] = Type.Missing;
                 // Passes the current sheet as the After argument so the new sheet goes after it;
                 // the old wrapper is released once the new one is cached.
-                param[1] = work;
+                param[1] = old_sheet;
                 param[2] = Type.Missing;
                 param[3] = Type.Missing;
 
                 m_xls_sheet = InvokeMember(Sheets, "Add", param);
 
-                ReleaseComObject(ref work);
+                ReleaseComObject(ref old_sheet);
             }
             else
             {
-                object work = m_xls_sheet;
+                object old_sheet = m_xls_sheet;
 
                 m_xls_sheet = GetProperty(Sheets, "Item", new object[] { sheet_num });
 
-                ReleaseComObject(ref work);
+                ReleaseComObject(ref old_sheet);
             }
 
             param    = new object[1];
@@ -426,13 +422,13 @@ namespace CyriNiaReportLib
                 }
         }
         // セルの値設定
-        public void SetValue(string rage_str, string value)
+        public void SetValue(string range_str, string value)
         {
             object range = null;
 
             try
             {
-                range = GetRange(rage_str);
+                range = GetRange(range_str);
 
                 SetRangeValue(range, value);
             }
@@ -464,25 +460,25 @@ namespace CyriNiaReportLib
         public void SetCellColor(string range_str, System.Drawing.Color color)
         {
             object range = null;
-            object it    = null;
+            object interior = null;
 
                 try
                 {
                     range = GetRange(range_str);
-                    it    = GetProperty(range, "Interior");
+                    interior = GetProperty(range, "Interior");
 
                     // The spreadsheet program expects colours with red in the low byte, so the
                     // colour is converted first.
-                    SetProperty(it, "Color", new object[] { ColorToRGB(color) });
+                    SetProperty(interior, "Color", new object[] { ColorToRGB(color) });
                 }
                 finally
                 {
-                    ReleaseComObject(ref it);
+                    ReleaseComObject(ref interior);
                     ReleaseComObject(ref range);
                 }
         }
         // cellの文字取得
-        public static string CovertCellIndexStr(int col, int row)
+        public static string ConvertCellIndexStr(int col, int row)
         {
             string ret       = "";
             char   ch        = 'A';

@@ -91,7 +91,7 @@ namespace CyriNiaReportLib
             Graphics graphics,
             string str,
             Font font,
-            Brush blush,
+            Brush brush,
             RectangleF rect,
             TextPosX tx, TextPosY ty)
         {
@@ -113,22 +113,22 @@ namespace CyriNiaReportLib
                 return;
 			}
 
-            float allowed_height = 0f;
+            float total_height = 0f;
             for (int i = 0; i < string_rectangles.Count; ++i)
             {
-                allowed_height += string_rectangles[i].Height;
+                total_height += string_rectangles[i].Height;
             }
 
             float dy = 0;
-            if (rect.Height > allowed_height)
+            if (rect.Height > total_height)
             {
                 if (ty == TextPosY.center)
                 {
-                    dy = rect.Height / 2 - allowed_height / 2;
+                    dy = rect.Height / 2 - total_height / 2;
                 }
                 else if (ty == TextPosY.bottom)
                 {
-                    dy += rect.Height - allowed_height;
+                    dy += rect.Height - total_height;
                 }
             }
 
@@ -149,7 +149,7 @@ namespace CyriNiaReportLib
 							x = rect.X + rect.Width - rectangle.Width - 3f;
 						}
 					}
-					graphics.DrawString(separated_strings[i], resized_font, blush, x, rectangle.Y + dy);
+					graphics.DrawString(separated_strings[i], resized_font, brush, x, rectangle.Y + dy);
 				}
 			}
         }
@@ -172,19 +172,19 @@ namespace CyriNiaReportLib
 					List<Region> char_areas = new List<Region>();
 					for (i = 0; i < str.Length; )
 					{
-						List<CharacterRange> lcr = new List<CharacterRange>();
+						List<CharacterRange> char_ranges = new List<CharacterRange>();
 						while (i < str.Length)
 						{
-							lcr.Add(new CharacterRange(i, 1));
+							char_ranges.Add(new CharacterRange(i, 1));
 							++i;
 
-							if (lcr.Count >= 32)
+							if (char_ranges.Count >= 32)
 							{
 								break;
 							}
 						}
 
-						CharacterRange[] ranges = lcr.ToArray();
+						CharacterRange[] ranges = char_ranges.ToArray();
 						sfmt.SetMeasurableCharacterRanges(ranges);
 						Region[] regions = graphics.MeasureCharacterRanges(str, resized_font, draw_bounds, sfmt);
 
