@@ -26,11 +26,11 @@ namespace CyriNiaReportService
                 // メールの受信日時、メールアドレス、本文をデータベースに格納する
                 SetRecieveMail(cnct_conf.DbConf, messages, rcv_mail_id_list);
             }
-            catch (MdrExceptionList well)
+            catch (MdrExceptionList ex)
             {
                 // Storage errors are kept, and per-message parse errors are added to the same
                 // list, so everything is thrown once at the end.
-                el = well;
+                el = ex;
             }
 
             for (int i = 0; i < messages.Count; i++)
@@ -43,11 +43,11 @@ namespace CyriNiaReportService
                     // 日報、月報の画像を作成して、メールに添付して返信する。
                     ParseMail(cnct_conf, mem_conf_list, message, rcv_mail_id_list[i]);
                 }
-                catch (MdrException eul)
+                catch (MdrException ex)
                 {
                     // Only MdrException is caught here. ParseMail wraps every other exception as
                     // 1205, so nothing else escapes.
-                    el.Add(new MdrError(eul.Date, eul.Num, eul.Message, eul.MemberId, eul.MailId));
+                    el.Add(new MdrError(ex.Date, ex.Num, ex.Message, ex.MemberId, ex.MailId));
                 }
             }
 
@@ -75,23 +75,23 @@ namespace CyriNiaReportService
 
                             rcv_mail_id_list[i] = RecieveMail.Append(mngr_db, m);
                         }
-                        catch (Npgsql.NpgsqlException well)
+                        catch (Npgsql.NpgsqlException ex)
                         {
                             // 1206 is a database error on one message, 1207 any other error on one
                             // message, and 1208 a failure to open the connection. In each case the
                             // rest of the batch is skipped.
-                            el.Add(new MdrError(DateTime.Now, 1206, well.Message));
+                            el.Add(new MdrError(DateTime.Now, 1206, ex.Message));
                         }
-                        catch (Exception well)
+                        catch (Exception ex)
                         {
-                            el.Add(new MdrError(DateTime.Now, 1207, well.Message));
+                            el.Add(new MdrError(DateTime.Now, 1207, ex.Message));
                         }
                     }
                 }
             }
-            catch (Npgsql.NpgsqlException well)
+            catch (Npgsql.NpgsqlException ex)
             {
-                el.Add(new MdrError(DateTime.Now, 1208, well.Message));
+                el.Add(new MdrError(DateTime.Now, 1208, ex.Message));
             }
 
             if (el.ErrorCount > 0)
@@ -270,7 +270,7 @@ namespace CyriNiaReportService
                                     break;
                                 }
 
-                                bool quit = true;
+                                bool sum_differs = true;
                                 string next_ret = "";
                                 string dr_et = "";
                                 string dr_ev = "";
@@ -281,16 +281,16 @@ namespace CyriNiaReportService
                                     // DailyReportオブジェクトの作成
                                     DailyReport dr = new DailyReport(num, date, rcv_mail_id);
 
-                                    quit = true;
+                                    sum_differs = true;
                                     next_ret = "";
                                     dr_et = "";
                                     dr_ev = "";
                                     // r == 1 means next_ret holds a line already read that starts
                                     // the next record. It is used as the current line without a
                                     // further read. r == 2 ends parsing.
-                                    int r = dr.ExtractData(sr, ref next_ret, ref quit, ref seq, ref dr_et, ref dr_ev);
+                                    int r = dr.ExtractData(sr, ref next_ret, ref sum_differs, ref seq, ref dr_et, ref dr_ev);
 
-                                    if (quit)
+                                    if (sum_differs)
                                     {
                                         eu += "\n作業時間の合計値が合計値 S と異なります\n";
                                     }
@@ -339,10 +339,10 @@ namespace CyriNiaReportService
                                     // DailyReportオブジェクトの作成
                                     DailyReport dr = new DailyReport(num, date, rcv_mail_id);
 
-                                    int r = dr.ExtractData(sr, ref next_ret, ref quit, ref seq, ref dr_et, ref dr_ev);
+                                    int r = dr.ExtractData(sr, ref next_ret, ref sum_differs, ref seq, ref dr_et, ref dr_ev);
 
                                     // 月報の場合、本文の体裁は無視し、時間も無視する。
-                                    output_data.Items.Add(new OutputDataItem(0, date));
+                                    output_data.Items.Add(new OutputDataItem(Define.TYPE_DAILY, date));
 
                                     if (r == 1)
                                     {
@@ -361,10 +361,10 @@ namespace CyriNiaReportService
                                     // DailyReportオブジェクトの作成
                                     DailyReport dr = new DailyReport(num, date, rcv_mail_id);
 
-                                    int r = dr.ExtractData(sr, ref next_ret, ref quit, ref seq, ref dr_et, ref dr_ev);
+                                    int r = dr.ExtractData(sr, ref next_ret, ref sum_differs, ref seq, ref dr_et, ref dr_ev);
 
                                     // 月報の場合、本文の体裁は無視し、時間も無視する。
-                                    output_data.Items.Add(new OutputDataItem(1, date));
+                                    output_data.Items.Add(new OutputDataItem(Define.TYPE_MONTHLY, date));
 
                                     if (r == 1)
                                     {
@@ -435,14 +435,14 @@ namespace CyriNiaReportService
                         // the message.
                         okr += string.Format("日付'{0}'の{1}が完了しました。\n", dr.Date.ToShortDateString(), Define.GetDbMnpString(dbmnp));
                     }
-                    catch (MdrException well)
+                    catch (MdrException ex)
                     {
                         et += string.Format("日付'{0}'をDB へ{1}中にエラーが起きました。\n", dr.Date.ToShortDateString(), Define.GetDbMnpString(dbmnp));
-                        et += string.Format("{0}:{1}\n", well.Num, well.Message);
+                        et += string.Format("{0}:{1}\n", ex.Num, ex.Message);
                     }
-                    catch (Exception well)
+                    catch (Exception ex)
                     {
-                        MdrException e = new MdrException(1209, well.Message);
+                        MdrException e = new MdrException(1209, ex.Message);
                         et += string.Format("日付'{0}'をDB へ{1}中にエラーが起きました。\n", dr.Date.ToShortDateString(), Define.GetDbMnpString(dbmnp));
                         et += string.Format("{0}:{1}\n", e.Num, e.Message);
                     }
@@ -459,9 +459,9 @@ namespace CyriNiaReportService
                         output_data.Write(output_data_path);
                         image_files = output_data.GetImageFileList();
                     }
-                    catch (Exception well)
+                    catch (Exception ex)
                     {
-                        MdrException e = new MdrException(1210, well.Message);
+                        MdrException e = new MdrException(1210, ex.Message);
                         et += string.Format("{0}:{1}\n", e.Num, e.Message);
                     }
 
@@ -474,9 +474,9 @@ namespace CyriNiaReportService
                             {
                                 System.IO.File.Delete(file);
                             }
-                            catch (Exception well)
+                            catch (Exception ex)
                             {
-                                MdrException e = new MdrException(1214, well.Message);
+                                MdrException e = new MdrException(1214, ex.Message);
                                 et += string.Format("{0}:{1}:{2}の削除に失敗しました。\n", e.Num, e.Message, file);
                             }
                         }
@@ -498,9 +498,9 @@ namespace CyriNiaReportService
                             proc.WaitForExit(1000 * 60);
                         }
                     }
-                    catch (Exception well)
+                    catch (Exception ex)
                     {
-                        MdrException e = new MdrException(1211, well.Message);
+                        MdrException e = new MdrException(1211, ex.Message);
                         et += string.Format("{0}:画像生成プロセス中のエラー:{1}({2})\n", e.Num, e.Message, OutputData.GetOutputExePath());
                     }
 
@@ -578,9 +578,9 @@ namespace CyriNiaReportService
                             {
                                 System.IO.File.Delete(file);
                             }
-                            catch (Exception well)
+                            catch (Exception ex)
                             {
-                                MdrException e = new MdrException(1212, well.Message);
+                                MdrException e = new MdrException(1212, ex.Message);
                                 // Errors added from here on come after the body was built, so they
                                 // appear only in the thrown exception, not in the reply.
                                 et += string.Format("{0}:{1}:{2}の削除に失敗しました。\n", e.Num, e.Message, file);
@@ -594,9 +594,9 @@ namespace CyriNiaReportService
                         {
                             System.IO.File.Delete(output_data_path);
                         }
-                        catch (Exception well)
+                        catch (Exception ex)
                         {
-                            MdrException e = new MdrException(1213, well.Message);
+                            MdrException e = new MdrException(1213, ex.Message);
                             et += string.Format("{0}:{1}:{2}の削除に失敗しました。\n", e.Num, e.Message, output_data_path);
                         }
                     }
@@ -625,20 +625,20 @@ namespace CyriNiaReportService
                 }
 
             }
-            catch (MdrException well)
+            catch (MdrException ex)
             {
                 // The mail id and member number are attached so the caller can tie the error to
                 // its message. num is still -1 if the header never matched.
-                well.MailId = rcv_mail_id;
-                well.MemberId = num;
-                throw well;
+                ex.MailId = rcv_mail_id;
+                ex.MemberId = num;
+                throw ex;
             }
-            catch (Exception well)
+            catch (Exception ex)
             {
-                MdrException exul = new MdrException(1205, well.Message);
-                exul.MailId = rcv_mail_id;
-                exul.MemberId = num;
-                throw exul;
+                MdrException mex = new MdrException(1205, ex.Message);
+                mex.MailId = rcv_mail_id;
+                mex.MemberId = num;
+                throw mex;
             }
         }
     }
