@@ -49,18 +49,16 @@ namespace CyriNiaReportOutputImage
                 return;
             }
 
-            var jsonFileName = ""; 
-
-            jsonFileName = args[0];
+            var jobFileName = args[0];
            
             var outDataItems = new CyriNiaReportLib.OutputData(ConfDb);
 
             // A missing job file path or file ends the run without logging.
-            if (String.IsNullOrEmpty(jsonFileName) == false){
-                if (System.IO.File.Exists(jsonFileName)){
+            if (String.IsNullOrEmpty(jobFileName) == false){
+                if (System.IO.File.Exists(jobFileName)){
                     try{
                         //抽出条件を読み込む
-                        outDataItems.Read(jsonFileName);
+                        outDataItems.Read(jobFileName);
 
                         // One connection is opened for the whole job and shared by every item; it
                         // is disposed only after the last item, including when an item fails.
