@@ -112,7 +112,7 @@ namespace CyriNiaReport.Tests
                 Call(fm, "button_ADD_Click");
                 Assert.Equal(new[] { "X001,Zpass01,DEL", "R001,Y20261201", "W 件名A,B8.00", "S8", "//" }, Lines(fm));
 
-                Call(fm, "button1_Click");
+                Call(fm, "button_Clear_Click");
                 Select(fm, 1, 2);
                 Call(fm, "button_ADD_Click");
                 Select(fm, 2, 0);

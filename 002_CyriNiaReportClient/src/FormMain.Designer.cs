@@ -101,7 +101,7 @@ namespace CyriNiaReportClient
             this.dataGridView_Data.RowTemplate.Height = 21;
             this.dataGridView_Data.Size = new System.Drawing.Size(693, 353);
             this.dataGridView_Data.TabIndex = 4;
-            this.dataGridView_Data.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.dataGridView1_RowPostPaint);
+            this.dataGridView_Data.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.dataGridView_Data_RowPostPaint);
             this.dataGridView_Data.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dataGridView_Data_KeyDown);
             // 
             // UseFlg
@@ -422,7 +422,7 @@ namespace CyriNiaReportClient
             this.button_Clear.TabIndex = 16;
             this.button_Clear.Text = "クリア";
             this.button_Clear.UseVisualStyleBackColor = true;
-            this.button_Clear.Click += new System.EventHandler(this.button1_Click);
+            this.button_Clear.Click += new System.EventHandler(this.button_Clear_Click);
             // 
             // label9
             // 

@@ -26,15 +26,11 @@ namespace CyriNiaReportClient
         private DataTable m_dtData = new DataTable();
         DataTable m_dtSendLog = null;
 
-        private Common.SendMail send = new SendMail();
+        private Common.SendMail m_SendMail = new SendMail();
         private MailClientInfo m_MailClientInfo = new MailClientInfo();
         protected DispSettingInfo m_DispSettingInfo = new DispSettingInfo();
 
-        /// <summary>
-        /// This delegate hides System.Action&lt;T&gt; inside the class and returns bool.
-        /// </summary>
-        protected delegate bool Action<T>(T code);
-        protected Action<Object> NullCheck = null;
+        protected Predicate<Object> NullCheck = null;
 
         public FormMain()
         {
@@ -273,12 +269,12 @@ namespace CyriNiaReportClient
                                 {
                                     Console.WriteLine(tmp.Substring(tmp.IndexOf('R') + 1, 3));
                                         
-                                    int iRequestTyep = 0;
+                                    int iRequestType = 0;
                                     // "R001" yields 1. A code that does not parse stays 0 and,
                                     // like any number outside 1 to 3, adds no line.
-                                    Int32.TryParse(tmp.Substring(tmp.IndexOf('R') + 1, 3), out iRequestTyep);
+                                    Int32.TryParse(tmp.Substring(tmp.IndexOf('R') + 1, 3), out iRequestType);
                                 
-                                    switch (iRequestTyep)
+                                    switch (iRequestType)
                                     {
                                         case 1:
                                             msg.AppendLine(dtLogYmd.ToString("MM月dd日の日報登録です。" ));
@@ -306,7 +302,7 @@ namespace CyriNiaReportClient
                     List<string> list = new List<string>();
                     if (String.IsNullOrEmpty(this.textbox_BCC.Text))
                     {
-                        this.send.Send(m_MailClientInfo, null, this.textbox_Mail_Title.Text, this.textbox_Mail_Main.Text);
+                        this.m_SendMail.Send(m_MailClientInfo, null, this.textbox_Mail_Title.Text, this.textbox_Mail_Main.Text);
 
                     }
                     else
@@ -324,7 +320,7 @@ namespace CyriNiaReportClient
                             list = null;
                         }
 
-                        this.send.Send(m_MailClientInfo, list, this.textbox_Mail_Title.Text, this.textbox_Mail_Main.Text);
+                        this.m_SendMail.Send(m_MailClientInfo, list, this.textbox_Mail_Title.Text, this.textbox_Mail_Main.Text);
                     }
                     
                     MessageBox.Show("送信完了しました。");
@@ -337,7 +333,7 @@ namespace CyriNiaReportClient
         }
 
 
-        private void button1_Click(object sender, EventArgs e)
+        private void button_Clear_Click(object sender, EventArgs e)
         {
             // Only the body is cleared, so the next conversion writes a fresh header line.
             this.textbox_Mail_Main.Text = null;
@@ -396,15 +392,15 @@ namespace CyriNiaReportClient
                 StringBuilder strb = new StringBuilder();
 
                 // 送信リクエスト選択
-                ComboBoxItemEType comboReqTyep = (ComboBoxItemEType)this.comboBox_SendType.SelectedItem;
+                ComboBoxItemEType comboReqType = (ComboBoxItemEType)this.comboBox_SendType.SelectedItem;
                 
                 // Each block starts with the request code and "Y" plus the eight-digit date, which
                 // button_Send_Click reads back for its confirmation text.
-                strb.AppendLine(String.Format("{0},Y{1}", comboReqTyep.Value, this.dateTimePicker_Data.Value.ToString("yyyyMMdd")));
+                strb.AppendLine(String.Format("{0},Y{1}", comboReqType.Value, this.dateTimePicker_Data.Value.ToString("yyyyMMdd")));
 
                 // Only the registration request carries task rows and a total. The read requests
                 // send just the header line and the separator.
-                if (comboReqTyep.Value == "R001")
+                if (comboReqType.Value == "R001")
                 {
                     if (rows.Count() > 0)
                     {
@@ -480,14 +476,13 @@ namespace CyriNiaReportClient
             this.Close();
         }
 
-        private void dataGridView1_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+        private void dataGridView_Data_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
             System.Windows.Forms.DataGridView dgv = sender as System.Windows.Forms.DataGridView;
             // Row headers show 1-based numbers, drawn after each row is painted.
             var rowNumber = (e.RowIndex + 1).ToString();
             var fmt = new StringFormat() { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Center };
-            var r = e.RowBounds;
-            var bounds = new System.Drawing.Rectangle(r.Left, e.RowBounds.Top, dgv.RowHeadersWidth, e.RowBounds.Height);
+            var bounds = new System.Drawing.Rectangle(e.RowBounds.Left, e.RowBounds.Top, dgv.RowHeadersWidth, e.RowBounds.Height);
             e.Graphics.DrawString(rowNumber, this.Font, SystemBrushes.ControlText, bounds, fmt);
         }
 

@@ -12,7 +12,7 @@ namespace CyriNiaReportClient.Common
         {
             // Every column is typed string, so TimeStamp, Day and Time hold text as given and sort
             // as text rather than as dates.
-            DataTable table = new DataTable("SendLog")
+            return new DataTable("SendLog")
             {
                 Columns =
                 {
@@ -24,8 +24,6 @@ namespace CyriNiaReportClient.Common
                     { "Main",typeof(string) }
                 }
             };
-
-            return table;
         }
     }
 }

@@ -19,16 +19,16 @@ namespace CyriNiaReportClient.Common
         {
             // This overload always enables SSL, whatever the server expects; the overload taking
             // MailClientInfo reads it from info.SSL instead.
-            SmtpClient clent = new SmtpClient();
+            SmtpClient client = new SmtpClient();
             NetworkCredential cred = new NetworkCredential(userName, userPass);
-            clent.Host = host;
-            clent.Port = port;
-            clent.Credentials = cred;
-            clent.EnableSsl = true;
-            Console.WriteLine(clent.Timeout);
+            client.Host = host;
+            client.Port = port;
+            client.Credentials = cred;
+            client.EnableSsl = true;
+            Console.WriteLine(client.Timeout);
 
             // 送信後に SMTP の接続を閉じる (QUIT)
-            using (clent)
+            using (client)
             // MailMessage here takes To as a single address string; a null or malformed value
             // throws before anything is sent.
             using (MailMessage MailMsg = new MailMessage(mailAddress, To, subject, text))
@@ -43,7 +43,7 @@ namespace CyriNiaReportClient.Common
 
                 // Send blocks until the server answers or the client timeout expires; SMTP
                 // failures surface as SmtpException to the caller.
-                clent.Send(MailMsg);
+                client.Send(MailMsg);
             }
         }
 
@@ -52,16 +52,16 @@ namespace CyriNiaReportClient.Common
         /// </summary>
         public void Send(MailClientInfo info, List<string> Bcc, string subject, string text)
         {
-            SmtpClient clent = new SmtpClient();
+            SmtpClient client = new SmtpClient();
             NetworkCredential cred = new NetworkCredential(info.UserName, info.UserPass);
-            clent.Host = info.SmtpHost;
-            clent.Port = info.SmtpPort;
-            clent.Credentials = cred;
-            clent.EnableSsl = info.SSL;
-            Console.WriteLine(clent.Timeout);
+            client.Host = info.SmtpHost;
+            client.Port = info.SmtpPort;
+            client.Credentials = cred;
+            client.EnableSsl = info.SSL;
+            Console.WriteLine(client.Timeout);
 
             // 送信後に SMTP の接続を閉じる (QUIT)
-            using (clent)
+            using (client)
             using (MailMessage MailMsg = new MailMessage(info.MailAddress, info.SendTO, subject, text))
             {
                 if (Bcc != null)
@@ -70,7 +70,7 @@ namespace CyriNiaReportClient.Common
                         MailMsg.Bcc.Add(new MailAddress(bcc));
                 }
 
-                clent.Send(MailMsg);
+                client.Send(MailMsg);
             }
         }
     }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System;

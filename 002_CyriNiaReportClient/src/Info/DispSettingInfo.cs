@@ -6,7 +6,7 @@ namespace CyriNiaReportClient.Info
 {
     public class DispSettingInfo
     {
-        private Action<object> NullCheck;
+        private Predicate<object> NullCheck;
 
         public DispSettingInfo() { }
         public DispSettingInfo(string CompanyName, DataTable gridTable)
@@ -78,11 +78,5 @@ namespace CyriNiaReportClient.Info
         public GridTable WorkName6 { get; set; }
         public GridTable WorkName7 { get; set; }
         public GridTable WorkName8 { get; set; }
-
-        /// <summary>
-        /// This nested delegate returns bool and hides System.Action&lt;T&gt; inside the class,
-        /// which is why NullCheck can return a result.
-        /// </summary>
-        private delegate bool Action<T>(T code);
     }
 }

@@ -13,7 +13,7 @@ namespace CyriNiaReportClient.Info
         /// This is set only by the DataTable constructor. There it treats null, DBNull and empty
         /// text alike as missing, since DBNull.ToString() returns an empty string.
         /// </summary>
-        Action<object> NullCheck;
+        Predicate<object> NullCheck;
 
         /// <summary>
         /// インスタンスを生成
@@ -148,7 +148,7 @@ namespace CyriNiaReportClient.Info
             // The column names match those the DataTable constructor reads, so a table from here
             // can rebuild the instance. SmtpPort is stored as short, so a port above 32767 fails
             // when the row is added.
-            var ret = new DataTable("MailClient")
+            return new DataTable("MailClient")
             {
                 Columns = {
                     {"SmtpHost",typeof(string)},
@@ -160,8 +160,6 @@ namespace CyriNiaReportClient.Info
                     {"SSL",typeof(bool)}},
                 Rows = { { SmtpHost, SmtpPort, UserName, UserPass, MailAddress, SendTO, SSL } }
             };
-
-            return ret;
         }
 
         /// <summary>
@@ -173,16 +171,5 @@ namespace CyriNiaReportClient.Info
             // UserPass is left out of this text.
             return string.Format("SmtpHost=[{0}] SmtpPort=[{1}] UserName=[{2}] MailAddress=[{3}] SendTO=[{4}] SSL=[{5}]", SmtpHost, SmtpPort, UserName, MailAddress, SendTO ,SSL);
         }
-
-
-
-        /// <summary>
-        /// 値の判定
-        /// </summary>
-        /// <param name="code">判定する値</param>
-        /// <returns>判定結果</returns>
-        delegate bool Action<T>(T code);
-
-
     }
 }
