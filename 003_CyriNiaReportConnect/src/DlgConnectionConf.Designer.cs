@@ -565,7 +565,7 @@ namespace CyriNiaReportConnect
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "通信設定";
-            this.Load += new System.EventHandler(this.DlgMailConf_Load);
+            this.Load += new System.EventHandler(this.DlgConnectionConf_Load);
             this.gboxRecieve.ResumeLayout(false);
             this.gboxRecieve.PerformLayout();
             this.gboxSend.ResumeLayout(false);

@@ -18,7 +18,7 @@ namespace CyriNiaReportConnect
             InitializeComponent();
         }
 
-        private void DlgMailConf_Load(object sender, EventArgs e)
+        private void DlgConnectionConf_Load(object sender, EventArgs e)
         {
             MailConf conf = new MailConf();
             // Mail and database settings are read separately, so one group can load from the saved
@@ -96,7 +96,7 @@ namespace CyriNiaReportConnect
                 else
                 {
                     //ファイルサーチプログラムによる強制終了を禁じます。
-                    Program.ForbidKillByRegidentProgram();
+                    Program.ForbidKillByResidentProgram();
                     //保存します。
                     bool bret = conf.Write(SharedData.SavePath);
                     // The dialog closes whether or not the write succeeded; a failed write only
@@ -107,7 +107,7 @@ namespace CyriNiaReportConnect
                         MessageBox.Show(msg, Define.MboxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     //ファイルサーチプログラムによる強制終了を許可します。
-                    Program.PermitKillByRegidentProgram();
+                    Program.PermitKillByResidentProgram();
 
                     //閉じます。
                     this.Close();

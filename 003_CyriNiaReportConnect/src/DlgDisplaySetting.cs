@@ -56,11 +56,11 @@ namespace CyriNiaReportConnect
                     this.tboxWork8Short.Text = ds.WorkShortNameArray[7];
                 }
 
-                int ii = this.combImageType.Items.IndexOf(ds.ImageType);
+                int index = this.combImageType.Items.IndexOf(ds.ImageType);
                 // IndexOf returns -1 when the stored type is not among the items.
-                if (0 <= ii && ii < this.combImageType.Items.Count)
+                if (0 <= index && index < this.combImageType.Items.Count)
                 {
-                    this.combImageType.SelectedIndex = ii;
+                    this.combImageType.SelectedIndex = index;
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace CyriNiaReportConnect
             }
 
             // This is called before the try, and its matching permit call runs in finally.
-            Program.ForbidKillByRegidentProgram();
+            Program.ForbidKillByResidentProgram();
 
             try
             {
@@ -172,7 +172,7 @@ namespace CyriNiaReportConnect
             {
                 // This sits in finally so the ban set before the try is lifted even when SetDb
                 // throws.
-                Program.PermitKillByRegidentProgram();
+                Program.PermitKillByResidentProgram();
             }
         }
 

@@ -76,7 +76,7 @@ namespace CyriNiaReportConnect
                     Convert.ToString(row.Cells[5].Value)));
             }
 
-            Program.ForbidKillByRegidentProgram();
+            Program.ForbidKillByResidentProgram();
 
             try
             {
@@ -94,7 +94,7 @@ namespace CyriNiaReportConnect
             }
             finally
             {
-                Program.PermitKillByRegidentProgram();
+                Program.PermitKillByResidentProgram();
             }
         }
     }

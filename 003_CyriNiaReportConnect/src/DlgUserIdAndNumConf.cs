@@ -32,9 +32,9 @@ namespace CyriNiaReportConnect
                 return;
             }
 
-            Program.ForbidKillByRegidentProgram();
+            Program.ForbidKillByResidentProgram();
             bool bret = UserIdAndNumber.WriteRegisteredUserIdAndNumber(this.tboxUserId.Text, this.tboxNumber.Text);
-            Program.PermitKillByRegidentProgram();
+            Program.PermitKillByResidentProgram();
 
             if (bret != true)
             {

@@ -17,7 +17,7 @@ namespace CyriNiaReportConnect
 		/// This name is used both for ServiceController and for the WMI object path, so it must
 		/// match the installed service name.
 		/// </summary>
-		private static readonly string c_serviece_name = "CyriNiaReport";
+		private static readonly string c_service_name = "CyriNiaReport";
 		private ConnectionLog m_connection_log = new ConnectionLog();
 		private bool m_admin_right;
 		private bool m_cnnct_log_thread_stop;
@@ -77,7 +77,7 @@ namespace CyriNiaReportConnect
 			// サービスの状態
 			ServiceControllerStatus service_status = ServiceControllerStatus.Stopped;
 			try {
-				using (ServiceController cntrl = new ServiceController (c_serviece_name)) {
+				using (ServiceController cntrl = new ServiceController (c_service_name)) {
 					service_status = cntrl.Status;
 				}
 			}
@@ -159,7 +159,7 @@ namespace CyriNiaReportConnect
 		private void ChangeServiceStartMode (string exec_service, string start_mode)
 		{
 			// サービスのオブジェクトを操作
-			var service_obj_path = string.Format ("Win32_Service.Name='{0}'", c_serviece_name);
+			var service_obj_path = string.Format ("Win32_Service.Name='{0}'", c_service_name);
 			using (var service = new ManagementObject (service_obj_path)) {
 				// サービスのコール (戻り値 ReturnValue が 0 でなければ失敗)
 				using (var result = service.InvokeMethod (exec_service, null, null)) {
@@ -176,7 +176,7 @@ namespace CyriNiaReportConnect
 		private void CheckConnection ()
 		{
 			try {
-				using (ServiceController sc = new ServiceController (c_serviece_name)) {
+				using (ServiceController sc = new ServiceController (c_service_name)) {
 					// StartPending counts as running, because the status is read right after a
 					// start request.
 					if (sc != null
@@ -228,15 +228,15 @@ namespace CyriNiaReportConnect
 
 		private void WaitUntilRunning ()
 		{
-			ServieceSwitchPending (ServiceControllerStatus.Running);
+			ServiceSwitchPending (ServiceControllerStatus.Running);
 		}
 
 		private void WaitUntilStopped ()
 		{
-			ServieceSwitchPending (ServiceControllerStatus.Stopped);
+			ServiceSwitchPending (ServiceControllerStatus.Stopped);
 		}
 
-		private void ServieceSwitchPending (ServiceControllerStatus status)
+		private void ServiceSwitchPending (ServiceControllerStatus status)
 		{
 			var flag = false;
 			// Polls every 500 ms and returns once the status equals the target, or once the form
@@ -247,7 +247,7 @@ namespace CyriNiaReportConnect
 				Thread.Sleep (500);
 
 				// 作動したかどうかの確認
-				using (ServiceController controller = new ServiceController (c_serviece_name)) {
+				using (ServiceController controller = new ServiceController (c_service_name)) {
 					flag = (controller.Status == status);
 				}
 			} while (flag != true && !IsDisposed);	// 作動するまでループ

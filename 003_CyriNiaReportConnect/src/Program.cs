@@ -24,13 +24,13 @@ namespace CyriNiaReportConnect
 			Application.Run (new MainForm ());
 		}
 
-		public static void ForbidKillByRegidentProgram ()
+		public static void ForbidKillByResidentProgram ()
 		{
 			m_save_mutex = new Mutex (false, c_save_mutex_name);
 			m_save_mutex.WaitOne ();
 		}
 
-		public static void PermitKillByRegidentProgram ()
+		public static void PermitKillByResidentProgram ()
 		{
 			m_save_mutex.ReleaseMutex ();
 			m_save_mutex.Close ();
