@@ -158,8 +158,7 @@ namespace CyriNiaReportLookUp {
                                 subject = record.Works[0].Subject;
                                 for( int i = 1; i < record.Works.Count; i++)
                                 {
-                                    WorkRecord workRecord = record.Works[i];
-                                    subject = subject + " , " + workRecord.Subject;
+                                    subject = subject + " , " + record.Works[i].Subject;
                                 }
                             }
 
