@@ -14,7 +14,7 @@ fi
 su postgres -c "psql -q -c \"ALTER USER postgres PASSWORD 'postgres';\""
 su postgres -c "psql -tAc \"SELECT 1 FROM pg_database WHERE datname = 'CyriNiaReport'\"" | grep -q 1 \
   || su postgres -c "createdb CyriNiaReport"
-PGPASSWORD=postgres PGOPTIONS=--client-min-messages=warning psql -q -h 127.0.0.1 -U postgres -d CyriNiaReport -f "$root/004_CyriNiaReportLib/CyriNiaReport.sql"
+PGPASSWORD=postgres PGOPTIONS=--client-min-messages=warning psql -q -h 127.0.0.1 -U postgres -d CyriNiaReport -f "$root/CyriNiaReportLib/CyriNiaReport.sql"
 
 # メール: postfix (SMTP 127.0.0.1:25) がローカルのメールボックスに配送し、dovecot が POP3 (110) で渡す。
 # アカウント (パスワードはユーザー名と同じ): report = サービス (report@localhost)、member1, member2 = メンバー
