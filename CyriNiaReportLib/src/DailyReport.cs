@@ -79,7 +79,7 @@ namespace CyriNiaReportLib
             float line_sum_of_work_time = 0.0f;
             // Kept sorted so that BinarySearch can find a subject that was already used in this
             // report.
-            List<String> subject_lisrt = new List<String>();//同一件名のデータが含まれているか確認するためのリスト
+            List<String> subject_list = new List<String>();//同一件名のデータが含まれているか確認するためのリスト
 
             // The caller has already read one line, so the count moves past it before the first
             // ReadLine.
@@ -162,11 +162,11 @@ namespace CyriNiaReportLib
                                 // A negative result means the subject is new, and ~index is the
                                 // position that keeps the list sorted. A repeated subject is
                                 // reported as an error, but its line is still parsed.
-                                int index = subject_lisrt.BinarySearch(subject);
+                                int index = subject_list.BinarySearch(subject);
 
                                 if (index < 0)
                                 {
-                                    subject_lisrt.Insert(~index, subject);
+                                    subject_list.Insert(~index, subject);
                                 }
                                 else
                                 {
@@ -397,15 +397,15 @@ namespace CyriNiaReportLib
                 using (NpgsqlCommand dly_command = new NpgsqlCommand())
                 {
                     dly_command.CommandText = dly_command_text;
-                    var pram = new NpgsqlParameter("mem_id", NpgsqlTypes.NpgsqlDbType.Integer);
-                    pram.Value = m_member_id;
-                    dly_command.Parameters.Add(pram);
-                    pram = new NpgsqlParameter("date", NpgsqlTypes.NpgsqlDbType.Date);
-                    pram.Value = m_date;
-                    dly_command.Parameters.Add(pram);
-                    pram = new NpgsqlParameter("rcv_mail_id", NpgsqlTypes.NpgsqlDbType.Integer);
-                    pram.Value = m_rcv_mail_id;
-                    dly_command.Parameters.Add(pram);
+                    var param = new NpgsqlParameter("mem_id", NpgsqlTypes.NpgsqlDbType.Integer);
+                    param.Value = m_member_id;
+                    dly_command.Parameters.Add(param);
+                    param = new NpgsqlParameter("date", NpgsqlTypes.NpgsqlDbType.Date);
+                    param.Value = m_date;
+                    dly_command.Parameters.Add(param);
+                    param = new NpgsqlParameter("rcv_mail_id", NpgsqlTypes.NpgsqlDbType.Integer);
+                    param.Value = m_rcv_mail_id;
+                    dly_command.Parameters.Add(param);
 
                     // RETURNING hands back the generated dly_id, which each detail row needs as
                     // its key.
@@ -495,19 +495,19 @@ namespace CyriNiaReportLib
         /// </summary>
         public static int SearchDlyId(MngrDb data_base, int mem_id, DateTime date)
         {
-            int daly_id = -1;
+            int daily_id = -1;
 
             string command = String.Format("SELECT * FROM {0} WHERE mem_id = {1} AND dly_date = '{2}';", c_daily_report_table,
                                                                                                         mem_id, date.ToString("yyyy/MM/dd"));
-            using (NpgsqlDataReader daly_reports = data_base.ExecuteReader(command))
+            using (NpgsqlDataReader daily_reports = data_base.ExecuteReader(command))
             {
-                if (daly_reports.Read() && daly_reports.FieldCount == c_daily_report_table_column_count)
+                if (daily_reports.Read() && daily_reports.FieldCount == c_daily_report_table_column_count)
                 {
-                    daly_id = (int)daly_reports[0];
+                    daily_id = (int)daily_reports[0];
                 }
             }
 
-            return daly_id;
+            return daily_id;
         }
 
         //! 指定した日付の日報情報を取得
@@ -544,17 +544,17 @@ namespace CyriNiaReportLib
             List<int> dly_id_list = new List<int>();
             List<int> mem_id_list = new List<int>();
             List<int> rcv_mail_id_list = new List<int>();
-            using (NpgsqlDataReader daly_reports = data_base.ExecuteReader(command))
+            using (NpgsqlDataReader daily_reports = data_base.ExecuteReader(command))
             {
                 // Ids are collected first and the reader is closed before any detail queries run.
                 // The nested queries use the same connection.
-                while (daly_reports.Read())//一応複数データベースに入っているケースを考えて
+                while (daily_reports.Read())//一応複数データベースに入っているケースを考えて
                 {
-                    if (daly_reports.FieldCount == c_daily_report_table_column_count)
+                    if (daily_reports.FieldCount == c_daily_report_table_column_count)
                     {
-                        dly_id_list.Add((int)daly_reports[0]);
-                        mem_id_list.Add((int)daly_reports[1]);
-                        rcv_mail_id_list.Add((int)daly_reports[3]);
+                        dly_id_list.Add((int)daily_reports[0]);
+                        mem_id_list.Add((int)daily_reports[1]);
+                        rcv_mail_id_list.Add((int)daily_reports[3]);
                     }
                 }
             }

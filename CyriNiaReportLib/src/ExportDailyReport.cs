@@ -308,18 +308,18 @@ namespace CyriNiaReportLib
                     excel.SetAllFont(c_font_name, 10.5f);
 
                     //１００ピクセルの横幅は何文字分か
-                    double px_factor = excel.GetWidth("A1");
-                    double cm_to_px = 0.72;
+                    double a1_width = excel.GetWidth("A1");
+                    double page_width_rate = 0.72;
 
                     // Width of one character unit from the default column width of A1.
-                    double cell_width = px_factor / 8.43;
+                    double one_unit = a1_width / 8.43;
 
                     int row_num = m_dly_rep.Works.Count < 7 ? 7 : m_dly_rep.Works.Count;
                     int max_char_num = 0;
 
                     // The (row_num + 4) factors cancel: every row gets 18.18 * 2 * 0.72 = 26.1792
                     // points.
-                    double row_height = (c_cell_length) * 2d * (row_num + 4) * cm_to_px / (row_num + 4);
+                    double row_height = (c_cell_length) * 2d * (row_num + 4) * page_width_rate / (row_num + 4);
                     string rows = "";
                     // Covers the two title rows, the header row, the task rows and the totals row.
                     for (int i = 0; i < row_num + 4; i++)
@@ -330,7 +330,7 @@ namespace CyriNiaReportLib
                     excel.SetCellHeight(rows, row_height);
                     // Reused as the column width of one grid unit: 18.18 * 0.72 divided by the
                     // character width above.
-                    row_height = (c_cell_length) * 17.5 * cm_to_px / cell_width / 17.5;
+                    row_height = (c_cell_length) * 17.5 * page_width_rate / one_unit / 17.5;
 
 
                     // Same proportions as the printed table: 1.5, 9.5 and 4 units for columns A to

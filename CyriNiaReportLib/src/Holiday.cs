@@ -203,7 +203,7 @@ namespace CyriNiaReportLib
 
 
 		private static readonly DateTime c_national_holiday_date   = new DateTime(1948, 7, 20);
-		private static readonly DateTime c_substitue_holiday_date  = new DateTime(1973, 4, 12);
+		private static readonly DateTime c_substitute_holiday_date = new DateTime(1973, 4, 12);
 
 		// 国民の祝日
 		public static Holiday GetHoliday(DateTime date_time)
@@ -436,7 +436,7 @@ namespace CyriNiaReportLib
 			{
 				if (dayOfWeek == DayOfWeek.Monday)
 				{
-					if (date_time >= c_substitue_holiday_date)
+					if (date_time >= c_substitute_holiday_date)
 					{
 						// Recursion goes back one day only: Sunday is never a Monday, so it does
 						// not recurse further.

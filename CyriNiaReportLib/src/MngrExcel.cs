@@ -93,12 +93,12 @@ namespace CyriNiaReportLib
             {
                 if (m_xls_book == null)
                 {
-                    object[] paramaters = new object[1];
+                    object[] parameters = new object[1];
                     // Type.Missing leaves the template argument at its default, giving a new blank
                     // workbook.
-                    paramaters[0] = Type.Missing;
+                    parameters[0] = Type.Missing;
                     m_xls_book = Workbooks.GetType().InvokeMember("Add",
-                        BindingFlags.InvokeMethod, null, Workbooks, paramaters);
+                        BindingFlags.InvokeMethod, null, Workbooks, parameters);
                 }
                 return m_xls_book;
             }
@@ -123,12 +123,12 @@ namespace CyriNiaReportLib
             {
                 if (m_xls_sheet == null)
                 {
-                    object[] paramaters = new object[1];
+                    object[] parameters = new object[1];
                     // Sheet indices are 1-based, so this picks the first sheet of the new
                     // workbook.
-                    paramaters[0] = 1;
+                    parameters[0] = 1;
                     m_xls_sheet = Sheets.GetType().InvokeMember("Item",
-                        BindingFlags.GetProperty, null, Sheets, paramaters);
+                        BindingFlags.GetProperty, null, Sheets, parameters);
                 }
                 return m_xls_sheet;
             }
@@ -152,11 +152,11 @@ namespace CyriNiaReportLib
             {
                 // Setting this to false suppresses prompts such as the overwrite question on
                 // SaveAs.
-                object[] paramaters = new object[1]; 
-                paramaters[0] = value;
+                object[] parameters = new object[1]; 
+                parameters[0] = value;
                 
                 App.GetType().InvokeMember("DisplayAlerts", 
-                    BindingFlags.SetProperty, null, App, paramaters);
+                    BindingFlags.SetProperty, null, App, parameters);
             }
         }
         // メソッド実行

@@ -239,13 +239,13 @@ namespace CyriNiaReportLib
 							throw new MdrException(905, "AUTH LOGINエラー(1):" + res);
 						}
 
-						res = ServerAccess(stream, EncordeBase64(user, 0, true) + "\r\n", true);
+						res = ServerAccess(stream, EncodeBase64(user, 0, true) + "\r\n", true);
 						if (res.IndexOf("2") != 0 && res.IndexOf("3") != 0)
 						{
 							throw new MdrException(906, "AUTH LOGINエラー(2):" + res);
 						}
 
-						res = ServerAccess(stream, EncordeBase64(pass, 0, true) + "\r\n", true);
+						res = ServerAccess(stream, EncodeBase64(pass, 0, true) + "\r\n", true);
 						if (res.IndexOf("2") != 0 && res.IndexOf("3") != 0)
 						{
 							throw new MdrException(907, "AUTH LOGINエラー(3):" + res);
@@ -266,7 +266,7 @@ namespace CyriNiaReportLib
 						// the user name for both ids.
 						outstr = user + "\0" + user + "\0" + pass;
 
-						res = ServerAccess(stream, EncordeBase64(outstr, 0, true) + "\r\n", true);
+						res = ServerAccess(stream, EncodeBase64(outstr, 0, true) + "\r\n", true);
 						if (res.IndexOf("2") != 0 && res.IndexOf("3") != 0)
 						{
 							throw new MdrException(909, "AUTH PLAINエラー(2):" + res);
@@ -292,7 +292,7 @@ namespace CyriNiaReportLib
 							outstr += CreateCram_Md5(Convert.FromBase64String(res.Substring(res.IndexOf(" ") + 1)), pass);
 						}
 
-						res = ServerAccess(stream, EncordeBase64(outstr, 0, true) + "\r\n", true);
+						res = ServerAccess(stream, EncodeBase64(outstr, 0, true) + "\r\n", true);
 						if (res.IndexOf("2") != 0 && res.IndexOf("3") != 0)
 						{
 							throw new MdrException(911, "CRAM-MD5エラー(2):" + res);
@@ -342,12 +342,12 @@ namespace CyriNiaReportLib
 
 			outstr = "X-Mail-Agent: NonMailNet by RalroLin\r\n";
 
-			outstr+= "From: "+EncordeBase64(ma.DisplayName, 1, false)+"<"+ma.Address+">\r\n";
+			outstr+= "From: "+EncodeBase64(ma.DisplayName, 1, false)+"<"+ma.Address+">\r\n";
 
 			ma = new MailAddress(to_adr);
-			outstr+= "TO: "+EncordeBase64(ma.DisplayName, 1, false)+"<"+ma.Address+">\r\n";
+			outstr+= "TO: "+EncodeBase64(ma.DisplayName, 1, false)+"<"+ma.Address+">\r\n";
 
-			outstr+= "SUBJECT: "+EncordeBase64(subject, 1, false)+"\r\n";
+			outstr+= "SUBJECT: "+EncodeBase64(subject, 1, false)+"\r\n";
 			outstr+= "MIME-Version: 1.0\r\n";
 
 			if (files != null && files.Count > 0)
@@ -383,7 +383,7 @@ namespace CyriNiaReportLib
 
 			if (String.Compare(m_charbit.ToLower(), "base64") == 0)
 			{
-				string str = EncordeBase64(body, 0, true);
+				string str = EncodeBase64(body, 0, true);
 				while (!string.IsNullOrEmpty(str))
 				{
 					if (str.Length >= 72)
@@ -700,7 +700,7 @@ namespace CyriNiaReportLib
 			return ret;
 		}
 
-		private string EncordeBase64(string str, int mode, bool always_encode)
+		private string EncodeBase64(string str, int mode, bool always_encode)
 		{
 			string buf="";
 
@@ -767,10 +767,10 @@ namespace CyriNiaReportLib
 					{
 						str += "Content-Type: " + content_type + ";\r\n";
 					}
-					str+="\tname=\""+EncordeBase64(file_name, 1, false)+"\"\r\n";
+					str+="\tname=\""+EncodeBase64(file_name, 1, false)+"\"\r\n";
 					str+="Content-Transfer-Encoding: base64\r\n";
 					str+="Content-Disposition: attachment;\r\n";
-					str+="\tfilename=\""+EncordeBase64(file_name, 1, false)+"\"\r\n";
+					str+="\tfilename=\""+EncodeBase64(file_name, 1, false)+"\"\r\n";
 					str+="\r\n";
 
 					ServerAccess(stream, str, false);
