@@ -57,7 +57,7 @@ namespace CyriNiaReport.Tests
             string[,] values = {
                 { "tboxPopServer", "127.0.0.1" }, { "tboxPopPort", "110" }, { "tboxUser", "report" }, { "tboxPassword", "report" },
                 { "tboxRecieveAddress", "report@localhost" }, { "tboxRecieveTimeSpan", "5" }, { "tboxRecieveCheckHour", "17" },
-                { "tboxRecieveCheckMinute", "30" }, { "tboxSmtpSever", "127.0.0.1" }, { "tboxSmtpPort", "25" },
+                { "tboxRecieveCheckMinute", "30" }, { "tboxSmtpServer", "127.0.0.1" }, { "tboxSmtpPort", "25" },
                 { "tboxDbServer", "127.0.0.1" }, { "tboxDbPort", "5432" }, { "tboxDbUser", "postgres" }, { "tboxDbPassword", db_password } };
             for (int i = 0; i < values.GetLength(0); i++)
             {
@@ -203,14 +203,14 @@ namespace CyriNiaReport.Tests
 
             DlgDisplaySetting dlg = Open(new DlgDisplaySetting(conf));
             Assert.Equal(DisplaySetting.DefaultImageType, Field<ComboBox>(dlg, "combImageType").Text);
-            SetText(dlg, "tboxCompayName", "テスト商事");
+            SetText(dlg, "tboxCompanyName", "テスト商事");
             SetText(dlg, "tboxWork8Short", "調査");
             Field<ComboBox>(dlg, "combImageType").SelectedItem = "jpg";
             Call(dlg, "btnSave_Click");
 
             Assert.Empty(m_messages);
             dlg = Open(new DlgDisplaySetting(conf));
-            Assert.Equal("テスト商事", Field<TextBox>(dlg, "tboxCompayName").Text);
+            Assert.Equal("テスト商事", Field<TextBox>(dlg, "tboxCompanyName").Text);
             Assert.Equal("調査", Field<TextBox>(dlg, "tboxWork8Short").Text);
             Assert.Equal("jpg", Field<ComboBox>(dlg, "combImageType").Text);
             dlg.Close();

@@ -38,7 +38,7 @@ namespace CyriNiaReportConnect
             this.lblPassword = new System.Windows.Forms.Label();
             this.tboxRecieveAddress = new System.Windows.Forms.TextBox();
             this.lblRecieveAddress = new System.Windows.Forms.Label();
-            this.tboxSmtpSever = new System.Windows.Forms.TextBox();
+            this.tboxSmtpServer = new System.Windows.Forms.TextBox();
             this.lblSmtpServer = new System.Windows.Forms.Label();
             this.lblSmtpSsl = new System.Windows.Forms.Label();
             this.tboxSmtpPort = new System.Windows.Forms.TextBox();
@@ -175,15 +175,15 @@ namespace CyriNiaReportConnect
             this.lblRecieveAddress.TabIndex = 10;
             this.lblRecieveAddress.Text = "受信メールアドレス(&R):";
             // 
-            // tboxSmtpSever
+            // tboxSmtpServer
             // 
-            this.tboxSmtpSever.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this.tboxSmtpServer.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.tboxSmtpSever.Location = new System.Drawing.Point(7, 32);
-            this.tboxSmtpSever.Margin = new System.Windows.Forms.Padding(2);
-            this.tboxSmtpSever.Name = "tboxSmtpSever";
-            this.tboxSmtpSever.Size = new System.Drawing.Size(385, 19);
-            this.tboxSmtpSever.TabIndex = 1;
+            this.tboxSmtpServer.Location = new System.Drawing.Point(7, 32);
+            this.tboxSmtpServer.Margin = new System.Windows.Forms.Padding(2);
+            this.tboxSmtpServer.Name = "tboxSmtpServer";
+            this.tboxSmtpServer.Size = new System.Drawing.Size(385, 19);
+            this.tboxSmtpServer.TabIndex = 1;
             // 
             // lblSmtpServer
             // 
@@ -407,7 +407,7 @@ namespace CyriNiaReportConnect
             this.gboxSend.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.gboxSend.Controls.Add(this.lblSmtpServer);
-            this.gboxSend.Controls.Add(this.tboxSmtpSever);
+            this.gboxSend.Controls.Add(this.tboxSmtpServer);
             this.gboxSend.Controls.Add(this.chboxSmtpSsl);
             this.gboxSend.Controls.Add(this.lblSmtpSsl);
             this.gboxSend.Controls.Add(this.lblSmtpPort);
@@ -589,7 +589,7 @@ namespace CyriNiaReportConnect
         private System.Windows.Forms.Label lblPassword;
         private System.Windows.Forms.TextBox tboxRecieveAddress;
         private System.Windows.Forms.Label lblRecieveAddress;
-        private System.Windows.Forms.TextBox tboxSmtpSever;
+        private System.Windows.Forms.TextBox tboxSmtpServer;
         private System.Windows.Forms.Label lblSmtpServer;
         private System.Windows.Forms.Label lblSmtpSsl;
         private System.Windows.Forms.TextBox tboxSmtpPort;

@@ -35,7 +35,7 @@ namespace CyriNiaReportConnect
                 tboxRecieveTimeSpan.Text = Convert.ToString(conf.RecieveTimeSpan);
                 tboxRecieveCheckHour.Text = Convert.ToString(conf.CheckHour);
                 tboxRecieveCheckMinute.Text = Convert.ToString(conf.CheckMinute);
-                tboxSmtpSever.Text = conf.SmtpServer;
+                tboxSmtpServer.Text = conf.SmtpServer;
                 chboxSmtpSsl.Checked = conf.SmtpSsl;
                 tboxSmtpPort.Text = Convert.ToString(conf.SmtpPort);
             }
@@ -73,7 +73,7 @@ namespace CyriNiaReportConnect
                 MailConf mailconf = new MailConf(
                   tboxPopServer.Text, chboxPopSsl.Checked, tboxPopPort.Text, tboxUser.Text, tboxPassword.Text,
                   tboxRecieveAddress.Text, tboxRecieveTimeSpan.Text, tboxRecieveCheckHour.Text, tboxRecieveCheckMinute.Text,
-                  tboxSmtpSever.Text, chboxSmtpSsl.Checked, tboxSmtpPort.Text);
+                  tboxSmtpServer.Text, chboxSmtpSsl.Checked, tboxSmtpPort.Text);
                 PostgresConf dbconf = new PostgresConf(
                   tboxDbServer.Text, chboxDbSsl.Checked, tboxDbPort.Text, tboxDbUser.Text, tboxDbPassword.Text);
                 ConnectionConf conf = new ConnectionConf(mailconf, dbconf);

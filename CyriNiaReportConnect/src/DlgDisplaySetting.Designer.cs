@@ -35,7 +35,7 @@ namespace CyriNiaReportConnect
             this.lblWork7Short = new System.Windows.Forms.Label();
             this.lblImageType = new System.Windows.Forms.Label();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.tboxCompayName = new System.Windows.Forms.TextBox();
+            this.tboxCompanyName = new System.Windows.Forms.TextBox();
             this.combImageType = new System.Windows.Forms.ComboBox();
             this.tboxWork1 = new System.Windows.Forms.TextBox();
             this.tboxWork1Short = new System.Windows.Forms.TextBox();
@@ -220,12 +220,12 @@ namespace CyriNiaReportConnect
             this.lblImageType.TabIndex = 34;
             this.lblImageType.Text = "画像形式(&I)：";
             // 
-            // tboxCompayName
+            // tboxCompanyName
             // 
-            this.tboxCompayName.Location = new System.Drawing.Point(79, 6);
-            this.tboxCompayName.Name = "tboxCompayName";
-            this.tboxCompayName.Size = new System.Drawing.Size(466, 19);
-            this.tboxCompayName.TabIndex = 1;
+            this.tboxCompanyName.Location = new System.Drawing.Point(79, 6);
+            this.tboxCompanyName.Name = "tboxCompanyName";
+            this.tboxCompanyName.Size = new System.Drawing.Size(466, 19);
+            this.tboxCompanyName.TabIndex = 1;
             // 
             // combImageType
             // 
@@ -405,7 +405,7 @@ namespace CyriNiaReportConnect
             this.Controls.Add(this.tboxWork1Short);
             this.Controls.Add(this.tboxWork1);
             this.Controls.Add(this.combImageType);
-            this.Controls.Add(this.tboxCompayName);
+            this.Controls.Add(this.tboxCompanyName);
             this.Controls.Add(this.lblImageType);
             this.Controls.Add(this.lblWork8Short);
             this.Controls.Add(this.lblWork7Short);
@@ -456,7 +456,7 @@ namespace CyriNiaReportConnect
         private System.Windows.Forms.Label lblWork7Short;
         private System.Windows.Forms.Label lblImageType;
         private System.Windows.Forms.ToolTip toolTip1;
-        private System.Windows.Forms.TextBox tboxCompayName;
+        private System.Windows.Forms.TextBox tboxCompanyName;
         private System.Windows.Forms.ComboBox combImageType;
         private System.Windows.Forms.TextBox tboxWork1;
         private System.Windows.Forms.TextBox tboxWork1Short;

@@ -36,7 +36,7 @@ namespace CyriNiaReportConnect
                 // at least eight entries.
                 if (ds.WorkNameArray != null)
                 {
-                    this.tboxCompayName.Text = ds.CompanyName;
+                    this.tboxCompanyName.Text = ds.CompanyName;
                     this.tboxWork1.Text = ds.WorkNameArray[0];
                     this.tboxWork2.Text = ds.WorkNameArray[1];
                     this.tboxWork3.Text = ds.WorkNameArray[2];
@@ -144,7 +144,7 @@ namespace CyriNiaReportConnect
                 DisplaySetting ds = new DisplaySetting();
                 ds.SetDb(
                       this.m_db_conf,
-                      this.tboxCompayName.Text,
+                      this.tboxCompanyName.Text,
                       workNameArray,
                       workShortNameArray,
                       this.combImageType.Text
@@ -188,7 +188,7 @@ namespace CyriNiaReportConnect
         /// </summary>
         private void SetDefaultValue()
         {
-            this.tboxCompayName.Text = DisplaySetting.DefaultCompanyName;
+            this.tboxCompanyName.Text = DisplaySetting.DefaultCompanyName;
             this.tboxWork1.Text = DisplaySetting.DefaultWorkNameArray[0];
             this.tboxWork2.Text = DisplaySetting.DefaultWorkNameArray[1];
             this.tboxWork3.Text = DisplaySetting.DefaultWorkNameArray[2];
